@@ -1,0 +1,11 @@
+using Scales.Dto;
+
+namespace KREG.Common.Subjects;
+
+public interface IObserver
+{
+    /// <summary>
+    /// Called with each new reading pushed by an ISubjects implementation.
+    /// </summary>
+    void WeightChanged(ScaleData newWeight);
+}

@@ -1,0 +1,12 @@
+using GPSPrivobex;
+
+namespace KREG.Services.Interfaces
+{
+    /// <summary>
+    /// Reads the current position from the GPS device.
+    /// </summary>
+    public interface IGpsPrivobexService
+    {
+        GpsResponse GetCurrentPosition();
+    }
+}

@@ -1,0 +1,13 @@
+using KREG.Models;
+
+namespace KREG.Services.Interfaces
+{
+    /// <summary>
+    /// Information about the current database.
+    /// </summary>
+    public interface IKregDbInfoService
+    {
+        KregDbinfo GetCurrentDbInfo();
+        string GetDbVersion();
+    }
+}
