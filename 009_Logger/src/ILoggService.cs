@@ -14,6 +14,7 @@ namespace Logger
     public enum Logtypes
     {
         InfoLog = 1,
-        ErrorLog = 2
+        ErrorLog = 2,
+        Error = ErrorLog
     }
 }
