@@ -2,7 +2,7 @@ using Newtonsoft.Json;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
 
-namespace FENMETIX.Models
+namespace KREG.Models
 {
     /// <summary>
     /// Motsvarar tabellen ADW_INDPROVTYP i kregs databas
@@ -10,7 +10,6 @@ namespace FENMETIX.Models
     public class AdwIndProvtyp
     {
         public int Id { get; set; }
-        public int? IndProvMalbildId { get; set; }
         public string Namn { get; set; }
         public string Enhet { get; set; }
         public string Info { get; set; }
@@ -29,10 +28,10 @@ namespace FENMETIX.Models
         /// when the sample type is serialised.
         /// </summary>
         [JsonIgnore]
-        public virtual ICollection<FenmetixIndividParametrar> FenmetixIndividParametrarar { get; set; }
+        public virtual ICollection<KregIndividParametrar> KregIndividParametrarar { get; set; }
 
         [JsonIgnore]
-        public virtual ICollection<FenmetixIndividValideringsAvvikelser> FenmetixIndividValideringsfel { get; set; }
+        public virtual ICollection<KregIndividValideringsAvvikelser> KregIndividValideringsfel { get; set; }
 
         [JsonIgnore]
         public virtual ICollection<AdwArtvikt> AdwArtVikter { get; set; }

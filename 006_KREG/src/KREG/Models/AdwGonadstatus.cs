@@ -2,7 +2,7 @@ using Newtonsoft.Json;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
 
-namespace FENMETIX.Models
+namespace KREG.Models
 {
     /// <summary>
     /// Motsvarar tabellen ADW_GONADSTATUS i kregs databas
@@ -28,14 +28,14 @@ namespace FENMETIX.Models
         /// it.
         /// </summary>
         [JsonIgnore]
-        public virtual ICollection<FenmetixIndivid> FenmetixIndivider { get; set; }
+        public virtual ICollection<KregIndivid> KregIndivider { get; set; }
 
         /// <summary>
         /// A new code starts with an empty list of individuals rather than null.
         /// </summary>
         public AdwGonadstatus()
         {
-            FenmetixIndivider = new List<FenmetixIndivid>();
+            KregIndivider = new List<KregIndivid>();
         }
 
     }

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
 
-namespace FENMETIX.Models
+namespace KREG.Models
 {
     /// <summary>
     /// Motsvarar tabellen ADW_FISKEMALL i kregs databas
@@ -14,7 +14,7 @@ namespace FENMETIX.Models
         public int Id { get; set; }
         public string Namn { get; set; }
         public string Mall { get; set; }
-        public int? AreaId { get; set; }
+        public int AreaId { get; set; }
         public string MimeType { get; set; }
         /// <summary>
         /// Non-nullable, so an unset value stays DateTime.MinValue.
@@ -33,12 +33,12 @@ namespace FENMETIX.Models
         public virtual AdwArea AdwArea { get; set; }
         /// <summary>
         /// Unlike the other navigation properties here, this collection has no JsonIgnore, so its
-        /// FenmetixFiske records are written into this template's JSON output.
+        /// KregFiske records are written into this template's JSON output.
         /// </summary>
-        public virtual ICollection<FenmetixFiske> FenmetixFisken { get; set; }
+        public virtual ICollection<KregFiske> KregFisken { get; set; }
 
         [JsonIgnore]
-        public virtual ICollection<FenmetixSammansattUndersokning> FenmetixSammansattUndersokningar { get; set; }
+        public virtual ICollection<KregSammansattUndersokning> KregSammansattUndersokningar { get; set; }
 
         /// <summary>
         /// Starting both collections empty means a newly built template can have items added
@@ -46,8 +46,8 @@ namespace FENMETIX.Models
         /// </summary>
         public AdwFiskeMall()
         {
-            FenmetixFisken = new List<FenmetixFiske>();
-            FenmetixSammansattUndersokningar = new List<FenmetixSammansattUndersokning>();
+            KregFisken = new List<KregFiske>();
+            KregSammansattUndersokningar = new List<KregSammansattUndersokning>();
         }
 
     }

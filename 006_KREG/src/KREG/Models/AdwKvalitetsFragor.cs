@@ -2,7 +2,7 @@ using Newtonsoft.Json;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
 
-namespace FENMETIX.Models
+namespace KREG.Models
 {
     /// <summary>
     /// Motsvarar tabellen ADW_KVALITETSFRAGOR i kregs databas
@@ -21,7 +21,7 @@ namespace FENMETIX.Models
         /// Left out of JSON, so serialising a question does not include its answered items.
         /// </summary>
         [JsonIgnore]
-        public virtual ICollection<FenmetixKvalitetItem> FenmetixKvalitetItems { get; set; }
+        public virtual ICollection<KregKvalitetItem> KregKvalitetItems { get; set; }
 
 
         public AdwKvalitetsFragor()

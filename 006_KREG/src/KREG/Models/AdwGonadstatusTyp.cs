@@ -2,7 +2,7 @@ using Newtonsoft.Json;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
 
-namespace FENMETIX.Models
+namespace KREG.Models
 {
     /// <summary>
     /// Motsvarar tabellen ADW_GONADSTATUSTYP i kregs databas
@@ -21,7 +21,7 @@ namespace FENMETIX.Models
         public virtual ICollection<AdwGonadstatus> AdwGonadstatus { get; set; }
 
         [JsonIgnore]
-        public virtual ICollection<FenmetixIndividProv> FenmetixIndividProver { get; set; }
+        public virtual ICollection<KregIndividProv> KregIndividProver { get; set; }
 
         /// <summary>
         /// Each new type starts with empty collections that can be added to directly.
@@ -29,7 +29,7 @@ namespace FENMETIX.Models
         public AdwGonadstatusTyp()
         {
             this.AdwGonadstatus = new List<AdwGonadstatus>();
-            FenmetixIndividProver = new List<FenmetixIndividProv>();
+            KregIndividProver = new List<KregIndividProv>();
         }
 
     }

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
 using System.Diagnostics.CodeAnalysis;
 
-namespace FENMETIX.Models
+namespace KREG.Models
 {
     /// <summary>
     /// Motsvarar tabellen ADW_KONSERVERINGSMETOD i kregs databas
@@ -19,14 +19,14 @@ namespace FENMETIX.Models
         public string KonsmetInfo { get; set; }
 
         [JsonIgnore]
-        public virtual ICollection<FenmetixBatch> FenmetixBatches { get; set; }
+        public virtual ICollection<KregBatch> KregBatches { get; set; }
 
         /// <summary>
         /// A new method starts with an empty batch list that can be added to directly.
         /// </summary>
         public AdwKonserveringsmetod()
         {
-            FenmetixBatches = new List<FenmetixBatch>();
+            KregBatches = new List<KregBatch>();
         }
 
     }

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
 
-namespace FENMETIX.Models
+namespace KREG.Models
 {
     /// <summary>
     /// Motsvarar tabellen ADW_KON i kregs databas
@@ -12,9 +12,9 @@ namespace FENMETIX.Models
         /// <summary>
         /// Konkod is a separate value from the key Id, so the two need not match.
         /// </summary>
-        public int Konkod { get; set; }
+        public int? Konkod { get; set; }
         public string KonNamn { get; set; }
-        public int Sortering { get; set; }
+        public int? Sortering { get; set; }
 
         //Navigation properties
         public virtual ICollection<AdwIndProvMalbild> AdwIndProvMalbilder { get; set; }

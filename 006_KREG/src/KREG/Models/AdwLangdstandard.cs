@@ -1,0 +1,33 @@
+using Newtonsoft.Json;
+using System.Collections.Generic;
+
+namespace KREG.Models
+{
+    /// <summary>
+    /// Motsvarar tabellen ADW_LANGDSTANDARD i kregs databas
+    /// </summary>
+    public class AdwLangdstandard
+    {
+        public int LgrstdId { get; set; }
+        public string LgrstdNamn { get; set; }
+        public string LgrstdEnhet { get; set; }
+        public decimal? LgrstdIntervall { get; set; }
+        public bool LgrstAktuell { get; set; }
+
+        //Navigation properties
+        /// <summary>
+        /// Back-references are left out of JSON, so serialising a row does not pull in every row
+        /// that refers to it.
+        /// </summary>
+        [JsonIgnore]
+        public virtual ICollection<KregFiske> KregFisken { get; set; }
+
+        /// <summary>
+        /// Collections start empty so rows can be added without a null check.
+        /// </summary>
+        public AdwLangdstandard()
+        {
+            KregFisken = new List<KregFiske>();
+        }
+    }
+}

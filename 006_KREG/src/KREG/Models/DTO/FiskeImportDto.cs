@@ -1,0 +1,9 @@
+namespace KREG.Models.DTO
+{
+    /// <summary>
+    /// Result of importing a survey plan from file (IImportExportFiskePlaneringService.ImportFiskeplanering).
+    /// </summary>
+    public class FiskeImportDto
+    {
+    }
+}
