@@ -76,5 +76,25 @@ namespace KREG.Common.Enums
         HögerGällock0Otoliter = 31,
         [Display(Name = "Inget gällock, 0 otoliter")]
         IngetGällock0Otoliter = 32,
+        [Display(Name = "Saknar åldersprov")]
+        SaknarAldersprov = 33,
+        [Display(Name = "Saknar ålder")]
+        SaknarAlder = 34,
+        [Display(Name = "Saknar bedömning")]
+        SaknarBedomning = 35,
+        [Display(Name = "Saknar prov")]
+        SaknarProve = 36,
+        [Display(Name = "Inget växtzonsystem")]
+        IngetVaxtzonsytemP = 37,
+        [Display(Name = "Någon avläses inte")]
+        NagonAvlasasInt = 38,
+        [Display(Name = "Inte återfunnen")]
+        InteAterfunnen = 39,
+        [Display(Name = "Inte avläsbar för ålder")]
+        InteAvlasasForAlder = 40,
+        [Display(Name = "Inte bästa 2")]
+        InteBasta2 = 41,
+        [Display(Name = "Ej")]
+        Ej = 42,
     }
 }

@@ -17,5 +17,7 @@ namespace KREG.Common.Enums
         Fågel = 3,
         [Display(Name = "Däggdjur")]
         Däggdjur = 4,
+        [Display(Name = "Fågel")] Fisk = Fågel,
+        [Display(Name = "Däggdjur")] Fisk2 = Däggdjur,
     }
 }

@@ -18,5 +18,7 @@ namespace KREG.Common.Enums
         AldersstrukturKombination = 3,
         [Display(Name = "Gonadstatus")]
         GonadStatus = 4,
+        [Display(Name = "Gonadstatus")] AdwGonadstatus = GonadStatus,
+        [Display(Name = "Symptom")] AdwSymptomSjukdomar = Symptom,
     }
 }

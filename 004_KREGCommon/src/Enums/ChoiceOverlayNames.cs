@@ -3,7 +3,7 @@ using System.ComponentModel.DataAnnotations;
 namespace KREG.Common.Enums
 {
     /// <summary>
-    /// Contiguous from 0 to 54, so an unset value reads as Area. No member sets a Display Order, so
+    /// Contiguous from 0 to 66, so an unset value reads as Area. No member sets a Display Order, so
     /// GetOrder returns an empty string for all of them.
     /// </summary>
     public enum ChoiceOverlayNames
@@ -128,5 +128,51 @@ namespace KREG.Common.Enums
         TradalgTackningsgrad = 53,
         [Display(Name = "Vegetation inventeringsmetod")]
         VegetationInventeringsmetod = 54,
+        [Display(Name = "Syfte")] AdwSyfte = Syfte,
+        [Display(Name = "Program")] AdwProgram = Program,
+        [Display(Name = "Kön")] AdwKon = Kon,
+        [Display(Name = "Gonadstatustyp")] AdwGonadstatusTyp = Gonadstatustyp,
+        [Display(Name = "Gonadstatustyp")] GonadsTyp = Gonadstatustyp,
+        [Display(Name = "Gonadstatustyp")] Gonadstatus = Gonadstatustyp,
+        [Display(Name = "Redskapsdetalj")] AdwRedskapDetalj = Redskapsdetalj,
+        [Display(Name = "Redskapstyp")] AdwRedskapTyp = Redskapstyp,
+        [Display(Name = "Tidtyp")] AdwTidsTyp = Tidtyp,
+        [Display(Name = "Metodiker")] AdwMetodik = Metodiker,
+        [Display(Name = "Metodiker")] Metodik = Metodiker,
+        [Display(Name = "Åldersstrukturer")] Aldersstruktur = Aldersstrukturer,
+        [Display(Name = "Fältansvarig")] Faltansvarig = Fältansvarig,
+        [Display(Name = "Fångsttyp")] FangstTyp = Fangsttyp,
+        [Display(Name = "Fisketyp")] FiskeTyp = Fisketyp,
+        [Display(Name = "Fisken från Adw")] Fiske = AdwFiske,
+        [Display(Name = "Redskapsdetaljnivå")] Redskapsdetaljniva = Redskapsdetaljnivå,
+        [Display(Name = "Undersökningsplan")] Undersokningsplan = Undersökningsplan,
+        [Display(Name = "Upphovsrättsinnehavare")] Upphovsrattsinnehavare = Upphovsrättsinnehavare,
+        [Display(Name = "Föremål")]
+        AdwForemal = 55,
+        [Display(Name = "Längdstandard")]
+        Langdstandard = 56,
+        [Display(Name = "Längdstandard")] AdwLangdstandard = Langdstandard,
+        [Display(Name = "Redskapsgrundtyp")]
+        Redskapsgrundtyp = 57,
+        [Display(Name = "Redskapsgrundtyp")] AdwRedskapsGrundTyp = Redskapsgrundtyp,
+        [Display(Name = "Art")]
+        Art = 58,
+        [Display(Name = "Art")] ArtId = Art,
+        [Display(Name = "Datakontroll")]
+        Datakontroll = 59,
+        [Display(Name = "Fiskemall")]
+        FiskeMall = 60,
+        [Display(Name = "Individprovparametrar")]
+        IndividProvParametrar = 61,
+        [Display(Name = "Personal upphovsrätt")]
+        PersonalUpphovsrätt = 62,
+        [Display(Name = "Undersökningstyp")]
+        Undersökningstyp = 63,
+        [Display(Name = "Välj fältansvarig")]
+        ValjFaltansvarig = 64,
+        [Display(Name = "Välj fångstområde")]
+        ValjFangstomrade = 65,
+        [Display(Name = "Vegetationslista för område")]
+        VegetationslistaOmrade = 66,
     }
 }

@@ -12,6 +12,12 @@ namespace KREG.Common.Enums
         [Display(Name = "Vittjning")]
         Vittjning = 1,
         [Display(Name = "Läggning")]
-        Laggning = 2
+        Laggning = 2,
+        Ej = None,
+        Undetermined = None,
+        [Display(Name = "Vittjning")] Lift = Vittjning,
+        [Display(Name = "Läggning")] ReceiptOfCatch = Laggning,
+        [Display(Name = "Kommersiell")]
+        Kommersiell = 3
     }
 }

@@ -48,6 +48,23 @@ public enum SessionRole
     [Display(Name = "Upphovsrättsinnehavare")] Upphovsrättsinnehavare = 15,
 
     [Display(Name = "Mall-administratör")] Malladministratör = 16,
+    [Display(Name = "Fältansvarig")] FÄLTANSVARIG = Faltansvarig,
+    [Display(Name = "AdwAdmins")] AdwAdmins = 1,
+    [Display(Name = "Administrator")] Administrator = 17,
+    [Display(Name = "Administrator")] Administratör = Administrator,
+    [Display(Name = "Administration")] Administration = 18,
+    [Display(Name = "Projektadministration")] Projektadministration = 19,
+    [Display(Name = "Systemadministration")] SystemAdministration = 20,
+    [Display(Name = "KregAdmins")] KregAdmins = 21,
+    [Display(Name = "KregAnställda")] KregAnstallda = 22,
+    [Display(Name = "Ingen åtkomst")] NoAccess = 23,
+    [Display(Name = "Kul")] Kul = 24,
+    [Display(Name = "Rollansvarig")] RoleManager = 25,
+    [Display(Name = "Datakontroll")] Datakontroll = 26,
+    [Display(Name = "Fångstman med kontaktperson")] FangstmanMedKontaktperson = 27,
+    [Display(Name = "Kan lägga upp mall")] KansLaggaUpMall = 28,
+    [Display(Name = "Personal läsa rapport")] PersonalLäsaRapport = 29,
+    [Display(Name = "Skapare")] Skaparelse = 30,
 }
 
 /// <summary>
@@ -81,7 +98,10 @@ public enum ObservationType
     RepresentativPunkt = 1,
 
     [Display(Name = "Observation")]
-    Observation = 2
+    Observation = 2,
+    Saknas = None,
+    Undetermined = None,
+    [Display(Name = "Representativ punkt")] RepresentativePoint = RepresentativPunkt
 }
 
 /// <summary>
@@ -159,7 +179,8 @@ public enum MalbildVisningsLage
     [Display(Name = "Totalmålbilder")] Total,
 
     [Display(Name = "Egna och additiva målbilder")]
-    Additiva
+    Additiva,
+    [Display(Name = "Individ")] Individ
 }
 
 public enum UndanlagdaLangdklasserEnhet
@@ -180,7 +201,14 @@ public enum SessionMode
     /// </summary>
     [Display(Name = "Master")] Master,
 
-    [Display(Name = "Klon")] Klon
+    [Display(Name = "Klon")] Klon,
+    [Display(Name = "Standard")] Standard = 2,
+    [Display(Name = "Disconnected")] Disconnected = 3,
+    [Display(Name = "Lokal")] Lokal = 4,
+    [Display(Name = "Nermiljö")] Nermiljo = 5,
+    [Display(Name = "Import")] IMPORT = 6,
+    [Display(Name = "Debug")] Debug = 7,
+    [Display(Name = "Visa")] Visa = 8,
 }
 
 public enum LangdstandardUnit
@@ -203,7 +231,20 @@ public enum LangdstandardUnit
     ///  längd saknas
     /// </summary>
     [Display(Name = "Nej - Längd anges inte")]
-    NoLgrstd = 9
+    NoLgrstd = 9,
+    [Display(Name = "3-LgrStd 3 - 1 cm klasser")] Cm = Lgrstd3,
+    [Display(Name = "3-LgrStd 3 - 1 cm klasser")] cm = Lgrstd3
+}
+
+/// <summary>
+/// Values are AdwLangdstandard.LgrstdId and lie outside the LangdstandardUnit numbers (1 to 4, 9).
+/// </summary>
+public enum AdwLangdstandards
+{
+    [Display(Name = "FL mm")] Fl_Mm = 5,
+    [Display(Name = "LT mm")] Lt_Mm = 6,
+    [Display(Name = "PISM 0,5 cm")] Pism_Halfcm = 7,
+    [Display(Name = "PISM mm")] Pism_Mm = 8
 }
 
 public enum ProvStatus
@@ -222,7 +263,24 @@ public enum ProvStatus
     [Display(Name = "Värde saknas")] NotSpecified,
 
     [Display(Name = "Indivdens längd saknas i undanlagda längdklasser")]
-    Undanlagda
+    Undanlagda,
+    [Display(Name = "Nyskapad")] Nyskapad,
+    [Display(Name = "Preliminär")] Preliminär,
+    [Display(Name = "Registrerad")] Registrerad,
+    [Display(Name = "Godkänd")] Godkänd,
+    [Display(Name = "Korrekt")] Correct,
+    [Display(Name = "Pågående")] Ongoing,
+    [Display(Name = "Klar")] Ready,
+    [Display(Name = "Återkallad")] Retracted,
+    [Display(Name = "Giltig")] VALID,
+    [Display(Name = "Tvingat giltig")] FORCE_VALID,
+    [Display(Name = "Sparning avbruten")] SAVE_CANCELED,
+    [Display(Name = "Kräver åsidosättning")] OverRideNeeded,
+    [Display(Name = "Utanför intervall godkänd")] OutsideIntervalApproved,
+    [Display(Name = "Validerad Ok")] Ok = Validated,
+    [Display(Name = "Validerad Ok")] Validerat = Validated,
+    [Display(Name = "Värde saknas")] Unspecified = NotSpecified,
+    [Display(Name = "Godkänd")] GODKAND = Godkänd
 }
 
 public enum PlannedUndersokningStatus
@@ -240,7 +298,11 @@ public enum PlannedUndersokningStatus
 
     ImportedFromMall,
 
-    ExportedAsMall
+    ExportedAsMall,
+    Exporterad = Exported,
+    Planerad = NonSaved,
+    Planned = NonSaved,
+    UnderArbete = NonSaved
 }
 
 public enum Kon
@@ -248,7 +310,16 @@ public enum Kon
     [Display(Name = "Hona")] Hona = 1,
     [Display(Name = "Hane")] Hane = 2,
     [Display(Name = "Obestämd")] Obestämd = 3,
-    [Display(Name = "Inget kön")] IngetKon = 4
+    [Display(Name = "Inget kön")] IngetKon = 4,
+    [Display(Name = "Obestämd")] Obestamd = Obestämd,
+    [Display(Name = "Obestämd")] Obestamnd = Obestämd,
+    [Display(Name = "Ospecificerat kön")] OspecificeratKon = 5,
+    [Display(Name = "Ikke angiven")] IkkeAngiven = 6,
+    [Display(Name = "Okänd")] Okand = 7,
+    [Display(Name = "Ny individ")] NyIndivid = 8,
+    [Display(Name = "Pine")] Pine = 9,
+    [Display(Name = "Spruce")] Spruce = 10,
+    [Display(Name = "Larch")] Larch = 11
 }
 
 public enum Undersokningstyp
@@ -258,7 +329,18 @@ public enum Undersokningstyp
     [Display(Name = "Sammansatta Undersökning")]
     SammansattUndersokning = 2,
 
-    [Display(Name = "Fågelinventering")] Fagelinventering = 3
+    [Display(Name = "Fågelinventering")] Fagelinventering = 3,
+    [Display(Name = "Sammansatta Undersökning")] SamanasattUndersokning = SammansattUndersokning,
+    [Display(Name = "Fiske")] KategoriA = Fiske,
+    [Display(Name = "Fågelinventering")] KategoriB = Fagelinventering,
+    [Display(Name = "Fågelinventering")] Inventering = Fagelinventering,
+    [Display(Name = "Utbildning")] Utbildning = 4,
+    [Display(Name = "Kryssmaths")] Kryssmaths = 5,
+    [Display(Name = "Matfiske")] Matfiske = 6,
+    [Display(Name = "Miljöövervakning")] Miljoovervakning = 7,
+    [Display(Name = "Provfiske")] Provfiske = 8,
+    [Display(Name = "Standardutökning")] StandardUtokning = 9,
+    [Display(Name = "Bifångst")] Bifangst = 10
 }
 
 public enum KommentarSubTyp
@@ -269,7 +351,16 @@ public enum KommentarSubTyp
 
     [Display(Name = "Fiske intern")] FiskeIntern = 3,
 
-    [Display(Name = "Fiske publik")] FiskePublic = 4
+    [Display(Name = "Fiske publik")] FiskePublic = 4,
+    [Display(Name = "Fiskeplanering")] Planering = Fiskeplanering,
+    [Display(Name = "Fiskeplanering")] SparaPlanering = Fiskeplanering,
+    [Display(Name = "Fiske intern")] InterntKommentar = FiskeIntern,
+    [Display(Name = "Fiske intern")] Internkommentar_Rapportering = FiskeIntern,
+    [Display(Name = "Fiske publik")] PubliktKommentar = FiskePublic,
+    [Display(Name = "Fiske publik")] Publik_kommentar = FiskePublic,
+    [Display(Name = "Standard")] Standard = 5,
+    [Display(Name = "Företagskod")] Foretagskod = 6,
+    [Display(Name = "Övrigt")] Övrigt = 7
 }
 
 public enum TidTyp
@@ -296,7 +387,10 @@ public enum TidTypFormat
 
     [Display(Name = "DateTime")] DateTime = 1,
 
-    [Display(Name = "None")] None = 2
+    [Display(Name = "None")] None = 2,
+    [Display(Name = "Klockslag")] Klockslag = 3,
+    [Display(Name = "Timintervall")] TimIntervall = 4,
+    [Display(Name = "Kombination av båda typerna")] KombinationAvBadaTypema = 5
 }
 
 public enum EnvironmentalCategory
@@ -308,7 +402,9 @@ public enum EnvironmentalCategory
     [Display(Name = "Meterologi")] Meterologi = 1,
     [Display(Name = "Hydrologi")] Hydrologi = 2,
     [Display(Name = "Substrat")] Substrat = 3,
-    [Display(Name = "Position")] Position = 4
+    [Display(Name = "Position")] Position = 4,
+    [Display(Name = "Allmänna värden")] AllmannaVarden = 5,
+    [Display(Name = "Miljöparametrar")] Miljoparametrar = 6
 }
 
 public enum MalbildStatus
@@ -397,7 +493,137 @@ public enum IndividProvTyp
     [Display(Name = "Neuromaster")] Neuromaster = 92,
     [Display(Name = "Ingen vikt")] IngenVikt = 9996,
     [Display(Name = "Id")] Id = 9997,
-    [Display(Name = "Kommentar")] Kommentar = 9999
+    [Display(Name = "Kommentar")] Kommentar = 9999,
+    [Display(Name = "Ansningscirkel")] Ansningscirkel = 100,
+    [Display(Name = "ArStammad")] ArStammad = 101,
+    [Display(Name = "AvelBastboltHane")] AvelBastboltHane = 102,
+    [Display(Name = "AvelBastonghona")] AvelBastonghona = 103,
+    [Display(Name = "AvelNotareHane")] AvelNotareHane = 104,
+    [Display(Name = "Avhang")] Avhang = 105,
+    [Display(Name = "Bakgardsvidd")] Bakgardsvidd = 106,
+    [Display(Name = "Barighet")] Barighet = 107,
+    [Display(Name = "Beläggning0")] Beläggning0 = 108,
+    [Display(Name = "BenaMedFibula")] BenaMedFibula = 109,
+    [Display(Name = "BenaUtanFibula")] BenaUtanFibula = 110,
+    [Display(Name = "Benskorhet")] Benskorhet = 111,
+    [Display(Name = "Blodvite")] Blodvite = 112,
+    [Display(Name = "BotkroppMått")] BotkroppMått = 113,
+    [Display(Name = "Brostvidd")] Brostvidd = 114,
+    [Display(Name = "Bränndys")] Bränndys = 115,
+    [Display(Name = "BröstkorgMed")] BröstkorgMed = 116,
+    [Display(Name = "ChemicalIntake")] ChemicalIntake = 117,
+    [Display(Name = "Deklaration")] Deklaration = 118,
+    [Display(Name = "Dryckning")] Dryckning = 119,
+    [Display(Name = "Evisceration")] Evisceration = 120,
+    [Display(Name = "Felfritt")] Felfritt = 121,
+    [Display(Name = "Fenparasiter")] Fenparasiter = 122,
+    [Display(Name = "Flackstorlek")] Flackstorlek = 123,
+    [Display(Name = "Flada")] Flada = 124,
+    [Display(Name = "Flughet")] Flughet = 125,
+    [Display(Name = "Flyghet")] Flyghet = 126,
+    [Display(Name = "Fodelsevikt")] Fodelsevikt = 127,
+    [Display(Name = "ForetradesfortradetMarkta")] ForetradesfortradetMarkta = 128,
+    [Display(Name = "FortfaringAvArmbagslederHoger")] FortfaringAvArmbagslederHoger = 129,
+    [Display(Name = "FortfaringAvArmbagslederVanster")] FortfaringAvArmbagslederVanster = 130,
+    [Display(Name = "Fortvackning")] Fortvackning = 131,
+    [Display(Name = "FortvackningVanster")] FortvackningVanster = 132,
+    [Display(Name = "FysicalImpact")] FysicalImpact = 133,
+    [Display(Name = "Föraredidethärförsöket")] Föraredidethärförsöket = 134,
+    [Display(Name = "Gultublickarummetbroställback")] Gultublickarummetbroställback = 135,
+    [Display(Name = "Gördevänsterbakftassdynså")] Gördevänsterbakftassdynså = 136,
+    [Display(Name = "HalkyllequoteinklrepläderMått")] HalkyllequoteinklrepläderMått = 137,
+    [Display(Name = "Halskärlståndsmellankotmellvärklekogh")] Halskärlståndsmellankotmellvärklekogh = 138,
+    [Display(Name = "Halsvidd")] Halsvidd = 139,
+    [Display(Name = "Harkorthäradesvansen")] Harkorthäradesvansen = 140,
+    [Display(Name = "Harsevulvareportisknippan")] Harsevulvareportisknippan = 141,
+    [Display(Name = "HarvaxKorsenRygg")] HarvaxKorsenRygg = 142,
+    [Display(Name = "HoftVid6Manad")] HoftVid6Manad = 143,
+    [Display(Name = "Hufsynlig")] Hufsynlig = 144,
+    [Display(Name = "Hälgd")] Hälgd = 145,
+    [Display(Name = "HärdarelängdMått")] HärdarelängdMått = 146,
+    [Display(Name = "HöftbenbredMått")] HöftbenbredMått = 147,
+    [Display(Name = "HögerbaktassMedpapper")] HögerbaktassMedpapper = 148,
+    [Display(Name = "HögerbaktassUtanpapper")] HögerbaktassUtanpapper = 149,
+    [Display(Name = "InStighet")] InStighet = 150,
+    [Display(Name = "Infanticid")] Infanticid = 151,
+    [Display(Name = "InfectionInflammation")] InfectionInflammation = 152,
+    [Display(Name = "KadeGenetisktMarkta")] KadeGenetisktMarkta = 153,
+    [Display(Name = "KanKnappaHalaKRForande")] KanKnappaHalaKRForande = 154,
+    [Display(Name = "Kanskeredanmed")] Kanskeredanmed = 155,
+    [Display(Name = "Kottorlek")] Kottorlek = 156,
+    [Display(Name = "Kroppsvikt")] Kroppsvikt = 157,
+    [Display(Name = "KullProvtagningsvikt")] KullProvtagningsvikt = 158,
+    [Display(Name = "Kärlsjukdomarprover")] Kärlsjukdomarprover = 159,
+    [Display(Name = "LasertImarkering")] LasertImarkering = 160,
+    [Display(Name = "Livmoderärhopvuxen")] Livmoderärhopvuxen = 161,
+    [Display(Name = "MageInnehåll")] MageInnehåll = 162,
+    [Display(Name = "MaskhalsMått")] MaskhalsMått = 163,
+    [Display(Name = "MätSlaktat")] MätSlaktat = 164,
+    [Display(Name = "MätVärden")] MätVärden = 165,
+    [Display(Name = "Mätbenpreparat")] Mätbenpreparat = 166,
+    [Display(Name = "NackeFin")] NackeFin = 167,
+    [Display(Name = "NationellMiljoovervakning")] NationellMiljoovervakning = 168,
+    [Display(Name = "Nedoddhet")] Nedoddhet = 169,
+    [Display(Name = "Njure")] Njure = 170,
+    [Display(Name = "NormalTyngdTid")] NormalTyngdTid = 171,
+    [Display(Name = "Ovarieblock")] Ovarieblock = 172,
+    [Display(Name = "Ovarier")] Ovarier = 173,
+    [Display(Name = "PaBinga")] PaBinga = 174,
+    [Display(Name = "PannbenMått")] PannbenMått = 175,
+    [Display(Name = "Parasitforekomst")] Parasitforekomst = 176,
+    [Display(Name = "Parningstid")] Parningstid = 177,
+    [Display(Name = "PockemärkenSymptom")] PockemärkenSymptom = 178,
+    [Display(Name = "Populationsstruktur")] Populationsstruktur = 179,
+    [Display(Name = "Position")] Position = 180,
+    [Display(Name = "Provnummer")] Provnummer = 181,
+    [Display(Name = "RobustFardigtTom")] RobustFardigtTom = 182,
+    [Display(Name = "SkadorAvSlagsmål")] SkadorAvSlagsmål = 183,
+    [Display(Name = "Skrovmålstagnad")] Skrovmålstagnad = 184,
+    [Display(Name = "Solnedgång")] Solnedgång = 185,
+    [Display(Name = "SomatiskVikt2")] SomatiskVikt2 = 186,
+    [Display(Name = "SomatiskVikt3")] SomatiskVikt3 = 187,
+    [Display(Name = "SomatiskaVikt")] SomatiskaVikt = 188,
+    [Display(Name = "Staplat")] Staplat = 189,
+    [Display(Name = "StartsPermeabilet")] StartsPermeabilet = 190,
+    [Display(Name = "Svanslängd")] Svanslängd = 191,
+    [Display(Name = "Svanstjocklek")] Svanstjocklek = 192,
+    [Display(Name = "Svullenhet")] Svullenhet = 193,
+    [Display(Name = "TaCsection")] TaCsection = 194,
+    [Display(Name = "Tarsogningar")] Tarsogningar = 195,
+    [Display(Name = "UppenbarTyngdförlust")] UppenbarTyngdförlust = 196,
+    [Display(Name = "UppenbartBenbrott")] UppenbartBenbrott = 197,
+    [Display(Name = "UtanKull")] UtanKull = 198,
+    [Display(Name = "UteN")] UteN = 199,
+    [Display(Name = "ValT1")] ValT1 = 200,
+    [Display(Name = "ValT2")] ValT2 = 201,
+    [Display(Name = "ValT3")] ValT3 = 202,
+    [Display(Name = "ValT4")] ValT4 = 203,
+    [Display(Name = "Vansklingar")] Vansklingar = 204,
+    [Display(Name = "Vikt")] Vikt = 205,
+    [Display(Name = "VikteEfterEvisceration")] VikteEfterEvisceration = 206,
+    [Display(Name = "VikteFörEvisceration")] VikteFörEvisceration = 207,
+    [Display(Name = "VingBak")] VingBak = 208,
+    [Display(Name = "VänsterbaktassMedpapper")] VänsterbaktassMedpapper = 209,
+    [Display(Name = "VänsterbaktassMått")] VänsterbaktassMått = 210,
+    [Display(Name = "VänsterbaktassUtanpapper")] VänsterbaktassUtanpapper = 211,
+    [Display(Name = "YttreöronMått")] YttreöronMått = 212,
+    None = -1,
+    [Display(Name = "Ålder")] Aldersstruktur = Alder,
+    [Display(Name = "Antal individer")] Antalindivider = AntalIndivider,
+    [Display(Name = "Foto sparat")] Foto = FotoSparat,
+    [Display(Name = "Gälräffständer antal")] Galraffstanderantal = GalraffstanderAntal,
+    [Display(Name = "Gonadstatus")] Gonad = Gonadstatus,
+    [Display(Name = "Gonadstatus")] GonadStatus = Gonadstatus,
+    [Display(Name = "Gonadstatus")] Gonader = Gonadstatus,
+    [Display(Name = "Kön")] Kön = Kon,
+    [Display(Name = "Gonadstatus")] Könsmognad = Gonadstatus,
+    [Display(Name = "Totallängd")] Langd = Totallangd,
+    [Display(Name = "Lever sparad")] Lever = LeverSparad,
+    [Display(Name = "Totallängd")] Längd = Totallangd,
+    [Display(Name = "Magsäck sparad")] Magsäck = MagsackSparad,
+    [Display(Name = "Muskel sparad")] Muskel = MuskelSparad,
+    [Display(Name = "Totalvikt")] TotalVikt = Totalvikt,
+    [Display(Name = "Ålder")] Ålder = Alder
 }
 
 /// <summary>
@@ -444,7 +670,11 @@ public enum ColorCoding
     /// </summary>
     [Display(Name = "Standard")] Standard = 0,
 
-    [Display(Name = "Observation")] Observation = 1
+    [Display(Name = "Observation")] Observation = 1,
+    [Display(Name = "Standard")] Default = Standard,
+    [Display(Name = "Ingen")] None = 2,
+    [Display(Name = "Gul")] Yellow = 3,
+    [Display(Name = "Firebrick")] Firebrick = 4
 }
 
 /// <summary>
@@ -457,7 +687,13 @@ public enum ValidationSeverity
     [Display(Name = "Validerings Information")]
     Information = 1,
 
-    [Display(Name = "Validering Ok")] Ok = 2
+    [Display(Name = "Validering Ok")] Ok = 2,
+    [Display(Name = "Validerings Information")] Info = Information,
+    [Display(Name = "Validering Ok")] OK = Ok,
+    [Display(Name = "Validerings varning")] Warning = 3,
+    [Display(Name = "Validering ej Ok")] NotOk = 4,
+    [Display(Name = "Validerings råd")] Advise = 5,
+    None = -1
 }
 
 /// <summary>
@@ -467,7 +703,15 @@ public enum OverlayLastAction
 {
     [Display(Name = "Ok")] Ok = 0,
 
-    [Display(Name = "Abort")] Abort = 1
+    [Display(Name = "Abort")] Abort = 1,
+    [Display(Name = "None")] None = 2,
+    [Display(Name = "Save")] Save = 3,
+    [Display(Name = "Cancel")] Cancel = 4,
+    [Display(Name = "Accept")] Accept = 5,
+    [Display(Name = "Decline")] Decline = 6,
+    [Display(Name = "Done")] Done = 7,
+    [Display(Name = "Exit")] Exit = 8,
+    [Display(Name = "Submit")] Submit = 9
 }
 
 /// <summary>
@@ -479,7 +723,9 @@ public enum MessageSeverity
 
     [Display(Name = "Information")] Information = 1,
 
-    [Display(Name = "Warning")] Warning = 2
+    [Display(Name = "Warning")] Warning = 2,
+    [Display(Name = "Information")] Info = Information,
+    [Display(Name = "Kritiskt fel")] Critical = 3
 }
 
 /// <summary>
@@ -488,7 +734,8 @@ public enum MessageSeverity
 /// </summary>
 public enum TextInputOverlayNames
 {
-    [Display(Name = "Namn")] Namn = 0
+    [Display(Name = "Namn")] Namn = 0,
+    [Display(Name = "Undersökningsnamn")] AdwUndersokningsNamn = 1
 }
 
 /// <summary>
@@ -501,7 +748,9 @@ public enum MessageTitles
 
     [Display(Name = "Varning")] Varning = 1,
 
-    [Display(Name = "Fel")] Fel = 2
+    [Display(Name = "Fel")] Fel = 2,
+    [Display(Name = "Fel")] Error = Fel,
+    [Display(Name = "Observation")] Observation = 3
 }
 
 public enum ExternalDevices
@@ -538,7 +787,15 @@ public enum RecomendedFangsttyp
     [Display(Name = "Bifångst fågel")] BifangstFagel = 9,
 
     [Display(Name = "Hanteringsskadad fångst")]
-    Hanteringsskada = 16
+    Hanteringsskada = 16,
+    [Display(Name = "Otillåtet fiske")] Otill_lattFiske = 1,
+    [Display(Name = "Oslaktat")] Oslaktat = 4,
+    [Display(Name = "Ej angivet")] Ej_angegivet = 5,
+    [Display(Name = "Oskäplig metodik")] Oskaplig_metodik = 6,
+    [Display(Name = "Försök")] Forsok = 11,
+    [Display(Name = "Fritidsfiske")] Fritidsfiske = 12,
+    [Display(Name = "Provfiske")] Provfiske = 13,
+    [Display(Name = "Kommersiell trol.")] Kommersiell_trol = 15
 }
 
 public enum FangsttypTyper
@@ -547,7 +804,15 @@ public enum FangsttypTyper
 
     [Display(Name = "Bifångst")] Bifangst = 2,
 
-    [Display(Name = "Skadad Fångst")] SkadadFangst = 3
+    [Display(Name = "Skadad Fångst")] SkadadFangst = 3,
+    [Display(Name = "Provtagen fångst")] Provfiske = ProvtagenFangst,
+    [Display(Name = "Skadad Fångst")] Skador = SkadadFangst,
+    [Display(Name = "Skadad Fångst")] Skada = SkadadFangst
+}
+
+public enum FangsttypTyp
+{
+    [Display(Name = "Biologiskt")] Biologiskt = 1
 }
 
 public enum LdapErrorCodes

@@ -10,7 +10,7 @@ namespace KREG.Common.Extensions
         /// Depth-first, with a match yielded before its own descendants. The search continues below
         /// a match, so nested matches are returned too. A null parent yields nothing.
         /// </summary>
-        public static IEnumerable<T> FindVisualChildren<T>(DependencyObject parent) where T : DependencyObject
+        public static IEnumerable<T> FindVisualChildren<T>(this DependencyObject parent) where T : DependencyObject
         {
             if (parent != null)
             {
