@@ -17,6 +17,8 @@ namespace KREG.DataLayer.EntityConfigurations
         {
             ToTable("ADW_ARTVIKT", schema);
             HasKey(x => x.ArtviktId);
+            // The importer sets the ids from AquaDW, as for every other ADW table.
+            Property(x => x.ArtviktId).HasDatabaseGeneratedOption(DatabaseGeneratedOption.None);
 
             Property(x => x.ArtId)
                 .HasColumnName(@"Art_ID")

@@ -24,7 +24,7 @@ namespace KREG.DataLayer.EntityConfigurations
             // inserting.
             Property(x => x.FiskeId).HasColumnName(@"FISKE_ID").HasColumnType("int").IsRequired().HasDatabaseGeneratedOption(DatabaseGeneratedOption.None);
             Property(x => x.FiskeNamn).HasColumnName(@"FISKE").HasColumnType("nvarchar").IsOptional().HasMaxLength(40);
-            Property(x => x.FiskeAr).HasColumnName(@"FISKE_AR").HasColumnType("int").IsOptional();
+            Property(x => x.FiskeAr).HasColumnName(@"FISKE_AR").HasColumnType("int").IsRequired();
             // Optional, so an event can be saved with no area.
             Property(x => x.AreaId).HasColumnName(@"FISKE_AREA_ID").HasColumnType("int").IsOptional();
 

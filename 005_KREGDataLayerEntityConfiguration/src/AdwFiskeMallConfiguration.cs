@@ -26,7 +26,7 @@ namespace KREG.DataLayer.EntityConfigurations
             Property(x => x.Namn).HasColumnName("NAMN").HasColumnType("nvarchar").IsRequired().HasMaxLength(500);
             Property(x => x.Mall).HasColumnName("MALL").HasColumnType("nvarchar(max)").IsRequired();
             Property(x => x.PersId).HasColumnName("CREATOR_ID").HasColumnType("int").IsRequired();
-            Property(x => x.AreaId).HasColumnName("AREA_ID").HasColumnType("int").IsOptional();
+            Property(x => x.AreaId).HasColumnName("AREA_ID").HasColumnType("int").IsRequired();
             Property(x => x.Info).HasColumnName("INFO").HasColumnType("nvarchar").IsOptional();
             Property(x => x.MimeType).HasColumnName("MIME_TYPE").HasColumnType("nvarchar").IsRequired().HasMaxLength(50);
             // The SQL Date type stores no time of day, so any time part of UpDateTime is lost on

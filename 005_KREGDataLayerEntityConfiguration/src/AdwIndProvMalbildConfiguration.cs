@@ -24,10 +24,9 @@ namespace KREG.DataLayer.EntityConfigurations
             Property(x => x.AdwIndProvtypId).HasColumnName("INDPROVTYP_ID").HasColumnType("int").IsRequired();
             // decimal(6,2) allows values up to 9999.99. For example, 12.345 is stored rounded to
             // two decimals.
-            Property(x => x.MinLangdklass).HasColumnName("MIN").HasColumnType("decimal").IsOptional().HasPrecision(6, 2);
+            Property(x => x.MinLangdklass).HasColumnName("MIN").HasColumnType("decimal").IsRequired().HasPrecision(6, 2);
             Property(x => x.MaxLangdklass).HasColumnName("MAX").HasColumnType("decimal").IsOptional().HasPrecision(6, 2);
-            // A null count is allowed, so callers cannot assume a number is always present.
-            Property(x => x.AntalIndivider).HasColumnName("ANTALINDIVIDER").HasColumnType("int").IsOptional();
+            Property(x => x.AntalIndivider).HasColumnName("ANTALINDIVIDER").HasColumnType("int").IsRequired();
             Property(x => x.Intervall).HasColumnName("INTERVALL").HasColumnType("nvarchar").IsOptional().HasMaxLength(40);
             Property(x => x.Beroende).HasColumnName("BEROENDE").HasColumnType("nvarchar").IsOptional().HasMaxLength(500);
             Property(x => x.Info).HasColumnName("INFO").HasColumnType("nvarchar").IsOptional().HasMaxLength(500);

@@ -21,7 +21,7 @@ namespace KREG.DataLayer.EntityConfigurations
             // through the survey navigation.
             Property(x => x.SammansattUndersokningKulId).HasColumnName("SammansattUndersokning_KulId").HasColumnType("int").IsRequired();
             Property(x => x.SammansattUndersokningNamn).HasColumnName("SammansattUndersokning_Namn").HasColumnType("nvarchar").IsOptional().HasMaxLength(40);
-            Property(x => x.SammansattUndersokningAr).HasColumnName("SammansattUndersokning_AR").HasColumnType("int").IsOptional();
+            Property(x => x.SammansattUndersokningAr).HasColumnName("SammansattUndersokning_AR").HasColumnType("int").IsRequired();
             // Additiv is a required bit, so every link must set it explicitly; the CLR default
             // false is saved otherwise.
             Property(x => x.Additiv).HasColumnName("Additiv").HasColumnType("bit").IsRequired();

@@ -22,7 +22,7 @@ namespace KREG.DataLayer.EntityConfigurations
             HasKey(x => x.Id);
             Property(x => x.Id).HasColumnName("ID").HasColumnType("int").IsRequired().HasDatabaseGeneratedOption(DatabaseGeneratedOption.Identity); // PK, int, not null
             Property(x => x.IndividprovId).HasColumnName("Individprov_ID").HasColumnType("int").IsRequired();                // Abstract Type: System.Int32 Primitive Type: Int32
-            Property(x => x.BatchId).HasColumnName("Batch_ID").HasColumnType("int").IsOptional();                // Abstract Type: System.Int32 Primitive Type: Int32
+            Property(x => x.BatchId).HasColumnName("Batch_ID").HasColumnType("int").IsRequired();                // Abstract Type: System.Int32 Primitive Type: Int32
             Property(x => x.LopNummer).HasColumnName("Lopnummer").HasColumnType("int").IsOptional();                // Abstract Type: System.Int32 Primitive Type: Int32
             Property(x => x.GonadStatusId).HasColumnName("Gonadstatus_ID").HasColumnType("int").IsOptional();                // Abstract Type: System.Int32 Primitive Type: Int32
             Property(x => x.Additiv).HasColumnName("Additiv").HasColumnType("bit").IsOptional(); // bit
@@ -31,8 +31,6 @@ namespace KREG.DataLayer.EntityConfigurations
             Property(x => x.Guid).HasColumnName("Guid");
             Property(x => x.DefaultAldersstrukturKombinationAccepted).HasColumnName("DefaultAldersstrukturKombinationAccepted").HasColumnType("bit").IsOptional();
 
-            // Declared required while BatchId is mapped optional above; the two settings must
-            // agree with the model's property type for EF to build the relationship.
             HasRequired(a => a.KregBatch).WithMany(b => b.KregIndivider).HasForeignKey(c => c.BatchId).WillCascadeOnDelete(false);
             // The only cascading relationship: deleting an individual sample also deletes all of
             // its individuals. Deleting a batch does not remove them.

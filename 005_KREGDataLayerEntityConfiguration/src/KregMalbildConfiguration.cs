@@ -28,11 +28,10 @@ namespace KREG.DataLayer.EntityConfigurations
                    .HasColumnName("PROVTAGNA")
                    .HasColumnType("int")
                    .IsRequired();
-            // Null means fulfilment has not been decided. It is distinct from false.
             Property(x => x.Uppfylld)
                  .HasColumnName("UPPFYLLD")
                  .HasColumnType("bit")
-                 .IsOptional();
+                 .IsRequired();
             Property(x => x.AdwIndProvMalbildId)
                    .HasColumnName("ADW_INDPROVMALBILD_ID")
                    .HasColumnType("int")

@@ -41,7 +41,7 @@ namespace KREG.DataLayer.EntityConfigurations
             Property(x => x.Antal)
                  .HasColumnName("ANTAL")
                  .HasColumnType("int")
-                 .IsOptional();
+                 .IsRequired();
 
             // Deleting a species is blocked while total targets reference it.
             HasRequired(a => a.AdwArtbestamning)
