@@ -8,6 +8,7 @@ using KREG.Models;
 using KREG.View.Interface;
 using KREG.View.Overlays;
 using KREG.View.UserControls;
+using KREG.ViewModels.AdwParameterButtons;
 using KREG.ViewModels.Common;
 using KREG.ViewModels.Register.Interfaces;
 using KREG.XAML.Enums;
