@@ -48,7 +48,7 @@ namespace KREG
 
         public static MainWindow MainWindow;
         public static IUnitOfWork UnitOfWork;
-        public static IContainer Contanier;
+        public static StructureMap.IContainer Contanier;
         public static IMeasurementBoardsService MeasurementBoardsService;
         public static string AutosaveInterval;
 

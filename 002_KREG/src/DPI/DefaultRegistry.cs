@@ -239,10 +239,11 @@ namespace KREG.DPI
             this.For<DbContext>().Use(context => GetKregDbContext(context));
             // Hardware, settings, session, security, logging and database utility services follow.
             // None is given a lifecycle, so StructureMap's default per-request transient applies,
-            // and each resolve creates a new instance unless a class keeps shared state itself.
+            // and each resolve creates a new instance unless a class keeps shared state itself. The
+            // session is the exception: every resolve gets the program's one App.SessionHandler.
             this.For<IGpsPrivobexService>().Use<GpsPrivobexService>();
             this.For<IKregSettings>().Use<KregSettings>();
-            this.For<ISessionHandler>().Use<SessionHandler>();
+            this.For<ISessionHandler>().Use(context => App.SessionHandler);
             this.For<IEncryptionService>().Use<EncryptionService>();
             this.For<IUserAuthenticatorService>().Use<UserAuthenticatorService>();
             this.For<IKregDbInfoService>().Use<KregDbInfoService>();

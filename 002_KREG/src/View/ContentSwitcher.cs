@@ -89,7 +89,7 @@ namespace KREG.View
         public static void Reset()
         {
             // Replaces the session with a fresh non-debug one.
-            App.CreateSession(debug: false);
+            App.CreateSession(showSplash: false);
         }
     }
 }

@@ -22,6 +22,27 @@ namespace KREG.View.Login
         internal ILoginVm LoginVm;
 
         /// <summary>
+        /// Built with the session, shutdown handler and settings it hands on to the login canvas.
+        /// The login view model comes from the container with the same three, like the view models
+        /// of the other banners.
+        /// </summary>
+        public LoginBanner(ISessionHandler sessionHandler, IHandleApplicationShutdown handleApplicationShutdown, IKregSettings kregSettings)
+        {
+            InitializeComponent();
+            SessionHandler = sessionHandler;
+            HandleApplicationShutdown = handleApplicationShutdown;
+            KregSettings = kregSettings;
+            UserAuthenticatorService = App.Contanier.GetInstance<IUserAuthenticatorService>();
+            EncryptionService = App.Contanier.GetInstance<IEncryptionService>();
+            LoginVm = App.Contanier
+                .With(KregSettings)
+                .With(SessionHandler)
+                .With(HandleApplicationShutdown)
+                .With(UserAuthenticatorService)
+                .GetInstance<LoginVm>();
+        }
+
+        /// <summary>
         /// Builds the login canvas from the banner's stored services and login view model. The
         /// canvas gets this banner as its home.
         /// </summary>

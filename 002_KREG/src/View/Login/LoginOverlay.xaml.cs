@@ -99,7 +99,7 @@ namespace KREG.View.Login
                 var currentClass = System.Reflection.MethodBase.GetCurrentMethod().DeclaringType?.Name;
                 var currentMethod = System.Reflection.MethodBase.GetCurrentMethod().Name;
                 LogError(exception, message, currentClass, currentMethod);
-                new MessageOverlay(message, Common.Enums.MessageSeverity.Error) { ShowInTaskbar = false }.ShowDialog();
+                new MessageOverlay(message, KREG.Common.Enums.MessageSeverity.Error) { ShowInTaskbar = false }.ShowDialog();
             }
             
         }

@@ -42,7 +42,7 @@ namespace KREG.View.Overlays
         /// The title and background come from the severity. Any value other than Error, Information
         /// or Warning throws before the window is shown.
         /// </summary>
-        public MessageOverlay(string message, MessageSeverity messageSeverity)
+        public MessageOverlay(string message, MessageSeverity messageSeverity = MessageSeverity.Error)
         {
             this.Owner = App.MainWindow;
             this.Loaded += new RoutedEventHandler(App.MainWindow.ShadeOn);

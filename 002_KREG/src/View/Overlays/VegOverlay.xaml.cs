@@ -10,8 +10,8 @@ namespace KREG.View.Overlays
     using System.Windows.Input;
     using BusinessRules.Common;
     using BusinessRules.Rules;
-    using Common.Enums;
-    using Common.Extensions;
+    using KREG.Common.Enums;
+    using KREG.Common.Extensions;
     using Models;
     using PropertyChanged;
     using Services.Interfaces;

@@ -2,7 +2,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using KREG.Common.Extensions;
-using KREG.ViewModel;
 using KREG.ViewModels.Common;
 using KREG.XAML.Enums;
 using PropertyChanged;

@@ -2,7 +2,7 @@ namespace KREG.View.Plan
 {
     using System.Windows;
     using System.Windows.Controls;
-    using Common.Enums;
+    using KREG.Common.Enums;
     using Interface;
     using Overlays;
     using ViewModels.Common;

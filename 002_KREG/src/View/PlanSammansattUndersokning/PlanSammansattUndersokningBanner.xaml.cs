@@ -2,8 +2,8 @@ namespace KREG.View.PlanSammansattUndersokning
 {
     using System.Windows;
     using System.Windows.Controls;
-    using Common;
-    using Common.Settings;
+    using KREG.Common;
+    using KREG.Common.Settings;
     using MainMenu;
     using Models;
     using Overlays;

@@ -60,7 +60,7 @@ namespace KREG.View.Register
             SetBtnSkadorStyle();
             SetKommentarStatus();
             SetViktStatus();
-            MalbildOverwiewControl.Visningslage = Common.Enums.MalbildVisningsLage.Individ;
+            MalbildOverwiewControl.Visningslage = KREG.Common.Enums.MalbildVisningsLage.Individ;
             // Hidden rather than Collapsed keeps the button's place in the bottom row.
             BtnMode.Visibility = RegisterBiologiskLängdklasserVm.EnableMalbilder() ? Visibility.Visible : Visibility.Hidden;
             BtnSkada.Visibility = RegisterBiologiskLängdklasserVm.FiskeHasPlannedSkadekontroll() ? Visibility.Visible : Visibility.Hidden;
@@ -116,7 +116,7 @@ namespace KREG.View.Register
                 return;
             }
 
-            var msg = new MessageOverlay(WeightCantBeeZero, Common.Enums.MessageSeverity.Error)
+            var msg = new MessageOverlay(WeightCantBeeZero, KREG.Common.Enums.MessageSeverity.Error)
             {
                 ShowInTaskbar = false
             };

@@ -2,15 +2,11 @@
 
 using System.Windows;
 using System.Windows.Controls;
-using DLayer.DBObjects.Lookup;
-using FENMETIX.Common;
-using FENMETIX.View.Async_calls;
-using FenmetixInfo = FENMETIX.Common.FenmetixInfo;
 
 
 #endregion
 
-namespace FENMETIX.View
+namespace KREG.View
 {
     public partial class SplashScreen : Page
     {
