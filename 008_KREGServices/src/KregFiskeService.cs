@@ -4,7 +4,6 @@ using KREG.DataLayer;
 using KREG.Models;
 using KREG.Repository.Interfaces;
 using KREG.Services.Interfaces;
-using LoggerKreg;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,4 +1,3 @@
-using KREG.Services.Implementation;
 using System;
 
 namespace KREG.Services.Interfaces

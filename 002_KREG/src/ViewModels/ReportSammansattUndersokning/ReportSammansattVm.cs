@@ -10,8 +10,6 @@ using KREG.Common.Enums;
 using KREG.Models;
 using KREG.Repository.Interfaces;
 using KREG.Services;
-using KREG.Services.Constants;
-using KREG.Services.Enums;
 using KREG.Services.ImportExport.Kul.Interfaces;
 using KREG.Services.Interfaces;
 using KREG.View.Overlays;

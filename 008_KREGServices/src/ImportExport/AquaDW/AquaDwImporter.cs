@@ -12,7 +12,6 @@ using KREG.Models;
 using KREG.Repository.Interfaces;
 using KREG.Services.ImportExport.AquaDW.LookupImports;
 using KREG.Services.Interfaces;
-using KREG.Services.MallHantering;
 
 #endregion
 

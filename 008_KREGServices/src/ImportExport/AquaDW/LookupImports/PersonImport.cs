@@ -2,9 +2,7 @@ using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.Linq;
 using System.Reflection;
-using KREG.Services.ImportExport.AquaDW.Common;
 using KREG.Models;
-using KREG.Services.ImportExport.AquaDW.ModelImports;
 
 namespace KREG.Services.ImportExport.AquaDW.LookupImports
 {

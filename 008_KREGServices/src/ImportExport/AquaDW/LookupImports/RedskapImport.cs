@@ -1,5 +1,4 @@
 using KREG.Models;
-using KREG.Services.ImportExport.AquaDW.Common;
 using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.Linq;

@@ -1,32 +1,32 @@
-using FENMETIX.BusinessRules.Rules;
-using FENMETIX.Models;
-using FENMETIX.Repository.Interfaces;
-using FENMETIX.Services.Interfaces;
+using KREG.BusinessRules.Rules;
+using KREG.Models;
+using KREG.Repository.Interfaces;
+using KREG.Services.Interfaces;
 using System.Collections.Generic;
 using System.Linq;
 
-namespace FENMETIX.Services
+namespace KREG.Services
 {
-    public class FenmetixObservationService : IFenmetixObservationService
+    public class KregObservationService : IKregObservationService
     {
-        private readonly IRepository<FenmetixObservation> repo;
-        private readonly IFenmetixFiskeService FenmetixFiskeService;
+        private readonly IRepository<KregObservation> repo;
+        private readonly IKregFiskeService KregFiskeService;
 
-        public FenmetixObservationService(IRepository<FenmetixObservation> fenmetixObservationRepo, IFenmetixFiskeService fenmetixFiskeService)
+        public KregObservationService(IRepository<KregObservation> kregObservationRepo, IKregFiskeService kregFiskeService)
         {
-            repo = fenmetixObservationRepo;
-            FenmetixFiskeService = fenmetixFiskeService;
+            repo = kregObservationRepo;
+            KregFiskeService = kregFiskeService;
         }
-        public FenmetixObservation Get(int id)
+        public KregObservation Get(int id)
         {
             return repo.Get(id);
         }
 
-        public IEnumerable<FenmetixObservation> GetAllFromFangstomrade(int fangstomradeId, int fiskeId)
+        public IEnumerable<KregObservation> GetAllFromFangstomrade(int fangstomradeId, int fiskeId)
         {
             return repo.GetAll().Where(o => o.FangomradeId == fangstomradeId && o.FiskeId == fiskeId);
         }
-        public IEnumerable<FenmetixObservation> GetAllFromFiske(int fiskeId)
+        public IEnumerable<KregObservation> GetAllFromFiske(int fiskeId)
         {
             return repo.GetAll().Where(o => o.FiskeId == fiskeId);
         }
@@ -37,32 +37,32 @@ namespace FENMETIX.Services
             repo.RemoveRange(GetAllFromFiske(fiskeId));
         }
 
-        public void AddObservation(FenmetixObservation observation)
+        public void AddObservation(KregObservation observation)
         {
             repo.Add(observation);
         }
 
-        public IEnumerable<FenmetixObservation> GetAllAssociatedWithResorToSpecificFangstomrade(int fiskeId, int fangstomradeId)
+        public IEnumerable<KregObservation> GetAllAssociatedWithResorToSpecificFangstomrade(int fiskeId, int fangstomradeId)
         {
             // Throws if the survey is not found, since Get's result is dereferenced directly.
-            return FenmetixFiskeService.Get(fiskeId).FenmetixResor.Where(r => r.FangstomradeId == fangstomradeId)
-                .SelectMany(ro => ro.FenmetixReseObservationer.Select(o => o.FenmetixObservation));
+            return KregFiskeService.Get(fiskeId).KregResor.Where(r => r.FangstomradeId == fangstomradeId)
+                .SelectMany(ro => ro.KregReseObservationer.Select(o => o.KregObservation));
         }
 
         /// <summary>
         /// By default representative points are left out, and only observations with ReprPunkt 0
         /// are returned.
         /// </summary>
-        public IEnumerable<FenmetixObservation> GetAllAssociatedWithResaAndFangstomrade(int fiskeId, int resaId, int fangstomradeId, bool includeRepresentativPunkter = false)
+        public IEnumerable<KregObservation> GetAllAssociatedWithResaAndFangstomrade(int fiskeId, int resaId, int fangstomradeId, bool includeRepresentativPunkter = false)
         {
             if (includeRepresentativPunkter)
             {
-                return FenmetixFiskeService.Get(fiskeId).FenmetixResor.Where(r => r.FangstomradeId == fangstomradeId && r.Id == resaId)
-                    .SelectMany(ro => ro.FenmetixReseObservationer.Select(o => o.FenmetixObservation));
+                return KregFiskeService.Get(fiskeId).KregResor.Where(r => r.FangstomradeId == fangstomradeId && r.Id == resaId)
+                    .SelectMany(ro => ro.KregReseObservationer.Select(o => o.KregObservation));
             }
 
-            return FenmetixFiskeService.Get(fiskeId).FenmetixResor.Where(r => r.FangstomradeId == fangstomradeId && r.Id == resaId)
-                    .SelectMany(ro => ro.FenmetixReseObservationer.Select(o => o.FenmetixObservation)).Where(IsObservation());
+            return KregFiskeService.Get(fiskeId).KregResor.Where(r => r.FangstomradeId == fangstomradeId && r.Id == resaId)
+                    .SelectMany(ro => ro.KregReseObservationer.Select(o => o.KregObservation)).Where(IsObservation());
         }
 
         public void Remove(int observationId)
@@ -78,9 +78,9 @@ namespace FENMETIX.Services
         /// ReprPunkt is 1 only when the station has a number and the plan rule accepts it; a
         /// station without a number always gives 0.
         /// </summary>
-        public FenmetixObservation CreateObservationFromStation(AdwStation station, FenmetixFiske fiske)
+        public KregObservation CreateObservationFromStation(AdwStation station, KregFiske fiske)
         {
-            var observation = new FenmetixObservation
+            var observation = new KregObservation
             {
                 AdwStation = station,
                 AdwFangstomrade = station.AdwFangstomrade,
@@ -90,7 +90,7 @@ namespace FENMETIX.Services
                 LongitudDecimalGrader = station.StnLongitudDecimalGrader,
                 Nr = station.StnNr,
                 Namn = station.StnNamn,
-                FenmetixFiske = fiske,
+                KregFiske = fiske,
                 ReprPunkt = station.StnNr != null && BusinessRulesPlanObservation.CheckIfRepresentativePoint(station.StnNr.Value).Succeeded
                 ? 1
                 : 0
@@ -102,7 +102,7 @@ namespace FENMETIX.Services
         /// <summary>
         /// ReprPunkt 0 marks an ordinary observation, as opposed to a representative point.
         /// </summary>
-        private static System.Func<FenmetixObservation, bool> IsObservation()
+        private static System.Func<KregObservation, bool> IsObservation()
         {
             return p => p.ReprPunkt == 0;
         }

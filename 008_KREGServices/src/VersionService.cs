@@ -1,6 +1,6 @@
-using FENMETIX.Services.Interfaces;
+using KREG.Services.Interfaces;
 
-namespace FENMETIX.Services
+namespace KREG.Services
 {
     /// <summary>
     /// Compares app versions.

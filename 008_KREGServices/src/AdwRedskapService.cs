@@ -1,10 +1,10 @@
 using System.Collections.Generic;
 using System.Linq;
-using FENMETIX.Models;
-using FENMETIX.Repository.Interfaces;
-using FENMETIX.Services.Interfaces;
+using KREG.Models;
+using KREG.Repository.Interfaces;
+using KREG.Services.Interfaces;
 
-namespace FENMETIX.Services
+namespace KREG.Services
 {
     /// <summary>
     /// Read access to gear, with a filter on basic gear type.

@@ -1,23 +1,23 @@
-using FENMETIX.Common.Enums;
-using FENMETIX.Models;
-using FENMETIX.Models.DTO;
-using FENMETIX.Repository.Interfaces;
-using FENMETIX.Services.Interfaces;
+using KREG.Common.Enums;
+using KREG.Models;
+using KREG.Models.DTO;
+using KREG.Repository.Interfaces;
+using KREG.Services.Interfaces;
 using System.Collections.Generic;
 using System.Linq;
 
-namespace FENMETIX.Services
+namespace KREG.Services
 {
-    public class FenmetixIndividProvService: IFenmetixIndividProvService
+    public class KregIndividProvService: IKregIndividProvService
     {
-        private readonly IRepository<FenmetixIndividProv> repo;
+        private readonly IRepository<KregIndividProv> repo;
 
-        public FenmetixIndividProvService(IRepository<FenmetixIndividProv> kregindividProvRepo)
+        public KregIndividProvService(IRepository<KregIndividProv> kregindividProvRepo)
         {
             repo = kregindividProvRepo;
         }
 
-        public FenmetixIndividProv Get(int individprovId)
+        public KregIndividProv Get(int individprovId)
         {
             return repo.Get(individprovId);
         }
@@ -31,12 +31,12 @@ namespace FENMETIX.Services
             return repo.GetAll().Where(i => i.FiskeId == fiskeId).Select(a => a.AdwArtbestamning);
         }
 
-        public IEnumerable<FenmetixIndividProv> GetAllPlannedIndividprovForFiske(int fiskeId)
+        public IEnumerable<KregIndividProv> GetAllPlannedIndividprovForFiske(int fiskeId)
         {
             // This query is materialized and its result discarded; the value returned comes only
             // from the second query below.
             repo.GetAll().Where(i => i.FiskeId == fiskeId)
-                .Select(s => s.FenmetixFiske.FenmetixFiskeSamannasattUndersokning)
+                .Select(s => s.KregFiske.KregFiskeSamannasattUndersokning)
                 .ToList();
             var individprover = repo.GetAll().Where(i => i.FiskeId == fiskeId);
             return individprover;
@@ -46,13 +46,13 @@ namespace FENMETIX.Services
         /// Builds the sample in memory only; nothing is added to the repository here, so the caller
         /// must persist it. Collection of individuals always starts switched off.
         /// </summary>
-        public FenmetixIndividProv CreateIndividProv(FenmetixFiske fiske, AdwArtbestamning art,
+        public KregIndividProv CreateIndividProv(KregFiske fiske, AdwArtbestamning art,
             AdwMetodind metodik, AdwAldersstruktur aldersstruktur, AdwGonadstatusTyp gonadstatustyp, AdwFangstyp fangstyp)
         {
-            var individProv = new FenmetixIndividProv
+            var individProv = new KregIndividProv
             {
                 AdwMetodind = metodik,
-                FenmetixFiske = fiske,
+                KregFiske = fiske,
                 AdwArtbestamning = art,
                 AdwAldersstruktur = aldersstruktur,
                 AdwGonadstatusTyp = gonadstatustyp,
@@ -63,7 +63,7 @@ namespace FENMETIX.Services
             return individProv;
         }
 
-        public void DeleteIndividProv(FenmetixIndividProv individProv)
+        public void DeleteIndividProv(KregIndividProv individProv)
         {
             repo.Remove(individProv);
         }
@@ -74,7 +74,7 @@ namespace FENMETIX.Services
             // still comes back as a numeric enum value.
             return repo.GetAll().Where(i => i.ArtId == artId && i.FiskeId == fiskeId).Select(i => (Metodiker)i.MetodikId).ToList();
         }
-        public IEnumerable<FenmetixIndividProv> GetAllIndividProverForFiske(int fiskeId)
+        public IEnumerable<KregIndividProv> GetAllIndividProverForFiske(int fiskeId)
         {
             return repo.GetAll().Where(i => i.FiskeId == fiskeId);
         }
@@ -84,53 +84,53 @@ namespace FENMETIX.Services
             // enumerated while the repository changes.
             repo.RemoveRange(repo.GetAll().Where(i => i.FiskeId == fiskeId).ToList());
         }
-        public IEnumerable<FenmetixIndividProv> GetSammansattaUndersokningarsIndividProvForIndividProv(FenmetixIndividProv fenmetixIndividProv, bool additiva)
+        public IEnumerable<KregIndividProv> GetSammansattaUndersokningarsIndividProvForIndividProv(KregIndividProv kregIndividProv, bool additiva)
         {
-            // Reads through navigation properties, so FenmetixFiske and each linked composite
+            // Reads through navigation properties, so KregFiske and each linked composite
             // survey must be loaded; a null link throws.
-            return fenmetixIndividProv.FenmetixFiske.FenmetixFiskeSamannasattUndersokning
-                .Where(i => i.FiskeId == fenmetixIndividProv.FiskeId && i.Additiv == additiva)
-                .Select(s => s.FenmetixSammansattUndersokning.FenmetixIndividProv).ToList();
+            return kregIndividProv.KregFiske.KregFiskeSamannasattUndersokning
+                .Where(i => i.FiskeId == kregIndividProv.FiskeId && i.Additiv == additiva)
+                .Select(s => s.KregSammansattUndersokning.KregIndividProv).ToList();
         }
-        public IEnumerable<FenmetixIndividProv> GetAllIndividProvForProvtyp(DtoProvtypForIndividProver dtoProvtypForIndividProver)
+        public IEnumerable<KregIndividProv> GetAllIndividProvForProvtyp(DtoProvtypForIndividProver dtoProvtypForIndividProver)
         {
-            var fenmetixIndividprover = new List<FenmetixIndividProv>();
-            fenmetixIndividprover.AddRange(dtoProvtypForIndividProver.IndividproverForProvtyp);
+            var kregIndividprover = new List<KregIndividProv>();
+            kregIndividprover.AddRange(dtoProvtypForIndividProver.IndividproverForProvtyp);
 
-            return fenmetixIndividprover;
+            return kregIndividprover;
         }
 
-        public IEnumerable<FenmetixIndividProv> GetAllIndividProvForUndersokning(DtoIndividProv dtoIndividProv)
+        public IEnumerable<KregIndividProv> GetAllIndividProvForUndersokning(DtoIndividProv dtoIndividProv)
         {
             // The main sample always comes first, even when null; additive samples are appended
             // only when the list is present and non-empty.
-            var individprover = new List<FenmetixIndividProv>() { dtoIndividProv.FenmetixIndividprov };
-            if (dtoIndividProv.FenmetixIndividprovAdditiva != null && dtoIndividProv.FenmetixIndividprovAdditiva.Any())
+            var individprover = new List<KregIndividProv>() { dtoIndividProv.KregIndividprov };
+            if (dtoIndividProv.KregIndividprovAdditiva != null && dtoIndividProv.KregIndividprovAdditiva.Any())
             {
-                individprover.AddRange(dtoIndividProv.FenmetixIndividprovAdditiva);
+                individprover.AddRange(dtoIndividProv.KregIndividprovAdditiva);
             }
 
             return individprover;
         }
-        public int? GetParameterSubTypId(AdwIndProvtyp adwIndProvtyp, FenmetixIndividProv fenmetixIndividProv)
+        public int? GetParameterSubTypId(AdwIndProvtyp adwIndProvtyp, KregIndividProv kregIndividProv)
         {
             // Only age and maturity sample types carry a parameter subtype; every other type
             // yields null.
             switch ((IndividProvTyp)adwIndProvtyp.Id)
             {
                 case IndividProvTyp.Ålder:
-                    return fenmetixIndividProv.AldersstrukturId;
+                    return kregIndividProv.AldersstrukturId;
                 case IndividProvTyp.Könsmognad:
-                    return fenmetixIndividProv.AdwGonadstatusTypId;
+                    return kregIndividProv.AdwGonadstatusTypId;
                 default:
                     return null;
             }
         }
 
 
-        public IEnumerable<FenmetixIndivid> GetAllIndivderForUndersokningAndIndividProv(FenmetixIndividProv fenmetixIndividprov, bool isMetodikKonsfordelad)
+        public IEnumerable<KregIndivid> GetAllIndivderForUndersokningAndIndividProv(KregIndividProv kregIndividprov, bool isMetodikKonsfordelad)
         {
-            var individList = repo.GetAll().Where(r => r.Id == fenmetixIndividprov.Id).SelectMany(s => s.FenmetixIndivider).ToList();
+            var individList = repo.GetAll().Where(r => r.Id == kregIndividprov.Id).SelectMany(s => s.KregIndivider).ToList();
 
             // For sex-distributed methods only males are kept; otherwise every individual of the
             // sample is returned.

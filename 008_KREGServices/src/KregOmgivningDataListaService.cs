@@ -1,29 +1,29 @@
 using System.Collections.Generic;
 using System.Linq;
-using FENMETIX.Common.Enums;
-using FENMETIX.Models;
-using FENMETIX.Repository.Interfaces;
-using FENMETIX.Services.Interfaces;
+using KREG.Common.Enums;
+using KREG.Models;
+using KREG.Repository.Interfaces;
+using KREG.Services.Interfaces;
 
-namespace FENMETIX.Services
+namespace KREG.Services
 {
     /// <summary>
     /// Keeps the rows that tie one fishing event to the environmental parameter types it records,
     /// keyed by fishing id, collection opportunity, observation type and parameter type.
     /// </summary>
-    public class FenmetixOmgivningDataListaService : IFenmetixOmgivningDataListaService
+    public class KregOmgivningDataListaService : IKregOmgivningDataListaService
     {
-        private readonly IRepository<FenmetixOmgivningsLista> repo;
+        private readonly IRepository<KregOmgivningsLista> repo;
 
-        public FenmetixOmgivningDataListaService(IRepository<FenmetixOmgivningsLista> regOmgivningsListaRepo) 
+        public KregOmgivningDataListaService(IRepository<KregOmgivningsLista> regOmgivningsListaRepo) 
             => repo = regOmgivningsListaRepo;
 
         /// <summary>
         /// Builds the row without saving it and leaves FiskeId unset, so the caller must set it and
         /// add the row.
         /// </summary>
-        public FenmetixOmgivningsLista CreateParameter(int parameterReferensId, CollectionOpportunity collectionOpportunity, ObservationType observationType)
-            => new FenmetixOmgivningsLista { CollectionOpportunity = collectionOpportunity, ObservationType = observationType, OmgivningsDataTypId = parameterReferensId };
+        public KregOmgivningsLista CreateParameter(int parameterReferensId, CollectionOpportunity collectionOpportunity, ObservationType observationType)
+            => new KregOmgivningsLista { CollectionOpportunity = collectionOpportunity, ObservationType = observationType, OmgivningsDataTypId = parameterReferensId };
 
         public void DeleteParameter(int fiskeId, int parameterReferensId, CollectionOpportunity collectionOpportunity, ObservationType observationType)
         {
@@ -38,7 +38,7 @@ namespace FENMETIX.Services
         /// <summary>
         /// Ordered by parameter type id so the list comes back in the same order every time.
         /// </summary>
-        public IEnumerable<FenmetixOmgivningsLista> GetParameters(int fiskeId, CollectionOpportunity collectionOpportunity, ObservationType observationType)
+        public IEnumerable<KregOmgivningsLista> GetParameters(int fiskeId, CollectionOpportunity collectionOpportunity, ObservationType observationType)
             => repo.GetAll().Where(p => p.FiskeId == fiskeId && p.CollectionOpportunity == collectionOpportunity
                                                              && p.ObservationType == observationType).OrderBy(o => o.OmgivningsDataTypId);
 

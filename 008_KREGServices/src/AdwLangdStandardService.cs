@@ -1,10 +1,10 @@
-using FENMETIX.Models;
-using FENMETIX.Repository.Interfaces;
-using FENMETIX.Services.Interfaces;
+using KREG.Models;
+using KREG.Repository.Interfaces;
+using KREG.Services.Interfaces;
 using System.Collections.Generic;
 using System.Linq;
 
-namespace FENMETIX.Services
+namespace KREG.Services
 {
     public class AdwLangdStandardService : IAdwLangdStandardService
     {

@@ -1,10 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
-using FENMETIX.Common.Extensions;
-using FENMETIX.Models;
+using KREG.Common.Extensions;
+using KREG.Models;
 
-namespace FENMETIX.Services.ImportExport.Kul
+namespace KREG.Services.ImportExport.Kul
 {
     /// <summary>
     /// Builds pieces of Oracle SQL insert text by appending literals and, by default, a comma after
@@ -172,18 +172,18 @@ namespace FENMETIX.Services.ImportExport.Kul
         /// Writes one complete comment insert, adds it to the list and clears the builder, so sb
         /// must be empty on entry.
         /// </summary>
-        public static void InsertKommentar(ICollection<string> sqlInsertList, StringBuilder sb, FenmetixKommentar fenmetixKommentar)
+        public static void InsertKommentar(ICollection<string> sqlInsertList, StringBuilder sb, KregKommentar kregKommentar)
         {
-            sb.Append("Insert into FENMETIX_KOMMENTAR (KOMM_ID, KUL_ID, PARENT_ID, PARENT_TABLE, PERS_ID, KOMMENTAR, DATUM, SUBTYP) values (");
-            AddIntColumn(fenmetixKommentar.Id, sb);
-            AddIntColumn(fenmetixKommentar.KulId, sb);
-            AddIntColumn(fenmetixKommentar.ParentId, sb);
-            AddStringColumn(fenmetixKommentar.ParentTable, sb);
-            AddIntColumn(fenmetixKommentar.PersId, sb);
-            AddStringColumn(fenmetixKommentar.Kommentar, sb);
-            AddDateColumn(fenmetixKommentar.Datum, sb);
+            sb.Append("Insert into KREG_KOMMENTAR (KOMM_ID, KUL_ID, PARENT_ID, PARENT_TABLE, PERS_ID, KOMMENTAR, DATUM, SUBTYP) values (");
+            AddIntColumn(kregKommentar.Id, sb);
+            AddIntColumn(kregKommentar.KulId, sb);
+            AddIntColumn(kregKommentar.ParentId, sb);
+            AddStringColumn(kregKommentar.ParentTable, sb);
+            AddIntColumn(kregKommentar.PersId, sb);
+            AddStringColumn(kregKommentar.Kommentar, sb);
+            AddDateColumn(kregKommentar.Datum, sb);
             // Last column, so no trailing comma before the closing bracket.
-            AddIntColumn((int?)fenmetixKommentar.KonKommentarSubTyp, sb, false);
+            AddIntColumn((int?)kregKommentar.KonKommentarSubTyp, sb, false);
             sb.Append(")");
             sqlInsertList.Add(sb.ToString());
             sb.Clear();

@@ -1,9 +1,9 @@
 using System.Collections.Generic;
-using FENMETIX.Models;
-using FENMETIX.Repository.Interfaces;
-using FENMETIX.Services.Interfaces;
+using KREG.Models;
+using KREG.Repository.Interfaces;
+using KREG.Services.Interfaces;
 
-namespace FENMETIX.Services
+namespace KREG.Services
 {
     /// <summary>
     /// Read access to survey plans by id or as a full list.

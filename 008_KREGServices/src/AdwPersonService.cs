@@ -1,11 +1,11 @@
 using System.Collections.Generic;
 using System.Linq;
-using FENMETIX.Common.Enums;
-using FENMETIX.Models;
-using FENMETIX.Repository.Interfaces;
-using FENMETIX.Services.Interfaces;
+using KREG.Common.Enums;
+using KREG.Models;
+using KREG.Repository.Interfaces;
+using KREG.Services.Interfaces;
 
-namespace FENMETIX.Services
+namespace KREG.Services
 {
     /// <summary>
     /// Looks up staff by role, availability and activity.

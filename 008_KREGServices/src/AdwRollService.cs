@@ -1,9 +1,9 @@
 using System.Linq;
-using FENMETIX.Models;
-using FENMETIX.Repository.Interfaces;
-using FENMETIX.Services.Interfaces;
+using KREG.Models;
+using KREG.Repository.Interfaces;
+using KREG.Services.Interfaces;
 
-namespace FENMETIX.Services
+namespace KREG.Services
 {
     /// <summary>
     /// Looks up a role by its exact name.
