@@ -1,5 +1,7 @@
+using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Linq.Expressions;
 using System.Windows.Data;
 
 namespace KREG.Common
@@ -34,6 +36,73 @@ namespace KREG.Common
         {
             // No type check is made here, so the caller must ensure the view's items are TSource.
             return new CollectionViewShaper<TSource>(view);
+        }
+    }
+
+    /// <summary>
+    /// Wrapper returned by <see cref="CollectionViewShaper.ShapeView{TSource}"/>. The sort keys are
+    /// collected in call order and reach the view only in <see cref="Apply"/>.
+    /// </summary>
+    /// <typeparam name="TSource">Collection item type</typeparam>
+    public class CollectionViewShaper<TSource>
+    {
+        private readonly ICollectionView View;
+        private readonly List<SortDescription> SortDescriptions = new List<SortDescription>();
+
+        public CollectionViewShaper(ICollectionView view)
+        {
+            View = view;
+        }
+
+        /// <summary>
+        /// Starts the sort over, so it drops any key given before it.
+        /// </summary>
+        public CollectionViewShaper<TSource> OrderBy<TKey>(Expression<Func<TSource, TKey>> keySelector)
+        {
+            SortDescriptions.Clear();
+            return AddSort(keySelector, ListSortDirection.Ascending);
+        }
+
+        public CollectionViewShaper<TSource> OrderByDescending<TKey>(Expression<Func<TSource, TKey>> keySelector)
+        {
+            SortDescriptions.Clear();
+            return AddSort(keySelector, ListSortDirection.Descending);
+        }
+
+        public CollectionViewShaper<TSource> ThenBy<TKey>(Expression<Func<TSource, TKey>> keySelector)
+        {
+            return AddSort(keySelector, ListSortDirection.Ascending);
+        }
+
+        /// <summary>
+        /// Replaces the view's sort descriptions with the collected ones and refreshes it once.
+        /// </summary>
+        public void Apply()
+        {
+            using (View.DeferRefresh())
+            {
+                View.SortDescriptions.Clear();
+                foreach (var sortDescription in SortDescriptions)
+                    View.SortDescriptions.Add(sortDescription);
+            }
+        }
+
+        private CollectionViewShaper<TSource> AddSort<TKey>(Expression<Func<TSource, TKey>> keySelector, ListSortDirection direction)
+        {
+            SortDescriptions.Add(new SortDescription(GetPropertyPath(keySelector.Body), direction));
+            return this;
+        }
+
+        /// <summary>
+        /// The selector must be a chain of properties: l => l.SammansattUndersokning.Prioritet gives
+        /// "SammansattUndersokning.Prioritet".
+        /// </summary>
+        private static string GetPropertyPath(Expression expression)
+        {
+            var member = (MemberExpression)expression;
+            return member.Expression is MemberExpression parent
+                ? GetPropertyPath(parent) + "." + member.Member.Name
+                : member.Member.Name;
         }
     }
 }

@@ -129,5 +129,17 @@ namespace KREG.View.Overlays
         {
             BgWorkerLogUpdater.CancelAsync();
         }
+
+        /// <summary>
+        /// Keeps the log scrolled to its end while new lines arrive. Scrolling up by hand stops
+        /// that; scrolling back to the end starts it again.
+        /// </summary>
+        private void ScrollViewerLog_OnScrollChanged(object sender, ScrollChangedEventArgs e)
+        {
+            if (e.ExtentHeightChange == 0)
+                AutoScroll = ScrollViewerLog.VerticalOffset == ScrollViewerLog.ScrollableHeight;
+            else if (AutoScroll)
+                ScrollViewerLog.ScrollToEnd();
+        }
     }
 }

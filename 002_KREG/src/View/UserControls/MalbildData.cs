@@ -1,5 +1,4 @@
 using KREG.Common.Extensions;
-using KREG.DataLayer.Repository;
 using KREG.Models;
 using PropertyChanged;
 

@@ -8,7 +8,6 @@ namespace KREG.View.UserControls
   using System.Windows.Input;
 
   using KREG.Common.Enums;
-  using KREG.Models.Sample;
 
   /// <summary>
   /// Class for controlling the <see cref="MalbildOverviewControl"/> usercontrol.

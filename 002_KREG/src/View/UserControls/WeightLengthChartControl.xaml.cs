@@ -6,8 +6,11 @@ namespace KREG.View.UserControls
   using System.Linq;
   using System.Runtime.CompilerServices;
   using System.Windows;
+  using System.Windows.Controls;
+  using System.Windows.Media;
+  using System.Windows.Shapes;
+  using System.Windows.Threading;
   using KREG.BusinessRules.Rules;
-  using KREG.Models.Sample;
   using LiveCharts;
   using LiveCharts.Configurations;
   using LiveCharts.Defaults;
@@ -39,6 +42,10 @@ namespace KREG.View.UserControls
     private double orgXMin;
     private double orgYMax;
     private double orgYMin;
+    /// <summary>
+    /// Set while a redraw is queued, so a burst of changes draws the chart once.
+    /// </summary>
+    private bool drawQueued;
 
     /// <summary>
     /// Occurs when a property value changes.
@@ -314,6 +321,15 @@ namespace KREG.View.UserControls
       this.InitializeComponent();
 
       this.DataContext = this;
+
+      // The series and axes are drawn on ChartCanvas, again after any of them changes.
+      this.PropertyChanged += (sender, e) => this.QueueDraw();
+      foreach (var series in new[] { this.UpperLimit, this.Average, this.LowerLimit, this.ValidSamples, this.Outliers })
+      {
+        series.CollectionChanged += (sender, e) => this.QueueDraw();
+      }
+
+      this.ChartCanvas.SizeChanged += (sender, e) => this.QueueDraw();
     }
 
     /// <summary>
@@ -553,6 +569,53 @@ namespace KREG.View.UserControls
       this.XMin = lengths.Last() < this.orgXMin ? lengths.Last() : this.orgXMin;
       this.YMax = weights.First() > this.orgYMax ? weights.First() : this.orgYMax;
       this.YMin = weights.Last() < this.orgYMin ? weights.Last() : this.orgYMin;
+    }
+
+    private void QueueDraw()
+    {
+      if (this.drawQueued)
+      {
+        return;
+      }
+
+      this.drawQueued = true;
+      this.Dispatcher.BeginInvoke(new Action(this.DrawChart), DispatcherPriority.Render);
+    }
+
+    /// <summary>
+    /// Draws the band as lines (limits grey, average black) and the samples as dots (valid blue,
+    /// outliers red), scaled to the current axes.
+    /// </summary>
+    private void DrawChart()
+    {
+      this.drawQueued = false;
+      this.ChartCanvas.Children.Clear();
+      if (this.XMax <= this.XMin || this.YMax <= this.YMin)
+      {
+        return;
+      }
+
+      var width = this.ChartCanvas.ActualWidth;
+      var height = this.ChartCanvas.ActualHeight;
+      Point ToCanvas(ObservablePoint p) => new Point(
+        (p.X - this.XMin) / (this.XMax - this.XMin) * width,
+        height - ((p.Y - this.YMin) / (this.YMax - this.YMin) * height));
+
+      foreach (var line in new[] { Tuple.Create(this.UpperLimit, Brushes.Gray), Tuple.Create(this.Average, Brushes.Black), Tuple.Create(this.LowerLimit, Brushes.Gray) })
+      {
+        this.ChartCanvas.Children.Add(new Polyline { Points = new PointCollection(line.Item1.Select(ToCanvas)), Stroke = line.Item2, StrokeThickness = 2 });
+      }
+
+      foreach (var samples in new[] { Tuple.Create(this.ValidSamples, Brushes.SteelBlue), Tuple.Create(this.Outliers, Brushes.Red) })
+      {
+        foreach (var point in samples.Item1.Select(ToCanvas))
+        {
+          var dot = new Ellipse { Width = 8, Height = 8, Fill = samples.Item2 };
+          Canvas.SetLeft(dot, point.X - 4);
+          Canvas.SetTop(dot, point.Y - 4);
+          this.ChartCanvas.Children.Add(dot);
+        }
+      }
     }
   }
 }
