@@ -37,12 +37,14 @@ namespace KREG.View.Overlays
             if (data.ObjectIsLongText)
                 ScrollViewer.SetHorizontalScrollBarVisibility(ChoiceListView, ScrollBarVisibility.Disabled);
 
+            ChoiceListView.ItemsSource = data.Choices;
             // Callers build a new tuple for the current choice, so it is matched by its object.
             ChoiceListView.SelectedItem = data.CurrentChoice == null
                 ? null
                 : data.Choices.FirstOrDefault(c => Equals(c.Item3, data.CurrentChoice.Item3));
+            // The list can only scroll once it is laid out.
             if (ChoiceListView.SelectedItem != null)
-                ChoiceListView.ScrollIntoView(ChoiceListView.SelectedItem);
+                Loaded += (sender, e) => ChoiceListView.ScrollIntoView(ChoiceListView.SelectedItem);
         }
 
         /// <summary>
