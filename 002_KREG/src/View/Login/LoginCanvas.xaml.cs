@@ -38,7 +38,7 @@ namespace KREG.View.Login
             MainGrid.DataContext = loginVm;
             // The label is chosen once here from the session mode, so it doesn't change until the
             // page is built again after a mode switch.
-            this.BtnCloneTxt.Text = this.Sessionhandler.Mode == (SessionMode.Standard).GetDisplayName() ? KlonLage : AvslutaKlonlage;
+            this.BtnCloneTxt.Text = this.Sessionhandler.Mode != SessionMode.Nermiljo.GetDisplayName() ? KlonLage : AvslutaKlonlage;
             SetButtonVisibility();
         }
 
@@ -88,14 +88,13 @@ namespace KREG.View.Login
         }
 
         /// <summary>
-        /// Standard mode opens the clone dialog as a modal; any other mode leaves clone mode by
+        /// Outside clone mode (Nermiljo, set when connected to another unit) this opens the clone
+        /// dialog as a modal, also without a local database; in clone mode it leaves it by
         /// resetting the content switcher.
         /// </summary>
         private void Btn_CloneUnit(object sender, RoutedEventArgs e)
         {
-            // This compares against ToString(), while the constructor compares against
-            // GetDisplayName(), so the two checks agree only when both give the same text.
-            if (Sessionhandler.Mode == SessionMode.Standard.ToString())
+            if (Sessionhandler.Mode != SessionMode.Nermiljo.GetDisplayName())
             {
                new CloneOverlay(Sessionhandler, KregSettings, EncryptionService, HandleApplicationShutdown) {ShowInTaskbar = false}.ShowDialog();
             }

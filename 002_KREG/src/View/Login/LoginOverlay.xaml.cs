@@ -5,6 +5,7 @@ using System.Windows.Input;
 using System.Windows.Media;
 using KREG.Common.Settings;
 using KREG.Models;
+using KREG.Services;
 using KREG.Services.Interfaces;
 using KREG.View.Overlays;
 using KREG.ViewModels.Common;

@@ -1,5 +1,6 @@
-// Stand-in that keeps MainMenuCanvas compiling while issue 16 (admin, backup, about, test) is left out of KREG.csproj.
-// That issue deletes this file when it brings View/Admin and View/Test into the build.
+// Stand-in that keeps MainMenuCanvas compiling while issue 16 (admin, backup, about, test) is left
+// out of KREG.csproj. That issue deletes this file when it brings View/Admin and View/Test into
+// the build.
 using System;
 using KREG.Common;
 using KREG.Common.Settings;

@@ -1,5 +1,6 @@
-// Stand-in that keeps MainMenuCanvas compiling while issue 12 (planning) is left out of KREG.csproj.
-// That issue deletes this file when it brings View/Plan, View/PlanSammansattUndersokning and View/OversiktSammansattUndersokning into the build.
+// Stand-in that keeps MainMenuCanvas compiling while issue 12 (planning) is left out of
+// KREG.csproj. That issue deletes this file when it brings View/Plan,
+// View/PlanSammansattUndersokning and View/OversiktSammansattUndersokning into the build.
 using System;
 using KREG.Common;
 using KREG.Common.Settings;

@@ -1,5 +1,6 @@
-// Stand-in that keeps MainMenuCanvas compiling while issue 13 (register) is left out of KREG.csproj.
-// That issue deletes this file when it brings View/Register and its RegisterBanner into the build.
+// Stand-in that keeps MainMenuCanvas compiling while issue 13 (register) is left out of
+// KREG.csproj. That issue deletes this file when it brings View/Register and its RegisterBanner
+// into the build.
 using System;
 using KREG.Common;
 using KREG.Common.Settings;

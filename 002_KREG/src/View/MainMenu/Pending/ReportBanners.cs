@@ -1,5 +1,6 @@
 // Stand-in that keeps MainMenuCanvas compiling while issue 15 (report) is left out of KREG.csproj.
-// That issue deletes this file when it brings View/Report (with its ReportBanner) and View/ReportSammansattUndersokning into the build.
+// That issue deletes this file when it brings View/Report (with its ReportBanner) and
+// View/ReportSammansattUndersokning into the build.
 using System;
 using KREG.Common;
 using KREG.Common.Settings;
