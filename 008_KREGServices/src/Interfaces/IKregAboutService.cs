@@ -8,5 +8,6 @@ namespace KREG.Services.Interfaces
     public interface IKregAboutService
     {
         KregAbout GetAbout();
+        void Add(KregAbout kregAbout);
     }
 }

@@ -30,17 +30,16 @@ namespace KREG.Services.ImportExport.AquaDW.LookupImports
             string newAboutText = KulService.GetAboutText();
 
             KregAbout existingAbout = KregAboutService.GetAbout();
-            // When there is no stored about record, a new object is built and filled in, but this
-            // method neither saves it nor returns it.
+            // When there is no stored about record, a new one is added; the caller commits it.
             if (existingAbout == null)
             {
-                var newAbout = new KregAbout();     //Only create the object, no need to save it.
+                var newAbout = new KregAbout();
                 newAbout.AboutText = newAboutText;
+                KregAboutService.Add(newAbout);
             }
             if (existingAbout != null)
 			{ 
-                // Only the object returned by GetAbout is changed; nothing in this method saves
-                // it.
+                // Only the object returned by GetAbout is changed; the caller's commit saves it.
                 existingAbout.AboutText = newAboutText;
             }
         }
