@@ -699,29 +699,20 @@ namespace KREG.Services.ImportExport.AquaDW
             var backupFilename = Path.Combine(backupPath, KregBackupDatabaseService.CreateDefaultFilename());
 
             loadStack.Push("Säkerhetskopierar den existerande databasen till " + NewLine + backupFilename + "...");
-            try
+            // Creates the backup folder on first use so that the backup call has a place to
+            // write to.
+            if (!Directory.Exists(backupPath))
             {
-                // Creates the backup folder on first use so that the backup call has a place to
-                // write to.
-                if (!Directory.Exists(backupPath))
-                {
-                    Directory.CreateDirectory(backupPath);
-                }
-                KregBackupDatabaseService.Backup(backupFilename, KregCurrentConnectionString);
+                Directory.CreateDirectory(backupPath);
             }
-            catch (Exception ex)
+            // The backup service returns the error text, or "" on success. A failed backup stops
+            // the update here, before the local tables are emptied.
+            var backupMessage = KregBackupDatabaseService.Backup(backupFilename, KregCurrentConnectionString);
+            if (backupMessage != string.Empty)
             {
-                // Only the inner exception message is reported. The update then continues whatever
-                // the backup outcome was.
-                if (ex.InnerException != null)
-                {
-                    loadStack.Push("Något gick fel vid Säkerhetskopieringen klar! " + ex.InnerException.Message);
-                }
+                throw new Exception("Något gick fel vid Säkerhetskopieringen! " + backupMessage);
             }
-            finally
-            {
-                loadStack.Push("Säkerhetskopiering klar!");
-            }
+            loadStack.Push("Säkerhetskopiering klar!");
         }
 
     }

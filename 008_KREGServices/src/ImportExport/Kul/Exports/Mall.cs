@@ -40,8 +40,8 @@ public static class Mall
 
         var sb = new StringBuilder();
 
-        sb.Append("Insert into kreg_fiskemall (KREG_FISKEMALL_ID, KREG_FISKEMALL_NAMN,  KREG_FISKEMALL_DATA, KREG_FISKEMALL_MIME_TYPE, KREG_FISKEMALL_UPDATETIME, KREG_FISKEMALL_UPUSER_ID, KREG_FISKEMALL_INFO, FISKEMALL_MALLTYP, FISKEMALL_MALLTYPNR) values (");
-        KulExporterCommon.AddIntColumn(kregSammansattUndersokning.AdwFiskeMallId ?? default, sb, true, false);
+        sb.Append("Insert into kreg_fiskemall (KREG_FISKEMALL_ID, KREG_FISKEMALL_NAMN,  KREG_FISKEMALL_DATA, KREG_FISKEMALL_MIME_TYPE, KREG_FISKEMALL_UPDATETIME, KREG_FISKEMALL_UPUSER_ID, KREG_FISKEMALL_INFO, KREG_FISKEMALL_MALLTYP, KREG_FISKEMALL_MALLTYPNR) values (");
+        KulExporterCommon.AddNextValFromSequence(KregFiskemallSequence, sb, true);
         KulExporterCommon.AddStringColumn(mallname, sb, true);
         KulExporterCommon.AddBlobColumn(sammansattundersokningInJsonFormat, sb, true);
         KulExporterCommon.AddStringColumn("text/plain", sb, true);
