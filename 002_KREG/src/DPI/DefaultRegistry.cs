@@ -238,15 +238,15 @@ namespace KREG.DPI
             // App.UnitOfWork.Context holds at that moment, not a container-owned instance.
             this.For<DbContext>().Use(context => GetKregDbContext(context));
             // Hardware, settings, session, security, logging and database utility services follow.
-            // None is given a lifecycle, so StructureMap's default per-request transient applies,
-            // and each resolve creates a new instance unless a class keeps shared state itself.
-            this.For<IGpsPrivobexService>().Use<GpsPrivobexService>();
+            // Only the three device services are singletons, since their managers open serial ports
+            // when built; the rest get StructureMap's default per-request transient lifecycle.
+            this.For<IGpsPrivobexService>().Use<GpsPrivobexService>().Singleton();
             this.For<IKregSettings>().Use<KregSettings>();
             this.For<ISessionHandler>().Use<SessionHandler>();
             this.For<IEncryptionService>().Use<EncryptionService>();
             this.For<IUserAuthenticatorService>().Use<UserAuthenticatorService>();
             this.For<IKregDbInfoService>().Use<KregDbInfoService>();
-            this.For<IMeasurementBoardsService>().Use<MeasurementBoardsService>();
+            this.For<IMeasurementBoardsService>().Use<MeasurementBoardsService>().Singleton();
             // IDeviceManager and IScaleDeviceManager are separate interfaces with separate
             // implementations. Code that needs scale access must ask for the scale one.
             this.For<IDeviceManager>().Use<DeviceManager>();
@@ -259,7 +259,7 @@ namespace KREG.DPI
             // SqlHandler is registered alongside the DbContext factory. Whether it shares that
             // context depends on its own constructor.
             this.For<ISqlHandler>().Use<SqlHandler>();
-            this.For<IScaleService>().Use<ScaleService>();
+            this.For<IScaleService>().Use<ScaleService>().Singleton();
             this.For<IVersionService>().Use<VersionService>();
         }
 

@@ -5,7 +5,6 @@ using System.Windows.Navigation;
 using KREG.Common.Subjects;
 using Scales.Dto;
 using KREG.Services.Interfaces;
-using Scales.ServiceControllers;
 using System;
 
 namespace KREG.View
