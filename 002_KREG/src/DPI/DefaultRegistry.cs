@@ -238,16 +238,16 @@ namespace KREG.DPI
             // App.UnitOfWork.Context holds at that moment, not a container-owned instance.
             this.For<DbContext>().Use(context => GetKregDbContext(context));
             // Hardware, settings, session, security, logging and database utility services follow.
-            // None is given a lifecycle, so StructureMap's default per-request transient applies,
-            // and each resolve creates a new instance unless a class keeps shared state itself. The
+            // Only the three device services are singletons, since their managers open serial ports
+            // when built; the rest get StructureMap's default per-request transient lifecycle. The
             // session is the exception: every resolve gets the program's one App.SessionHandler.
-            this.For<IGpsPrivobexService>().Use<GpsPrivobexService>();
+            this.For<IGpsPrivobexService>().Use<GpsPrivobexService>().Singleton();
             this.For<IKregSettings>().Use<KregSettings>();
             this.For<ISessionHandler>().Use(context => App.SessionHandler);
             this.For<IEncryptionService>().Use<EncryptionService>();
             this.For<IUserAuthenticatorService>().Use<UserAuthenticatorService>();
             this.For<IKregDbInfoService>().Use<KregDbInfoService>();
-            this.For<IMeasurementBoardsService>().Use<MeasurementBoardsService>();
+            this.For<IMeasurementBoardsService>().Use<MeasurementBoardsService>().Singleton();
             // IDeviceManager and IScaleDeviceManager are separate interfaces with separate
             // implementations. Code that needs scale access must ask for the scale one.
             this.For<IDeviceManager>().Use<DeviceManager>();
@@ -260,7 +260,7 @@ namespace KREG.DPI
             // SqlHandler is registered alongside the DbContext factory. Whether it shares that
             // context depends on its own constructor.
             this.For<ISqlHandler>().Use<SqlHandler>();
-            this.For<IScaleService>().Use<ScaleService>();
+            this.For<IScaleService>().Use<ScaleService>().Singleton();
             this.For<IVersionService>().Use<VersionService>();
         }
 
