@@ -13,7 +13,7 @@ namespace KREG.View.Register
     {
         public LkKeyboardControl LkKeyboardControl;
 
-        public ExtendedKeyboardOverlay(AdwLangdstandard lgstrd, Action<int, int> lkSelectFunc, Action closeFunc, int minLength)
+        public ExtendedKeyboardOverlay(AdwLangdstandard lgstrd, Action<int, int> lkSelectFunc, Action closeFunc, int minLength = 1)
         {
             // Owner must be set first, because the sizing below reads its state and geometry.
             Owner = App.MainWindow;

@@ -4,6 +4,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using GPSPrivobex.Extensions;
+using KREG.Common.Enums;
 using KREG.Models;
 using KREG.View.Interface;
 using KREG.View.Overlays;

@@ -10,7 +10,6 @@ using KREG.Models.DTO;
 using KREG.View.Interface;
 using KREG.View.Overlays;
 using KREG.ViewModels.Common;
-using KREG.ViewModels.MVVM;
 using KREG.ViewModels.Register.Interfaces;
 
 namespace KREG.View.Register

@@ -26,8 +26,6 @@ namespace KREG.ViewModels.Register
     [AddINotifyPropertyChangedInterface]
     public class RegisterFiskeVm : IRegisterFiskeVm
     {
-        private const string FisketFinnsRedan = "Fisket är redan importerat.";
-
         private readonly IKregFiskeService KregFiskeService;
         private readonly IKregResaService KregResaService;
         private readonly IKregBatchService KregBatchService;
@@ -84,8 +82,7 @@ namespace KREG.ViewModels.Register
         }
 
         /// <summary>
-        /// A cancelled file choice counts as success, so the canvas shows nothing. A survey whose
-        /// KUL id is already in the database is not imported again.
+        /// A cancelled file choice counts as success, so the canvas shows nothing.
         /// </summary>
         public DtoImportResult ImportAndSaveFiskeToDb()
         {
@@ -99,11 +96,12 @@ namespace KREG.ViewModels.Register
 
             try
             {
-                var fiske = ImportExportFiskePlaneringService
-                    .ImportFiskeplanering(dialog.FileName, UnitOfWork, SessionHandler.KregVersion).Fiske;
-                if (KregFiskeService.CheckIfKulIdForFiskeAlreadyExists(fiske))
-                    return new DtoImportResult { Succeeded = false, Ex = new Exception(FisketFinnsRedan) };
+                // The import refuses a plan of an incompatible version or whose KUL id is already
+                // in the database.
+                var import = ImportExportFiskePlaneringService.ImportFiskeplanering(dialog.FileName, UnitOfWork, SessionHandler.KregVersion);
+                if (!import.Succeeded) return new DtoImportResult { Succeeded = false, Ex = import.Ex };
 
+                var fiske = import.KregFiske;
                 // Only saved or imported surveys are listed, and unsaved ones are removed.
                 fiske.Status = PlannedUndersokningStatus.Imported;
                 KregFiskeService.Add(fiske);
