@@ -85,7 +85,7 @@ namespace KREG.ViewModels.Register
         /// </summary>
         public List<AdwSymptomsjukdom> SelectedSjukdomar { get; set; }
 
-        public ObservableCollection<MalbildData> Malbilder { get; set; }
+        public ObservableCollection<MalbildData> MalbildsLista { get; set; }
 
         public AdwLangdstandard Langdstandard { get; }
 
@@ -128,7 +128,7 @@ namespace KREG.ViewModels.Register
 
             Langdstandard = KregFiskeService.GetLangdstandard(fiske.Id);
             SelectedSjukdomar = new List<AdwSymptomsjukdom>();
-            Malbilder = new ObservableCollection<MalbildData>();
+            MalbildsLista = new ObservableCollection<MalbildData>();
             RefreshInfoData(kregBiologisktProv);
             InitMalbildsLista();
         }
@@ -154,7 +154,7 @@ namespace KREG.ViewModels.Register
 
         public bool FiskeHasPlannedSkadekontroll() => AdwFangstypService.GetPlaneradeSkadetyper(Fiske).Any();
 
-        public bool EnableMalbilder() => Malbilder.Any();
+        public bool EnableMalbilder() => MalbildsLista.Any();
 
         /// <summary>
         /// A survey registered without weight hides the weight controls.
@@ -202,7 +202,7 @@ namespace KREG.ViewModels.Register
         {
             var hasSjukdom = SelectedSjukdomar.Any();
             var langdklassCm = MmStandard ? langdklass / 10 : langdklass;
-            StoreFish = Malbilder.Any(m => m.LangdklassMin <= langdklassCm && (m.LangdklassMax ?? m.LangdklassMin) >= langdklassCm && !m.EnoughForTotal);
+            StoreFish = MalbildsLista.Any(m => m.LangdklassMin <= langdklassCm && (m.LangdklassMax ?? m.LangdklassMin) >= langdklassCm && !m.EnoughForTotal);
 
             KregBiologisktLangdklassService.IncrementLangdklass(SelectedBiologisktProv.Id, langdklass, hasSjukdom, StoreFish);
             foreach (var sjukdom in SelectedSjukdomar)
@@ -220,7 +220,7 @@ namespace KREG.ViewModels.Register
 
             if (StoreFish) InitMalbildsLista();
             if (lkKeyboardControl != null && EnableMalbilder())
-                RegisterBioLkKeyboardHandler.UpdateSingleAndInterval(lkKeyboardControl, MmStandard, Malbilder.ToList(), langdklassCm);
+                RegisterBioLkKeyboardHandler.UpdateSingleAndInterval(lkKeyboardControl, MmStandard, MalbildsLista.ToList(), langdklassCm);
             return hasSjukdom;
         }
 
@@ -481,9 +481,9 @@ namespace KREG.ViewModels.Register
             var data = KregMalbildService.AddUndanlagdaToMalbilder(malbilder, Fiske.Id, (LangdstandardUnit)Langdstandard.LgrstdId, Resa.Id).ToList();
             var totaler = KregTotalmalbildService.GetTotalmalbildDataForArtAndResa(Fiske, Art, Resa.Id, MmStandard);
 
-            Malbilder.Clear();
-            foreach (var malbild in data) Malbilder.Add(ToMalbildData(malbild, false));
-            foreach (var total in totaler) Malbilder.Add(ToMalbildData(total, true));
+            MalbildsLista.Clear();
+            foreach (var malbild in data) MalbildsLista.Add(ToMalbildData(malbild, false));
+            foreach (var total in totaler) MalbildsLista.Add(ToMalbildData(total, true));
         }
 
         public void RefreshMalbilderLocal()
@@ -505,7 +505,7 @@ namespace KREG.ViewModels.Register
             if (lkKeyboardControl == null) return;
             lkKeyboardControl.ResetAllButtonStyle();
             if (EnableMalbilder())
-                RegisterBioLkKeyboardHandler.UpdateAllButtonColors(lkKeyboardControl, Malbilder.ToList(), MmStandard);
+                RegisterBioLkKeyboardHandler.UpdateAllButtonColors(lkKeyboardControl, MalbildsLista.ToList(), MmStandard);
         }
 
         private static MalbildData ToMalbildData(DtoMalbildsData malbild, bool totalmalbild)

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using KREG.BusinessRules.Common;
-using KREG.Common;
 using KREG.Common.Enums;
 using KREG.Common.Extensions;
 using KREG.Models;
@@ -35,7 +34,6 @@ namespace KREG.ViewModels.Register
         private readonly IKregReseObservationService KregReseObservationService;
         private readonly IAdwArtService AdwArtService;
         private readonly IAdwRedskapDetaljService AdwRedskapDetaljService;
-        private readonly ISessionHandler SessionHandler;
         private readonly IUnitOfWork UnitOfWork;
         private readonly Func<int> UnitOfWorkComplete;
 
@@ -67,7 +65,7 @@ namespace KREG.ViewModels.Register
             set => AddBifangstArt(value);
         }
 
-        public RegisterBiologiskVm(KregFiske fiske, KregResa resa, IUnitOfWork unitOfWork, ISessionHandler sessionHandler,
+        public RegisterBiologiskVm(KregFiske fiske, KregResa resa, IUnitOfWork unitOfWork,
             IKregBiologisktProvService kregBiologisktProvService, IKregBifangstService kregBifangstService,
             IKregMostFrequentArtsService kregMostFrequentArtsService, IKregReseObservationService kregReseObservationService,
             IAdwArtService adwArtService, IAdwRedskapDetaljService adwRedskapDetaljService)
@@ -76,7 +74,6 @@ namespace KREG.ViewModels.Register
             Resa = resa;
             UnitOfWork = unitOfWork;
             UnitOfWorkComplete = unitOfWork.Complete;
-            SessionHandler = sessionHandler;
             KregBiologisktProvService = kregBiologisktProvService;
             KregBifangstService = kregBifangstService;
             KregMostFrequentArtsService = kregMostFrequentArtsService;
@@ -194,7 +191,6 @@ namespace KREG.ViewModels.Register
                 .With(kregBiologisktProv)
                 .With(this)
                 .With(UnitOfWork)
-                .With(SessionHandler)
                 .GetInstance<RegisterBiologiskLängdklasserVm>();
             ContentSwitcher.CanvasTransition(new RegisterBiologisktLängdklasserCanvas(viewModel, App.MeasurementBoardsService));
         }
