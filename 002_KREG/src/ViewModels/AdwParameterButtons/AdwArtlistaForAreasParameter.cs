@@ -23,7 +23,7 @@ namespace KREG.ViewModels.AdwParameterButtons
                 ColorCoding.None) { ShowInTaskbar = false };
 
             overlay.ShowDialog();
-            return overlay.GetResult().Item3 as AdwArtlistaOmrade;
+            return overlay.GetResult()?.Item3 as AdwArtlistaOmrade;
         }
     }
 }
