@@ -25,13 +25,12 @@ namespace KREG.ViewModels.AdwParameterButtons
 				header: ChoiceOverlayNames.AdwKon.GetDisplayName(),
 				choices: choices,
 				currentChoice: currentChoice,
-				objectIsLongText: false), Common.Enums.ColorCoding.Yellow)
+				objectIsLongText: false), ColorCoding.Yellow)
 			{
 				ShowInTaskbar = false
 			};
 			chooseOverlay.ShowDialog();
-			var (_, _, item3) = chooseOverlay.GetResult();
-			return item3 as AdwKon;
+			return chooseOverlay.GetResult()?.Item3 as AdwKon;
 		}
 
 

@@ -21,16 +21,15 @@ namespace KREG.ViewModels.AdwParameterButtons
 			var choices = new List<Tuple<String, String, Object>>(konserveringsmetoder.Select(t => new Tuple<string, string, object>(t.KonsmetNamn, null, t)));
 			var currentChoice = new Tuple<String, String, Object>(currentAdwKonserveringsmetod?.KonsmetNamn, null, currentAdwKonserveringsmetod);
 			var chooseOverlay = new ChoiceOverlay(new ChoiceOverlayData(
-				header: ChoiceOverlayNames.AdwTidsTyp.GetDisplayName(),
+				header: ChoiceOverlayNames.Konserveringsmetod.GetDisplayName(),
 				choices: choices,
 				currentChoice: currentChoice,
-				objectIsLongText: false), Common.Enums.ColorCoding.Yellow)
+				objectIsLongText: false), ColorCoding.Yellow)
 			{
 				ShowInTaskbar = false
 			};
 			chooseOverlay.ShowDialog();
-			var (_, _, item3) = chooseOverlay.GetResult();
-			return item3 as AdwKonserveringsmetod;
+			return chooseOverlay.GetResult()?.Item3 as AdwKonserveringsmetod;
 		}
 	}
 }
