@@ -45,6 +45,7 @@ namespace KREG.ViewModels.Register
         private const string YrkesfiskadTotalvikt = "Yrkesfiskad totalvikt";
         private const string YrkesfiskadStickprovsvikt = "Yrkesfiskad stickprovsvikt";
         private const string SparningMisslyckades = "Det gick inte att spara.";
+        private const string SomatiskViktText = "Somatisk vikt";
 
         private readonly IKregIndividService KregIndividService;
         private readonly IKregIndividParameterService KregIndividParameterService;
@@ -958,7 +959,7 @@ namespace KREG.ViewModels.Register
             var malbild = KregMalbildService.GetSomatiskViktTotalAntal(SelectedIndividProv.Id, IndividProvTyp.SomatiskaVikt);
             SomatiskVikt = malbild == null
                 ? string.Empty
-                : $"{IndividProvTyp.SomatiskaVikt.GetDisplayName()}: {KregMalbildService.GetSomatiskViktUppfyllnad(SelectedIndividProv.Id, IndividProvTyp.SomatiskaVikt)} / {malbild.AdwIndProvMalbild.AntalIndivider}";
+                : $"{SomatiskViktText}: {KregMalbildService.GetSomatiskViktUppfyllnad(SelectedIndividProv.Id, IndividProvTyp.SomatiskaVikt)} / {malbild.AdwIndProvMalbild.AntalIndivider}";
         }
 
         private static MalbildData ToMalbildData(DtoMalbildsData malbild, bool totalmalbild)
