@@ -1,5 +1,4 @@
 using KREG.BusinessRules.Common;
-using KREG.Models;
 using System.Collections.Generic;
 
 namespace KREG.BusinessRules.Rules

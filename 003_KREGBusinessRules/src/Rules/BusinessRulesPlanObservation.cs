@@ -1,6 +1,5 @@
 using KREG.BusinessRules.Common;
 using KREG.Common.Enums;
-using KREG.Common.Extensions;
 using KREG.Models;
 using System.Collections.Generic;
 using System.Linq;

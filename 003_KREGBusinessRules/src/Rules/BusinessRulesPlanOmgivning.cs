@@ -1,6 +1,5 @@
 using KREG.BusinessRules.Common;
 using KREG.Common.Enums;
-using KREG.Common.Extensions;
 using KREG.Models;
 using System.Collections.Generic;
 using System.Linq;
@@ -129,6 +128,19 @@ namespace KREG.BusinessRules.Rules
                     Rule = rule
                 });
             }
+
+            vegetationValidationResultList.AddRange(CheckForDuplicateArtAndTyp(kregOmgivningsVegetation, kregOmgivningsVegetationList, rule));
+
+            return vegetationValidationResultList;
+        }
+
+        /// <summary>
+        /// The duplicate branch of B036, on its own for BussinesRulesRegisterOmgivning, which
+        /// checks a new vegetation entry when it is added at registration.
+        /// </summary>
+        internal static IEnumerable<ValidationResult> CheckForDuplicateArtAndTyp(KregOmgivningsVegetation kregOmgivningsVegetation, ICollection<KregOmgivningsVegetation> kregOmgivningsVegetationList, string rule)
+        {
+            var vegetationValidationResultList = new List<ValidationResult>();
 
             // A duplicate is the same species with the same coverage type. The null check guards
             // the Namn lookup in the message, while AdwVegetationTackningTyp is dereferenced there

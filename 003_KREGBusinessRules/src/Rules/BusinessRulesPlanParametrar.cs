@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using KREG.BusinessRules.Common;
-using KREG.BusinessRules;
 using KREG.Common.Enums;
 using KREG.Models;
 using KREG.Common.Extensions;

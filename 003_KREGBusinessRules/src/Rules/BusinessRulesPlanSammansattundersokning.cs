@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using KREG.BusinessRules.Common;
-using KREG.BusinessRules.Rules;
 using KREG.Models;
 
 namespace KREG.BusinessRules.Rules
