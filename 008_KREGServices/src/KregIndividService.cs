@@ -8,7 +8,6 @@ using KREG.Models.DTO;
 using KREG.Repository.Interfaces;
 using KREG.Services.Interfaces;
 using KREG.BusinessRules.Rules;
-using KREG.Models.Messages;
 
 namespace KREG.Services
 {

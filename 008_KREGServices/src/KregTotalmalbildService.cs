@@ -1,6 +1,5 @@
 using KREG.BusinessRules.Rules;
 using KREG.BusinessRules.Rules.Adw;
-using KREG.Common.Exceptions;
 using KREG.Models;
 using KREG.Models.DTO;
 using KREG.Repository.Interfaces;

@@ -2,7 +2,6 @@ using KREG.Common.Enums;
 using KREG.DataLayer;
 using KREG.Models;
 using KREG.Repository;
-using KREG.Repository.Extensions;
 using System;
 using System.Collections.Generic;
 
