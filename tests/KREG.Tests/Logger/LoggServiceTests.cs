@@ -9,6 +9,7 @@ using Xunit;
 
 namespace KREG.Tests.Logger;
 
+[Collection("NLog")]
 public class LoggServiceTests
 {
     [Fact]
