@@ -1,6 +1,6 @@
 using System;
-using GPSPrivobex;
 using GPSPrivobex.Enums;
+using KREG.Services;
 using KREG.Tests.Stubs;
 using Xunit;
 
@@ -13,7 +13,7 @@ public class GpsPrivobexServiceTests
     {
         using (new GpsStandIn(57.66872m, 11.97427m, new TimeSpan(12, 35, 19), 2))
         {
-            var response = new GpsConnection().GetCurrentPosition();
+            var response = new GpsPrivobexService().GetCurrentPosition();
 
             Assert.Equal("OK", response.ResponseStatus);
             Assert.Equal("57 40.123", response.Latitude);
@@ -26,6 +26,6 @@ public class GpsPrivobexServiceTests
     [Fact]
     public void GetCurrentPosition_WithNoGps_ReturnsNoGpsFound()
     {
-        Assert.Equal("No GPS found on device", new GpsConnection().GetCurrentPosition().ResponseStatus);
+        Assert.Equal("No GPS found on device", new GpsPrivobexService().GetCurrentPosition().ResponseStatus);
     }
 }
