@@ -1,4 +1,5 @@
 using KREG.Models;
+using KREG.Models.DTO;
 using KREG.Repository.Interfaces;
 
 namespace KREG.Services.Interfaces

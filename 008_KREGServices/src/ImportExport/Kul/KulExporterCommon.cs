@@ -57,7 +57,7 @@ namespace KREG.Services.ImportExport.Kul
             }
         }
 
-        public static void AddIntColumn(int? intValue, StringBuilder sb, bool addCommaAfterColumn = true, bool keepIdValue = false)
+        public static void AddIntColumn(int? intValue, StringBuilder sb, bool addColon = true, bool keepIdValue = false)
         {
             // With keepIdValue, -1 is written as a number; otherwise -1 is taken as no value and
             // written as NULL.
@@ -70,7 +70,7 @@ namespace KREG.Services.ImportExport.Kul
                 sb.Append(intValue == null || intValue == -1 ? "NULL" : intValue.ToString());
             }
 
-            if (addCommaAfterColumn)
+            if (addColon)
             {
                 AddComma(sb);
             }

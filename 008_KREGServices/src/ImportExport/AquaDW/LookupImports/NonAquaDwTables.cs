@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using KREG.Common.Tools;
 using KREG.Models;
 
 namespace KREG.Services.ImportExport.AquaDW.LookupImports
