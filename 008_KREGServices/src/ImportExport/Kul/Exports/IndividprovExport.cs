@@ -87,7 +87,7 @@ namespace KREG.Services.ImportExport.Kul.Exports
                     KulExporterCommon.AddIntColumn(individ.Id, sb, true);
                     KulExporterCommon.AddIntColumn(item.ParameterTypId, sb, true);
                     KulExporterCommon.AddNumberColumn(item.ParameterTypVarde, sb, true);
-                    KulExporterCommon.AddIntColumn(kulId, sb);
+                    KulExporterCommon.AddIntColumn(kulId, sb, false);
 
                     sb.Append(")");
                     sqlInsertList.Add(sb.ToString());
@@ -129,7 +129,7 @@ namespace KREG.Services.ImportExport.Kul.Exports
                 // point at that same KUL_ID to match them.
                 KulExporterCommon.AddIntColumn(isSammansattUndersokningEjAdditiv ? kulId : batchKulId, sb, true);
                 KulExporterCommon.AddStringColumn(individ.Guid.ToString(), sb, true);
-                KulExporterCommon.AddIntColumn(kulId, sb);
+                KulExporterCommon.AddIntColumn(kulId, sb, false);
 
                 sb.Append(")");
                 sqlInsertList.Add(sb.ToString());
@@ -160,7 +160,7 @@ namespace KREG.Services.ImportExport.Kul.Exports
                 sb.Append(@"Insert into KREG_INDIVIDKOMMENTAR (KOMM_ID, KUL_ID, IND_ID) values (");
                 KulExporterCommon.AddIntColumn(kom.Id, sb, true);
                 KulExporterCommon.AddIntColumn(kom.KulId, sb, true);
-                KulExporterCommon.AddIntColumn(kom.ParentId, sb);
+                KulExporterCommon.AddIntColumn(kom.ParentId, sb, false);
                 sb.Append(")");
                 sqlInsertList.Add(sb.ToString());
                 sb.Clear();
@@ -188,7 +188,7 @@ namespace KREG.Services.ImportExport.Kul.Exports
                 sb.Append(@"Insert into KREG_INDIVIDPROVKOMMENTAR (KOMM_ID, KUL_ID, ind_prov_id) values (");
                 KulExporterCommon.AddIntColumn(kom.Id, sb, true);
                 KulExporterCommon.AddIntColumn(kom.KulId, sb, true);
-                KulExporterCommon.AddIntColumn(kom.ParentId, sb);
+                KulExporterCommon.AddIntColumn(kom.ParentId, sb, false);
                 sb.Append(")");
                 sqlInsertList.Add(sb.ToString());
                 sb.Clear();
@@ -205,7 +205,7 @@ namespace KREG.Services.ImportExport.Kul.Exports
                 KulExporterCommon.AddIntColumn(sjukIndivid.Id, sb, true);
                 KulExporterCommon.AddIntColumn(sjukIndivid.IndividId, sb, true);
                 KulExporterCommon.AddIntColumn(sjukIndivid.SjukId, sb, true);
-                KulExporterCommon.AddIntColumn(kulId, sb);
+                KulExporterCommon.AddIntColumn(kulId, sb, false);
 
                 sb.Append(")");
                 sqlInsertList.Add(sb.ToString());
@@ -239,7 +239,7 @@ namespace KREG.Services.ImportExport.Kul.Exports
                 KulExporterCommon.AddNumberColumn(b.YrkesfiskadStickprovsvikt, sb, true);
                 // KUL_ID here is the owning fishery's KulId rather than the kulId argument, so
                 // batches from other databases keep their origin.
-                KulExporterCommon.AddIntColumn(rO.KregResa.KregFiske.KulId, sb);
+                KulExporterCommon.AddIntColumn(rO.KregResa.KregFiske.KulId, sb, false);
 
                 sb.Append(")");
                 sqlInsertList.Add(sb.ToString());
@@ -266,7 +266,7 @@ namespace KREG.Services.ImportExport.Kul.Exports
                 KulExporterCommon.AddIntColumn(rO.ObservationId, sb, true);
                 KulExporterCommon.AddIntColumn(b.KonserveringsmetodId, sb, true);
                 KulExporterCommon.AddIntColumn(b.PersId, sb, true);
-                KulExporterCommon.AddIntColumn(kulId, sb);
+                KulExporterCommon.AddIntColumn(kulId, sb, false);
 
                 sb.Append(")");
                 sqlInsertList.Add(sb.ToString());
@@ -291,7 +291,7 @@ namespace KREG.Services.ImportExport.Kul.Exports
             KulExporterCommon.AddIntColumn(individProv.IndividInsamling == true ? (int?)1 : (int?)0, sb, true);
             KulExporterCommon.AddNumberColumn(individProv.AdwGonadstatusTypId, sb, true);
             KulExporterCommon.AddNumberColumn(individProv.FangsttypId, sb, true);
-            KulExporterCommon.AddIntColumn(kulId, sb);
+            KulExporterCommon.AddIntColumn(kulId, sb, false);
             sb.Append(")");
 
             sqlInsertList.Add(sb.ToString());

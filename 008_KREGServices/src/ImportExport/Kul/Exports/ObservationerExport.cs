@@ -33,7 +33,7 @@ namespace KREG.Services.ImportExport.Kul.Exports
                     // OBS_RESA_ID takes the trip being looped over, tying each observation row to
                     // the trip it was listed under.
                     KulExporterCommon.AddIntColumn(resa.Id, sb, true);
-                    KulExporterCommon.AddIntColumn(kulId, sb);
+                    KulExporterCommon.AddIntColumn(kulId, sb, false);
 
                     sb.Append(")");
                     sqlInsertList.Add(sb.ToString());
