@@ -13,6 +13,7 @@ using KREG.ViewModels.Common;
 using PropertyChanged;
 using Scales.Dto;
 using System.Text.RegularExpressions;
+using ValidationResult = KREG.BusinessRules.Common.ValidationResult;
 
 namespace KREG.View.Overlays
 {

@@ -1,5 +1,4 @@
 using KREG.BusinessRules.Common;
-using KREG.BusinessRules.Rules.PreWeighValidations;
 using KREG.Common.Enums;
 using KREG.Models;
 using KREG.Services.Interfaces;

@@ -21,6 +21,7 @@ namespace KREG.View.Overlays
     using MouseWheelEventArgs = System.Windows.Input.MouseWheelEventArgs;
     using MouseWheelEventHandler = System.Windows.Input.MouseWheelEventHandler;
     using UserControl = System.Windows.Controls.UserControl;
+    using ValidationResult = KREG.BusinessRules.Common.ValidationResult;
 
     [SuppressMessage("ReSharper", "SuspiciousTypeConversion.Global")]
     [SuppressMessage("ReSharper", "ExceptionNotDocumented")]
@@ -347,7 +348,7 @@ namespace KREG.View.Overlays
             // AdwVegetationArt set. Both callers pass one.
             var tackningsGradText = $"{adwVeg.Namn}, {ChoiceOverlayNames.Tackningsgrad.GetDisplayName()}";
             var tackningsGradValueList = CreateTackningsGradValueList();
-            var inputOverlay = new NumericInputWithPreDefOverlay(currTackningsGrad, tackningsGradText, "%", 0, 10, ValidateTackningsGradInput, false, externalDevice: ExternalDevices.None, predefValues: tackningsGradValueList) { ShowInTaskbar = false };
+            var inputOverlay = new NumericInputWithPreDefOverlay(currTackningsGrad, tackningsGradText, "%", 0, 10, ValidateTackningsGradInput, false, externalDevices: ExternalDevices.None, preDefValues: tackningsGradValueList) { ShowInTaskbar = false };
             inputOverlay.ShowDialog();
             return inputOverlay.GetResult();
         }

@@ -12,7 +12,6 @@ namespace KREG.View.UserControls
   using System.Windows.Threading;
   using KREG.BusinessRules.Rules;
   using LiveCharts;
-  using LiveCharts.Configurations;
   using LiveCharts.Defaults;
 
   /// <summary>
