@@ -24,7 +24,7 @@ namespace KREG.ViewModels.AdwParameterButtons
 				header: ChoiceOverlayNames.Konserveringsmetod.GetDisplayName(),
 				choices: choices,
 				currentChoice: currentChoice,
-				objectIsLongText: false), ColorCoding.Yellow)
+				objectIsLongText: false), KREG.Common.Enums.ColorCoding.Yellow)
 			{
 				ShowInTaskbar = false
 			};
