@@ -5,6 +5,7 @@ using System.Windows.Input;
 using System.Windows.Media;
 using KREG.Common.Settings;
 using KREG.Models;
+using KREG.Services;
 using KREG.Services.Interfaces;
 using KREG.View.Overlays;
 using KREG.ViewModels.Common;
@@ -99,7 +100,7 @@ namespace KREG.View.Login
                 var currentClass = System.Reflection.MethodBase.GetCurrentMethod().DeclaringType?.Name;
                 var currentMethod = System.Reflection.MethodBase.GetCurrentMethod().Name;
                 LogError(exception, message, currentClass, currentMethod);
-                new MessageOverlay(message, Common.Enums.MessageSeverity.Error) { ShowInTaskbar = false }.ShowDialog();
+                new MessageOverlay(message, KREG.Common.Enums.MessageSeverity.Error) { ShowInTaskbar = false }.ShowDialog();
             }
             
         }
