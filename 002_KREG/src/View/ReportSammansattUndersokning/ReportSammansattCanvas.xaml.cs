@@ -4,8 +4,6 @@ using System.Windows.Input;
 using KREG.Common;
 using KREG.Common.Enums;
 using KREG.Common.Extensions;
-using KREG.Common.KeyboardHandler;
-using KREG.Common.ToastMessage;
 using KREG.Models;
 using KREG.View.Interface;
 using KREG.View.UserControls;
@@ -185,6 +183,7 @@ namespace KREG.View.ReportSammansattUndersokning
 
         private void BtnRadera_OnClick(object sender, RoutedEventArgs e)
         {
+            if (!ReportSammansattVm.CheckIfSammansattUndersokningIsSelected()) return;
             HandleCursor.SetBusyState();
             // The form is cleared only when the view model reports a deletion. A declined or
             // failed delete keeps it.

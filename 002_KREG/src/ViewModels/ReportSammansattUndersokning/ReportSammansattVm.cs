@@ -5,13 +5,13 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using KREG.BusinessRules.Common;
 using KREG.BusinessRules.Rules;
-using KREG.Common.Constants;
 using KREG.Common.Enums;
 using KREG.Models;
 using KREG.Repository.Interfaces;
 using KREG.Services;
 using KREG.Services.ImportExport.Kul.Interfaces;
 using KREG.Services.Interfaces;
+using KREG.View.Interface;
 using KREG.View.Overlays;
 using KREG.View.ReportSammansattUndersokning;
 using KREG.View.UserControls;
@@ -56,6 +56,44 @@ namespace KREG.ViewModels.ReportSammansattUndersokning
         private readonly IKregFiskeService KregFiskeService;
         private readonly IHandleSammansattUndersokning HandleSammansattUndersokning;
         private readonly IKregKommentarService KregKommentarService;
+
+        public ReportSammansattVm(
+            IUnitOfWork unitOfWork,
+            IBanner banner,
+            IKregSammansattUndersokningService kregSammansattUndersokningService,
+            IAdwPersonService adwPersonService,
+            IAdwKvalitetService adwKvalitetService,
+            IKregKvalitetItemService kregKvalitetItemService,
+            IKregKvalitetBlankettSammansattUndersokningService kregKvalitetBlankettSammansattUndersokningService,
+            IHandleKommentarer handleKommentarer,
+            IHandleKul handleKul,
+            IKulExporter kulExporter,
+            IKregFiskeService kregFiskeService,
+            IHandleSammansattUndersokning handleSammansattUndersokning,
+            IKregKommentarService kregKommentarService)
+        {
+            // The banner passes itself as IBanner; the view model needs it to show the selection.
+            HomeBanner = (ReportSammansattBanner)banner;
+            UnitOfWork = unitOfWork;
+            KregSammansattUndersokningService = kregSammansattUndersokningService;
+            AdwPersonService = adwPersonService;
+            AdwKvalitetService = adwKvalitetService;
+            KregKvalitetItemService = kregKvalitetItemService;
+            KregKvalitetBlankettSammansattUndersokningService = kregKvalitetBlankettSammansattUndersokningService;
+            HandleKommentarer = handleKommentarer;
+            HandleKul = handleKul;
+            KulExporter = kulExporter;
+            KregFiskeService = kregFiskeService;
+            HandleSammansattUndersokning = handleSammansattUndersokning;
+            KregKommentarService = kregKommentarService;
+            UnitOfWorkComplete = unitOfWork.Complete;
+
+            KvalitetItems = new List<Tuple<AdwKvalitetsFragor, bool>>();
+            LankadeFiskenList = new ObservableCollection<KregFiske>();
+            KregKommentarer = new ObservableCollection<KregKommentar>();
+            SammansattList = new ObservableCollection<KregSammansattUndersokning>();
+            LoadAllSammansatt();
+        }
 
         public ObservableCollection<KregFiske> LankadeFiskenList { get; set; }
 
