@@ -26,7 +26,7 @@ namespace KREG.ViewModels.AdwParameterButtons
 				header: ChoiceOverlayNames.AdwGonadstatusTyp.GetDisplayName(),
 				choices: choices,
 				currentChoice: currentChoice,
-				objectIsLongText: false), Common.Enums.ColorCoding.Yellow)
+				objectIsLongText: false), KREG.Common.Enums.ColorCoding.Yellow)
 			{
 				ShowInTaskbar = false
 			};

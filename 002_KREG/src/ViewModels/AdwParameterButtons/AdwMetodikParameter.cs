@@ -24,10 +24,10 @@ namespace KREG.ViewModels.AdwParameterButtons
 			var currentChoice = new Tuple<String, String, Object>(currentMetodik.MetodNamn, currentMetodik.MetodInfo, currentMetodik);
 			var chooseOverlay = new ChoiceOverlay(
 				new ChoiceOverlayData(
-					header: Common.Enums.ChoiceOverlayNames.AdwMetodik.GetDisplayName(),
+					header: KREG.Common.Enums.ChoiceOverlayNames.AdwMetodik.GetDisplayName(),
 					choices: choices,
 					currentChoice: currentChoice,
-					objectIsLongText: false), Common.Enums.ColorCoding.Yellow)
+					objectIsLongText: false), KREG.Common.Enums.ColorCoding.Yellow)
 			{
 				ShowInTaskbar = false
 			};

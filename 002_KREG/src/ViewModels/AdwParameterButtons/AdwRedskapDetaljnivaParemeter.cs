@@ -23,10 +23,10 @@ namespace KREG.ViewModels.AdwParameterButtons
 			var currentChoice = new Tuple<String, String, Object>(currentRedskapDetaljNiva.ReddetnivaNamn, String.Empty, currentRedskapDetaljNiva);
 
 			var chooseOverlay = new ChoiceOverlay(new ChoiceOverlayData(
-				header: Common.Enums.ChoiceOverlayNames.AdwForemal.GetDisplayName(),
+				header: KREG.Common.Enums.ChoiceOverlayNames.AdwForemal.GetDisplayName(),
 				choices: choices,
 				currentChoice: currentChoice,
-				objectIsLongText: false), Common.Enums.ColorCoding.Yellow)
+				objectIsLongText: false), KREG.Common.Enums.ColorCoding.Yellow)
 			{
 				ShowInTaskbar = false
 			};

@@ -21,10 +21,10 @@ namespace KREG.ViewModels.AdwParameterButtons
 			var choices = new List<Tuple<String, String, Object>>(allaTidtyper.Select(t => new Tuple<string, string, object>(t.TidtypNamn, t.TidtypInfo, t)));
 			var currentChoice = new Tuple<String, String, Object>(currentTidTyp.TidtypNamn, currentTidTyp.TidtypInfo, currentTidTyp);
 			var chooseOverlay = new ChoiceOverlay(new ChoiceOverlayData(
-				header: Common.Enums.ChoiceOverlayNames.AdwTidsTyp.GetDisplayName(),
+				header: KREG.Common.Enums.ChoiceOverlayNames.AdwTidsTyp.GetDisplayName(),
 				choices: choices,
 				currentChoice: currentChoice,
-				objectIsLongText: false), Common.Enums.ColorCoding.Yellow)
+				objectIsLongText: false), KREG.Common.Enums.ColorCoding.Yellow)
 			{
 				ShowInTaskbar = false
 			};

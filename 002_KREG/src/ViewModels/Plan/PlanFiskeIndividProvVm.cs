@@ -11,7 +11,6 @@ using System.ComponentModel;
 using System.Linq;
 using KREG.Common.Extensions;
 using KREG.ViewModels.AdwParameterButtons;
-using KREG.ViewModels.Interfaces;
 
 
 #pragma warning disable CS0067
@@ -81,8 +80,8 @@ namespace KREG.ViewModels.Plan
             }, receivedChoice =>
             {
                 return (receivedChoice as Tuple<string, string, object>)?.Item2;
-            }, validateChoice: null,
-            chooseOverlayActionOnClosing:
+            }, validationFunc: null,
+            postSelectFunc:
                 parameters =>
                 {
                     if (parameters == null)
@@ -118,8 +117,8 @@ namespace KREG.ViewModels.Plan
             }, receivedChoice =>
             {
                 return (receivedChoice as Tuple<string, string, object>)?.Item2;
-            }, validateChoice: null,
-            chooseOverlayActionOnClosing: null);
+            }, validationFunc: null,
+            postSelectFunc: null);
 
             #endregion
 
@@ -138,8 +137,8 @@ namespace KREG.ViewModels.Plan
             }, receivedChoice =>
             {
                 return (receivedChoice as Tuple<string, string, object>)?.Item2;
-            }, validateChoice: null,
-            chooseOverlayActionOnClosing: null);
+            }, validationFunc: null,
+            postSelectFunc: null);
 
             #endregion
 
@@ -158,8 +157,8 @@ namespace KREG.ViewModels.Plan
             }, receivedChoice =>
             {
                 return (receivedChoice as Tuple<string, string, object>)?.Item1;
-            }, validateChoice: null,
-            chooseOverlayActionOnClosing: null);
+            }, validationFunc: null,
+            postSelectFunc: null);
 
             #endregion
 
