@@ -2,12 +2,13 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
+using PropertyChanged;
 
 namespace KREG.PropertyChangedExt
 {
     /// <summary>
     /// Marks a user control whose change notification (PropertyChanged, Set, RaisePropertyChanged)
-    /// is written by hand in its partial part below, not woven in.
+    /// is written by hand in its partial part below; that part keeps PropertyChanged.Fody out.
     /// </summary>
     [AttributeUsage(AttributeTargets.Class)]
     public sealed class WeaverImplementationDoNotEditAttribute : Attribute
@@ -17,6 +18,7 @@ namespace KREG.PropertyChangedExt
 
 namespace KREG.View.UserControls
 {
+    [DoNotNotify]
     public partial class IndividTabellControl : INotifyPropertyChanged
     {
         public event PropertyChangedEventHandler PropertyChanged;
@@ -38,6 +40,7 @@ namespace KREG.View.UserControls
         }
     }
 
+    [DoNotNotify]
     public partial class MultiSelectionControl : INotifyPropertyChanged
     {
         public event PropertyChangedEventHandler PropertyChanged;

@@ -68,7 +68,7 @@ namespace KREG.View.Overlays
         }
 
         /// <summary>
-        /// None and Default leave the header uncoloured.
+        /// None leaves the header uncoloured (Default is Standard).
         /// </summary>
         private static string GetHeaderBrushKey(ColorCoding colorCoding)
         {
