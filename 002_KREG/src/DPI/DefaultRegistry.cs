@@ -239,10 +239,11 @@ namespace KREG.DPI
             this.For<DbContext>().Use(context => GetKregDbContext(context));
             // Hardware, settings, session, security, logging and database utility services follow.
             // Only the three device services are singletons, since their managers open serial ports
-            // when built; the rest get StructureMap's default per-request transient lifecycle.
+            // when built; the rest get StructureMap's default per-request transient lifecycle. The
+            // session is the exception: every resolve gets the program's one App.SessionHandler.
             this.For<IGpsPrivobexService>().Use<GpsPrivobexService>().Singleton();
             this.For<IKregSettings>().Use<KregSettings>();
-            this.For<ISessionHandler>().Use<SessionHandler>();
+            this.For<ISessionHandler>().Use(context => App.SessionHandler);
             this.For<IEncryptionService>().Use<EncryptionService>();
             this.For<IUserAuthenticatorService>().Use<UserAuthenticatorService>();
             this.For<IKregDbInfoService>().Use<KregDbInfoService>();
