@@ -3,9 +3,7 @@ using System.Windows.Controls;
 using KREG.Common;
 using KREG.Common.Enums;
 using KREG.Common.Extensions;
-using KREG.Common.KeyboardHandler;
 using KREG.Common.Settings;
-using KREG.Common.ToastMessage;
 using KREG.Models;
 using KREG.Repository.Interfaces;
 using KREG.View.Interface;
@@ -125,15 +123,16 @@ namespace KREG.View.ReportSammansattUndersokning
 
         private void BtnIndivid_OnClick(object sender, RoutedEventArgs e)
         {
-            if (State == BannerState.Individ)
+            // The disabled style does not disable the button, so no survey selected means no
+            // individual sample to show.
+            if (State == BannerState.Individ || SelectedSammansatt == null)
             {
                 return;
             }
             HandleCursor.SetBusyState();
             State = BannerState.Individ;
 
-            // Expects a survey set through SelectSammansatt, since its individual sample seeds the
-            // view model.
+            // The selected survey's individual sample seeds the view model.
             var individProv = SelectedSammansatt.KregIndividProv;
             var reportSammansattIndividVm = App.Contanier
                 .With(individProv).GetInstance<ReportSammansattIndividVm>();
