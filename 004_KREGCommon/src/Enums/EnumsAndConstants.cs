@@ -599,7 +599,7 @@ public enum IndividProvTyp
     [Display(Name = "ValT3")] ValT3 = 202,
     [Display(Name = "ValT4")] ValT4 = 203,
     [Display(Name = "Vansklingar")] Vansklingar = 204,
-    [Display(Name = "Vikt")] Vikt = 205,
+    [Display(Name = "Totalvikt")] Vikt = Totalvikt,
     [Display(Name = "VikteEfterEvisceration")] VikteEfterEvisceration = 206,
     [Display(Name = "VikteFörEvisceration")] VikteFörEvisceration = 207,
     [Display(Name = "VingBak")] VingBak = 208,
