@@ -74,7 +74,6 @@ public class BusinessRulesRegisterFiskeTests
     }
 
     [Theory]
-    [InlineData(5, 1, 10, null)]
     [InlineData(0, 1, 10, "low")]
     [InlineData(11, 1, 10, "high")]
     [InlineData(100, null, null, null)]

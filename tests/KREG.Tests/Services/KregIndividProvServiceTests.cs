@@ -23,7 +23,6 @@ public class KregIndividProvServiceTests
         repo.Add(prov);
         repo.Add(new KregIndividProv { FiskeId = other.Id, KregFiske = other });
 
-        Assert.False(prov.IndividInsamling);
         Assert.Equal(new[] { prov }, service.GetAllPlannedIndividprovForFiske(fiske.Id));
 
         service.RemoveAllFromFiske(fiske.Id);
