@@ -1,5 +1,6 @@
 using KREG.Common.Extensions;
 using KREG.Models;
+using KREG.Models.DTO;
 using PropertyChanged;
 
 namespace KREG.View.UserControls
@@ -34,6 +35,26 @@ namespace KREG.View.UserControls
         public bool Totalmalbild { get; set; }
         public bool Konsfordelning { get; set; }
         public string Metodik { get; set; }
+
+        /// <summary>
+        /// A target from the target services, as the register screens show it.
+        /// </summary>
+        public static MalbildData FromDto(DtoMalbildsData malbild, bool totalmalbild)
+        {
+            return new MalbildData
+            {
+                LangdklassMin = malbild.LangdklassMin,
+                LangdklassMax = malbild.LangdklassMax,
+                Mal = malbild.Mal,
+                Provtagna = malbild.Provtagna,
+                Undanlagda = malbild.Undanlagda,
+                Prov = malbild.Prov,
+                Kon = malbild.Kon,
+                Konsfordelning = malbild.Konsfordelad,
+                Metodik = malbild.Metodik,
+                Totalmalbild = totalmalbild
+            };
+        }
 
         private string BuildDisplayValueForLangdklasser()
         {

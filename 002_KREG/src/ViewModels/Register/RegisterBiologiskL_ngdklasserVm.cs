@@ -482,8 +482,8 @@ namespace KREG.ViewModels.Register
             var totaler = KregTotalmalbildService.GetTotalmalbildDataForArtAndResa(Fiske, Art, Resa.Id, MmStandard);
 
             MalbildsLista.Clear();
-            foreach (var malbild in data) MalbildsLista.Add(ToMalbildData(malbild, false));
-            foreach (var total in totaler) MalbildsLista.Add(ToMalbildData(total, true));
+            foreach (var malbild in data) MalbildsLista.Add(MalbildData.FromDto(malbild, false));
+            foreach (var total in totaler) MalbildsLista.Add(MalbildData.FromDto(total, true));
         }
 
         public void RefreshMalbilderLocal()
@@ -506,23 +506,6 @@ namespace KREG.ViewModels.Register
             lkKeyboardControl.ResetAllButtonStyle();
             if (EnableMalbilder())
                 RegisterBioLkKeyboardHandler.UpdateAllButtonColors(lkKeyboardControl, MalbildsLista.ToList(), MmStandard);
-        }
-
-        private static MalbildData ToMalbildData(DtoMalbildsData malbild, bool totalmalbild)
-        {
-            return new MalbildData
-            {
-                LangdklassMin = malbild.LangdklassMin,
-                LangdklassMax = malbild.LangdklassMax,
-                Mal = malbild.Mal,
-                Provtagna = malbild.Provtagna,
-                Undanlagda = malbild.Undanlagda,
-                Prov = malbild.Prov,
-                Kon = malbild.Kon,
-                Konsfordelning = malbild.Konsfordelad,
-                Metodik = malbild.Metodik,
-                Totalmalbild = totalmalbild
-            };
         }
 
         private static bool AskYesNo(string message)

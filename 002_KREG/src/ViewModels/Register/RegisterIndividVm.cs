@@ -942,8 +942,8 @@ namespace KREG.ViewModels.Register
             var totaler = KregTotalmalbildService.GetTotalmalbildDataForArtAndResa(Fiske, SelectedIndividProv.AdwArtbestamning, Resa.Id, MmStandard);
 
             MalbildsLista.Clear();
-            foreach (var malbild in data) MalbildsLista.Add(ToMalbildData(malbild, false));
-            foreach (var total in totaler) MalbildsLista.Add(ToMalbildData(total, true));
+            foreach (var malbild in data) MalbildsLista.Add(MalbildData.FromDto(malbild, false));
+            foreach (var total in totaler) MalbildsLista.Add(MalbildData.FromDto(total, true));
         }
 
         public void DecrementMalbilderForLangdklass(DtoIndivid dtoCurrentIndivid)
@@ -960,23 +960,6 @@ namespace KREG.ViewModels.Register
             SomatiskVikt = malbild == null
                 ? string.Empty
                 : $"{SomatiskViktText}: {KregMalbildService.GetSomatiskViktUppfyllnad(SelectedIndividProv.Id, IndividProvTyp.SomatiskaVikt)} / {malbild.AdwIndProvMalbild.AntalIndivider}";
-        }
-
-        private static MalbildData ToMalbildData(DtoMalbildsData malbild, bool totalmalbild)
-        {
-            return new MalbildData
-            {
-                LangdklassMin = malbild.LangdklassMin,
-                LangdklassMax = malbild.LangdklassMax,
-                Mal = malbild.Mal,
-                Provtagna = malbild.Provtagna,
-                Undanlagda = malbild.Undanlagda,
-                Prov = malbild.Prov,
-                Kon = malbild.Kon,
-                Konsfordelning = malbild.Konsfordelad,
-                Metodik = malbild.Metodik,
-                Totalmalbild = totalmalbild
-            };
         }
 
         #endregion Target pictures
