@@ -65,12 +65,7 @@ namespace KREG.View.Register
         {
             HandleCursor.SetBusyState();
             if (!FiskeAndResaSelected() || !CurrentCanvas.CloseRoutine()) return;
-            var viewModel = App.Contanier
-                .With(RegisterFiskeVm.SelectedFiske)
-                .With(RegisterFiskeVm.SelectedResa)
-                .With(App.UnitOfWork)
-                .With(App.SessionHandler)
-                .GetInstance<RegisterOmgivningVm>();
+            var viewModel = GetRegisterVm<RegisterOmgivningVm>();
             SelectButton(BtnOmgivning);
             ContentSwitcher.CanvasTransition(new RegisterOmgivningCanvas(viewModel));
         }
@@ -79,12 +74,7 @@ namespace KREG.View.Register
         {
             HandleCursor.SetBusyState();
             if (!FiskeAndResaSelected() || !CurrentCanvas.CloseRoutine()) return;
-            var viewModel = App.Contanier
-                .With(RegisterFiskeVm.SelectedFiske)
-                .With(RegisterFiskeVm.SelectedResa)
-                .With(App.UnitOfWork)
-                .With(App.SessionHandler)
-                .GetInstance<RegisterBiologiskVm>();
+            var viewModel = GetRegisterVm<RegisterBiologiskVm>();
             SelectButton(BtnBiologiskt);
             ContentSwitcher.CanvasTransition(new RegisterBiologiskCanvas(viewModel));
         }
@@ -93,14 +83,22 @@ namespace KREG.View.Register
         {
             HandleCursor.SetBusyState();
             if (!FiskeAndResaSelected() || !CurrentCanvas.CloseRoutine()) return;
-            var viewModel = App.Contanier
+            var viewModel = GetRegisterVm<IRegisterIndividVm>();
+            SelectButton(BtnIndivid);
+            ContentSwitcher.CanvasTransition(new RegisterIndividCanvas(viewModel));
+        }
+
+        /// <summary>
+        /// The register VMs work on the survey and trip chosen on the Fiske/Resor tab.
+        /// </summary>
+        private T GetRegisterVm<T>()
+        {
+            return App.Contanier
                 .With(RegisterFiskeVm.SelectedFiske)
                 .With(RegisterFiskeVm.SelectedResa)
                 .With(App.UnitOfWork)
                 .With(App.SessionHandler)
-                .GetInstance<IRegisterIndividVm>();
-            SelectButton(BtnIndivid);
-            ContentSwitcher.CanvasTransition(new RegisterIndividCanvas(viewModel));
+                .GetInstance<T>();
         }
 
         private void ToMainMenu_Click(object sender, RoutedEventArgs e)
