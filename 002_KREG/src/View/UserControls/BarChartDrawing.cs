@@ -42,6 +42,37 @@ namespace KREG.View.UserControls
             }
         }
 
+        /// <summary>
+        /// Counts one more in the given part of the length class's bar; a new bar starts with parts zeros.
+        /// </summary>
+        public static void Increment(IDictionary<int, int[]> counts, int lengthClass, int part, int parts)
+        {
+            if (!counts.TryGetValue(lengthClass, out var count))
+                counts.Add(lengthClass, count = new int[parts]);
+            count[part]++;
+        }
+
+        /// <summary>
+        /// A count already at zero stays there (false); a length class with nothing left is dropped.
+        /// </summary>
+        public static bool Decrement(IDictionary<int, int[]> counts, int lengthClass, int part)
+        {
+            if (!counts.TryGetValue(lengthClass, out var count) || count[part] == 0)
+                return false;
+            count[part]--;
+            if (count.Sum() == 0)
+                counts.Remove(lengthClass);
+            return true;
+        }
+
+        /// <summary>
+        /// The counts per length class as bars labelled with the length class.
+        /// </summary>
+        public static IList<KeyValuePair<string, double[]>> Bars(IDictionary<int, int[]> counts)
+        {
+            return counts.Select(c => new KeyValuePair<string, double[]>(c.Key.ToString(), c.Value.Select(v => (double)v).ToArray())).ToList();
+        }
+
         private static TextBlock Label(string text, double width)
         {
             return new TextBlock { Text = text, Width = width, TextAlignment = TextAlignment.Center };

@@ -37,9 +37,7 @@ namespace KREG.View.UserControls
 
         public void IncrementLenghtClass(int lengthClass, Kon kon)
         {
-            if (!Counts.TryGetValue(lengthClass, out var count))
-                Counts.Add(lengthClass, count = new int[KonValues.Length]);
-            count[Array.IndexOf(KonValues, kon)]++;
+            BarChartDrawing.Increment(Counts, lengthClass, Array.IndexOf(KonValues, kon), KonValues.Length);
             Redraw();
         }
 
@@ -48,13 +46,8 @@ namespace KREG.View.UserControls
         /// </summary>
         public void DecrementLengthClass(int lengthClass, Kon kon)
         {
-            var index = Array.IndexOf(KonValues, kon);
-            if (!Counts.TryGetValue(lengthClass, out var count) || count[index] == 0)
-                return;
-            count[index]--;
-            if (count.Sum() == 0)
-                Counts.Remove(lengthClass);
-            Redraw();
+            if (BarChartDrawing.Decrement(Counts, lengthClass, Array.IndexOf(KonValues, kon)))
+                Redraw();
         }
 
         public void Clear()
@@ -66,7 +59,7 @@ namespace KREG.View.UserControls
         private void Redraw()
         {
             BarChartDrawing.Draw(ChartCanvas,
-                Counts.Select(c => new KeyValuePair<string, double[]>(c.Key.ToString(), c.Value.Select(v => (double)v).ToArray())).ToList(),
+                BarChartDrawing.Bars(Counts),
                 KonBrushes);
 
             // The legend names the sexes that have a bar.

@@ -30,9 +30,7 @@ namespace KREG.View.UserControls
 
         public void IncrementLenghtClass(int lengthClass, bool hasSjukdom)
         {
-            if (!Counts.TryGetValue(lengthClass, out var count))
-                Counts.Add(lengthClass, count = new int[2]);
-            count[hasSjukdom ? 1 : 0]++;
+            BarChartDrawing.Increment(Counts, lengthClass, hasSjukdom ? 1 : 0, 2);
             Redraw();
         }
 
@@ -41,12 +39,8 @@ namespace KREG.View.UserControls
         /// </summary>
         public void DecrementLengthClass(int lengthClass, bool hadSjukdom)
         {
-            if (!Counts.TryGetValue(lengthClass, out var count) || count[hadSjukdom ? 1 : 0] == 0)
-                return;
-            count[hadSjukdom ? 1 : 0]--;
-            if (count.Sum() == 0)
-                Counts.Remove(lengthClass);
-            Redraw();
+            if (BarChartDrawing.Decrement(Counts, lengthClass, hadSjukdom ? 1 : 0))
+                Redraw();
         }
 
         public void Clear()
@@ -58,7 +52,7 @@ namespace KREG.View.UserControls
         private void Redraw()
         {
             BarChartDrawing.Draw(ChartCanvas,
-                Counts.Select(c => new KeyValuePair<string, double[]>(c.Key.ToString(), c.Value.Select(v => (double)v).ToArray())).ToList(),
+                BarChartDrawing.Bars(Counts),
                 PartBrushes);
         }
     }
