@@ -134,9 +134,9 @@ namespace KREG.Services
 
         /// <summary>
         /// Creates the comment in memory, stamped with local time; AddKommentar must be called to
-        /// store it. The subtype defaults to Standard when not given.
+        /// store it. The subtype defaults to Övrigt when not given.
         /// </summary>
-        public KregKommentar CreateKregKommentar(string kommentar, AdwPerson adwperson, int kulId, string parentTable, int parentId, KommentarSubTyp kommentarSubTyp = KommentarSubTyp.Standard)
+        public KregKommentar CreateKregKommentar(string kommentar, AdwPerson adwperson, int kulId, string parentTable, int parentId, KommentarSubTyp kommentarSubTyp = KommentarSubTyp.Övrigt)
         {
             var kreKommentar = new KregKommentar
             {

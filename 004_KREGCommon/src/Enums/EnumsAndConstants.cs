@@ -202,7 +202,6 @@ public enum SessionMode
     [Display(Name = "Master")] Master,
 
     [Display(Name = "Klon")] Klon,
-    [Display(Name = "Standard")] Standard = 2,
     [Display(Name = "Disconnected")] Disconnected = 3,
     [Display(Name = "Lokal")] Lokal = 4,
     [Display(Name = "Nermiljö")] Nermiljo = 5,

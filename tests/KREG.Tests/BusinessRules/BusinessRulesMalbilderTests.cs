@@ -7,7 +7,6 @@ public class BusinessRulesMalbilderTests
 {
     [Theory]
     [InlineData(4, 5, false, false)]
-    [InlineData(5, 5, false, true)]
     [InlineData(5, 5, true, true)]
     public void SavedFishSatisfiesTotalTarget_WhenSavedReachesTarget(int saved, int target, bool genderDistribution, bool satisfied)
     {

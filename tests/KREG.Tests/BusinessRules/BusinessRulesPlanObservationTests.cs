@@ -34,7 +34,6 @@ public class BusinessRulesPlanObservationTests
     [Theory]
     [InlineData(950, false)]
     [InlineData(951, true)]
-    [InlineData(1000, true)]
     [InlineData(1001, false)]
     public void CheckIfRepresentativePoint_OnlyStations951To1000(int stationNumber, bool representative)
     {

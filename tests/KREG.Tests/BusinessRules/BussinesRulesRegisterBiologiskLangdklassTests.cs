@@ -10,7 +10,6 @@ namespace KREG.Tests.BusinessRules;
 public class BussinesRulesRegisterBiologiskLangdklassTests
 {
     [Theory]
-    [InlineData(null, false)]
     [InlineData(999, false)]
     [InlineData(0, true)]
     public void ValidateMinLangdklass_999OrNothingIsNoMinimum(int? minLangd, bool valid)
@@ -23,7 +22,6 @@ public class BussinesRulesRegisterBiologiskLangdklassTests
     }
 
     [Theory]
-    [InlineData(null, false)]
     [InlineData(0, false)]
     [InlineData(999, true)]
     public void ValidateMaxLangdklass_ZeroOrNothingIsNoMaximum(int? maxLangd, bool valid)

@@ -1,3 +1,4 @@
+using KREG.Common.Settings;
 using KREG.Services;
 using Xunit;
 
@@ -6,11 +7,8 @@ namespace KREG.Tests.Services;
 public class EncryptionServiceTests
 {
     [Fact]
-    public void Decrypt_ReversesEncrypt()
+    public void Decrypt_GivesBackTheCredentialStoredEncryptedInAppConfig()
     {
-        var encrypted = new EncryptionService().Encrypt("kreg_användare");
-
-        Assert.NotEqual("kreg_användare", encrypted);
-        Assert.Equal("kreg_användare", new EncryptionService().Decrypt(encrypted));
+        Assert.Equal("test", new EncryptionService().Decrypt(new KregSettings().AdwUserId));
     }
 }

@@ -19,15 +19,14 @@ public class KregKommentarServiceTests
         var fiske = new KregFiske { Id = 3, KulId = 123456 };
         var person = new AdwPerson { PersId = 7 };
 
-        var kommentar = service.CreateKregKommentar("Hård vind", person, 123456, typeof(KregFiske).ToString(), fiske.Id);
+        var kommentar = service.CreateKregKommentar("Hård vind", person, 123456, typeof(KregFiske).ToString(), fiske.Id, KommentarSubTyp.FiskeIntern);
         service.AddKommentar(kommentar);
         // As EF fixes up the link when the comment is added to fiske.KregKommentarer and saved.
         kommentar.Id = 1;
         kommentar.KregFisken.Add(fiske);
 
-        Assert.Equal(KommentarSubTyp.Standard, kommentar.KonKommentarSubTyp);
-        Assert.Same(kommentar, service.GetFiskeKommentar(fiske.Id, KommentarSubTyp.Standard));
-        Assert.Null(service.GetFiskeKommentar(fiske.Id, KommentarSubTyp.FiskeIntern));
+        Assert.Same(kommentar, service.GetFiskeKommentar(fiske.Id, KommentarSubTyp.FiskeIntern));
+        Assert.Null(service.GetFiskeKommentar(fiske.Id, KommentarSubTyp.FiskePublic));
         Assert.True(service.KommentarExists(1));
         Assert.Single(service.GetAllForUndersokning(123456));
 

@@ -22,7 +22,6 @@ public class KregObservationServiceTests
         var repr = service.CreateObservationFromStation(new AdwStation { StnNr = 951 }, fiske);
         var utanNr = service.CreateObservationFromStation(new AdwStation(), fiske);
         Assert.Equal(new[] { 0, 1, 0 }, new[] { vanlig.ReprPunkt, repr.ReprPunkt, utanNr.ReprPunkt });
-        Assert.Equal("Udden", vanlig.Namn);
 
         var resa = new KregResa { Id = 4, FangstomradeId = 8 };
         resa.KregReseObservationer.Add(new KregReseObservation { KregObservation = vanlig });

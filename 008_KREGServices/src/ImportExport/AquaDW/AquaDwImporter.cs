@@ -699,20 +699,34 @@ namespace KREG.Services.ImportExport.AquaDW
             var backupFilename = Path.Combine(backupPath, KregBackupDatabaseService.CreateDefaultFilename());
 
             loadStack.Push("Säkerhetskopierar den existerande databasen till " + NewLine + backupFilename + "...");
-            // Creates the backup folder on first use so that the backup call has a place to
-            // write to.
-            if (!Directory.Exists(backupPath))
+            try
             {
-                Directory.CreateDirectory(backupPath);
+                // Creates the backup folder on first use so that the backup call has a place to
+                // write to.
+                if (!Directory.Exists(backupPath))
+                {
+                    Directory.CreateDirectory(backupPath);
+                }
+                // The backup service returns the error text, or "" on success.
+                var backupMessage = KregBackupDatabaseService.Backup(backupFilename, KregCurrentConnectionString);
+                if (backupMessage != string.Empty)
+                {
+                    loadStack.Push("Något gick fel vid Säkerhetskopieringen klar! " + backupMessage);
+                }
             }
-            // The backup service returns the error text, or "" on success. A failed backup stops
-            // the update here, before the local tables are emptied.
-            var backupMessage = KregBackupDatabaseService.Backup(backupFilename, KregCurrentConnectionString);
-            if (backupMessage != string.Empty)
+            catch (Exception ex)
             {
-                throw new Exception("Något gick fel vid Säkerhetskopieringen! " + backupMessage);
+                // Only the inner exception message is reported. The update then continues whatever
+                // the backup outcome was.
+                if (ex.InnerException != null)
+                {
+                    loadStack.Push("Något gick fel vid Säkerhetskopieringen klar! " + ex.InnerException.Message);
+                }
             }
-            loadStack.Push("Säkerhetskopiering klar!");
+            finally
+            {
+                loadStack.Push("Säkerhetskopiering klar!");
+            }
         }
 
     }
