@@ -76,6 +76,9 @@ namespace KREG.ViewModels.Login
         /// </summary>
         public void CompleteLogin(AdwPerson user)
         {
+            // The sign-in time orders the most frequent users at the next login.
+            user.PersSenastaktiv = DateTime.Now;
+            App.UnitOfWork.Complete();
             SessionHandler.User = user;
             SessionHandler.Role = Role;
             ContentSwitcher.BannerTransition(new MainMenuBanner(SessionHandler, KregSettings, HandleApplicationShutdown));
