@@ -10,6 +10,7 @@ using System.Runtime.InteropServices;
 using System.Threading;
 using System.Windows;
 using System.Windows.Input;
+using System.Windows.Threading;
 using KREG.Common;
 using KREG.Common.Settings;
 using KREG.DataLayer.Context;
@@ -45,12 +46,14 @@ namespace KREG
 
         private const string Localhost = "localhost";
         private const string DatabasSaknas = "Kreg saknar lokal databas. Klonläge kan fortfarande användas.";
+        private const string AutosaveNotOk = "Fel vid autobackup av KREG:s databas \n";
 
         public static MainWindow MainWindow;
         public static IUnitOfWork UnitOfWork;
         public static StructureMap.IContainer Contanier;
         public static IMeasurementBoardsService MeasurementBoardsService;
         public static string AutosaveInterval;
+        private static DispatcherTimer AutosaveTimer;
 
         public static IKregSettings KregSettings { get; set; }
 
@@ -86,8 +89,37 @@ namespace KREG
             InitMeasuremantBoard();
 
             AutosaveInterval = KregSettings.DefaultAutosaveInterval;
+            // The autosave follows the session: it runs while a user is signed in.
+            AutosaveTimer = new DispatcherTimer();
+            AutosaveTimer.Tick += Autosave;
+            ((SessionHandler)SessionHandler).PropertyChanged += (sender, e) => SetAutosave();
 
             InitImgagesFiles();
+        }
+
+        /// <summary>
+        /// Runs the autosave every AutosaveInterval minutes while a user is signed in; 0 minutes
+        /// turns it off. A new interval from Admin starts the count again.
+        /// </summary>
+        public static void SetAutosave()
+        {
+            var interval = TimeSpan.FromMinutes(Convert.ToDouble(AutosaveInterval));
+            if (AutosaveTimer.Interval != interval) AutosaveTimer.Interval = interval;
+            AutosaveTimer.IsEnabled = SessionHandler.User != null && interval > TimeSpan.Zero;
+        }
+
+        /// <summary>
+        /// Backs the database up into the Autosave folder under the backup folder, as Admin tells
+        /// the user; a failure is logged, so the work on screen is not interrupted.
+        /// </summary>
+        private static void Autosave(object sender, EventArgs e)
+        {
+            HandleCursor.SetBusyState();
+            var kregBackupDatabaseService = Contanier.GetInstance<IKregBackupDatabaseService>();
+            var autosavePath = Path.Combine(KregSettings.DefaultPathBackupImportedDatabase, "Autosave");
+            Directory.CreateDirectory(autosavePath);
+            var backupMessage = kregBackupDatabaseService.Backup(Path.Combine(autosavePath, kregBackupDatabaseService.CreateDefaultFilename()), SessionHandler.KregCurrentConnectionString);
+            if (backupMessage != string.Empty) LogError(AutosaveNotOk + backupMessage, null, nameof(App), nameof(Autosave));
         }
 
         private static void InitImgagesFiles()

@@ -35,7 +35,7 @@ namespace KREG.View.Admin
             MessageBoardsService.BigFinMeasBoardLengthHalfCmClickRouted += BigFinMeasBoardLengthHalfCmClick;
 
             // Builds the text from a new KregSettings instead of the injected settings.
-            AutoSaveText.Text = "Autobackuppen säkerhetskopieras till " + new KregSettings().DefaultPathBackupImportedDatabase + "\\\\Autosave";
+            AutoSaveText.Text = "Autobackuppen säkerhetskopieras till " + new KregSettings().DefaultPathBackupImportedDatabase + "\\Autosave";
         }
 
         public IBanner HomeBanner { get; set; }

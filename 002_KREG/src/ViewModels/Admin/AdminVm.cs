@@ -148,6 +148,7 @@ namespace KREG.ViewModels.Admin
             if (overlay.CheckAbortPressed() || overlay.GetResult() == null) return;
 
             App.AutosaveInterval = overlay.GetResult().ToString();
+            App.SetAutosave();
         }
 
         private void LoadDbInfo()
