@@ -75,7 +75,8 @@ namespace KREG.View.Register
                 var provtypId = (IndividProvTyp)dtoProvtypForIndividProver.AdwProvTyp.Id;
                 switch (provtypId)
                 {
-                    // The declaration and on-pole buttons show no stored value.
+                    // The declaration, on-pole and photo buttons show no stored value.
+                    case IndividProvTyp.Foto:
                     case IndividProvTyp.Deklaration:
                         break;
                     case IndividProvTyp.PaBinga:
@@ -192,9 +193,10 @@ namespace KREG.View.Register
                             }
                             break;
                         }
+                    case IndividProvTyp.Vridenhet:
                     case IndividProvTyp.Ovarier:
                         {
-                            var ovarier = RegisterIndividVm.GetIndividParameterValue(dtoCurrentIndivid.Individ, IndividProvTyp.Ovarier);
+                            var ovarier = RegisterIndividVm.GetIndividParameterValue(dtoCurrentIndivid.Individ, provtypId);
                             if (ovarier.HasValue)
                             {
                                 // Ovaries are shown as a side: 0 becomes left and 1 becomes right.
@@ -346,9 +348,31 @@ namespace KREG.View.Register
                             }
                             break;
                         }
+                    // The "… förekomst", "… sparad" and "… finns" types are yes/no findings.
+                    case IndividProvTyp.ParasitAnguillicolaforekomst:
+                    case IndividProvTyp.Leverparasitforekomst:
+                    case IndividProvTyp.GalarSparade:
+                    case IndividProvTyp.FenaSparad:
+                    case IndividProvTyp.HelkroppSparad:
+                    case IndividProvTyp.MuskelSparad:
+                    case IndividProvTyp.BlodSparat:
+                    case IndividProvTyp.GonadSparad:
+                    case IndividProvTyp.TarmSparad:
+                    case IndividProvTyp.OgaSparat:
+                    case IndividProvTyp.GallaSparad:
+                    case IndividProvTyp.MagsackSparad:
+                    case IndividProvTyp.FettfenaFinns:
+                    case IndividProvTyp.KemiskMarkning:
+                    case IndividProvTyp.ProvForRadionuklidMixprov:
+                    case IndividProvTyp.DnaProvSparad:
+                    case IndividProvTyp.SiProvSparad:
+                    case IndividProvTyp.SiProvSparadMixprov:
+                    case IndividProvTyp.Neuromaster:
+                    case IndividProvTyp.LangdklassSaknas:
+                    case IndividProvTyp.IngenVikt:
                     case IndividProvTyp.Lever:
                         {
-                            var lever = RegisterIndividVm.GetIndividParameterValue(dtoCurrentIndivid.Individ, IndividProvTyp.Lever);
+                            var lever = RegisterIndividVm.GetIndividParameterValue(dtoCurrentIndivid.Individ, provtypId);
                             if (lever.HasValue)
                             {
                                 var leverValue = GetYesNoValueForDecimal(lever);
@@ -582,9 +606,33 @@ namespace KREG.View.Register
                             }
                             break;
                         }
+                    // Weights, measures and counts show their value with the sample type's unit.
+                    case IndividProvTyp.TotalviktExklMageTarmarGonad:
+                    case IndividProvTyp.TotalviktExklLeverMageTarmarGonad:
+                    case IndividProvTyp.TotalviktExklLeverMageTarmar:
+                    case IndividProvTyp.TotalviktExklMageTarmar:
+                    case IndividProvTyp.Totalvikt:
+                    case IndividProvTyp.Levervikt:
+                    case IndividProvTyp.Ogondiameter:
+                    case IndividProvTyp.Fangstmaska:
+                    case IndividProvTyp.Fetthalt:
+                    case IndividProvTyp.Antalparasiter:
+                    case IndividProvTyp.GalraffstanderAntalHogersida:
+                    case IndividProvTyp.GalraffstanderAntal:
+                    case IndividProvTyp.AntalIndivider:
+                    case IndividProvTyp.Smoltalder:
+                    case IndividProvTyp.Havsalder:
+                    case IndividProvTyp.HogerOgaHorisontell:
+                    case IndividProvTyp.HogerOgaVertikal:
+                    case IndividProvTyp.VansterOgaHorisontell:
+                    case IndividProvTyp.VansterOgaVertikal:
+                    case IndividProvTyp.HogerBrostfena:
+                    case IndividProvTyp.VansterBrostfena:
+                    case IndividProvTyp.MagTarmpaketVikt:
+                    case IndividProvTyp.RadiologiskVikt:
                     case IndividProvTyp.Gonadvikt:
                         {
-                            var gonadvikt = RegisterIndividVm.GetIndividParameterValue(dtoCurrentIndivid.Individ, IndividProvTyp.Gonadvikt);
+                            var gonadvikt = RegisterIndividVm.GetIndividParameterValue(dtoCurrentIndivid.Individ, provtypId);
                             if (gonadvikt.HasValue)
                             {
                                 var gonadviktValue = RegisterIndividVm.AddEnhetToresult(dtoProvtypForIndividProver.AdwProvTyp, gonadvikt.Normalize().ToString());

@@ -77,9 +77,32 @@ namespace KREG.ViewModels.Register
                     break;
 
                 // Yes/no findings share one handler. The enum value passed in decides which
-                // property is set.
+                // property is set. The "… förekomst", "… sparad" and "… finns" types are such
+                // findings.
+                case IndividProvTyp.ParasitAnguillicolaforekomst:
+                case IndividProvTyp.Leverparasitforekomst:
+                case IndividProvTyp.GalarSparade:
+                case IndividProvTyp.FenaSparad:
+                case IndividProvTyp.HelkroppSparad:
+                case IndividProvTyp.MuskelSparad:
+                case IndividProvTyp.BlodSparat:
+                case IndividProvTyp.GonadSparad:
+                case IndividProvTyp.LeverSparad:
+                case IndividProvTyp.TarmSparad:
+                case IndividProvTyp.OgaSparat:
+                case IndividProvTyp.GallaSparad:
+                case IndividProvTyp.MagsackSparad:
+                case IndividProvTyp.FettfenaFinns:
+                case IndividProvTyp.KemiskMarkning:
+                case IndividProvTyp.ProvForRadionuklidMixprov:
+                case IndividProvTyp.DnaProvSparad:
+                case IndividProvTyp.SiProvSparad:
+                case IndividProvTyp.SiProvSparadMixprov:
+                case IndividProvTyp.Neuromaster:
+                case IndividProvTyp.LangdklassSaknas:
+                case IndividProvTyp.IngenVikt:
                 case IndividProvTyp.Bränndys:
-                    result = _registerIndividVm.UpdateYesNoValueForProvtyp(dtoCurrentIndivid, dtoProvtypForIndividProver, IndividProvTyp.Bränndys);
+                    result = _registerIndividVm.UpdateYesNoValueForProvtyp(dtoCurrentIndivid, dtoProvtypForIndividProver, (IndividProvTyp)dtoProvtypForIndividProver.AdwProvTyp.Id);
                     break;
                 case IndividProvTyp.Dryckning:
                     result = _registerIndividVm.UpdateYesNoValueForProvtyp(dtoCurrentIndivid, dtoProvtypForIndividProver, IndividProvTyp.Dryckning);
@@ -169,18 +192,33 @@ namespace KREG.ViewModels.Register
                     break;
 
                 // These types use UpdateWeight without the chart, so the chart is not redrawn for
-                // them.
+                // them. The part weights are checked against the total weight there.
+                case IndividProvTyp.TotalviktExklMageTarmarGonad:
+                case IndividProvTyp.TotalviktExklLeverMageTarmarGonad:
+                case IndividProvTyp.TotalviktExklLeverMageTarmar:
+                case IndividProvTyp.TotalviktExklMageTarmar:
+                case IndividProvTyp.Gonadvikt:
+                case IndividProvTyp.Levervikt:
+                case IndividProvTyp.MagTarmpaketVikt:
+                case IndividProvTyp.RadiologiskVikt:
                 case IndividProvTyp.BotkroppMått:
-                    result = _registerIndividVm.UpdateWeight(dtoProvtypForIndividProver, dtoCurrentIndivid, IndividProvTyp.BotkroppMått);
+                    result = _registerIndividVm.UpdateWeight(dtoProvtypForIndividProver, dtoCurrentIndivid, (IndividProvTyp)dtoProvtypForIndividProver.AdwProvTyp.Id);
                     break;
                 
                 case IndividProvTyp.PannbenMått:
                     result = _registerIndividVm.UpdateWeight(dtoProvtypForIndividProver, dtoCurrentIndivid, IndividProvTyp.PannbenMått);
                     break;
 
-                // Integer measures share one handler, keyed by the enum value passed in.
+                // Integer measures share one handler, keyed by the enum value passed in. Counts
+                // and ages in years are whole numbers.
+                case IndividProvTyp.Antalparasiter:
+                case IndividProvTyp.GalraffstanderAntalHogersida:
+                case IndividProvTyp.GalraffstanderAntal:
+                case IndividProvTyp.AntalIndivider:
+                case IndividProvTyp.Smoltalder:
+                case IndividProvTyp.Havsalder:
                 case IndividProvTyp.MaskhalsMått:
-                    result = _registerIndividVm.UpdateGenericIntValue(dtoProvtypForIndividProver, dtoCurrentIndivid, IndividProvTyp.MaskhalsMått);
+                    result = _registerIndividVm.UpdateGenericIntValue(dtoProvtypForIndividProver, dtoCurrentIndivid, (IndividProvTyp)dtoProvtypForIndividProver.AdwProvTyp.Id);
                     break;
 
                 case IndividProvTyp.YttreöronMått:
@@ -191,9 +229,10 @@ namespace KREG.ViewModels.Register
                     result = _registerIndividVm.UpdateGenericIntValue(dtoProvtypForIndividProver, dtoCurrentIndivid, IndividProvTyp.Svanslängd);
                     break;
 
-                // This is the only type routed to UpdateVridenhetValueForProvtyp.
+                // These types are routed to UpdateVridenhetValueForProvtyp (vänster/höger).
+                case IndividProvTyp.Vridenhet:
                 case IndividProvTyp.VänsterbaktassMått:
-                    result = _registerIndividVm.UpdateVridenhetValueForProvtyp(dtoCurrentIndivid, dtoProvtypForIndividProver, IndividProvTyp.VänsterbaktassMått);
+                    result = _registerIndividVm.UpdateVridenhetValueForProvtyp(dtoCurrentIndivid, dtoProvtypForIndividProver, (IndividProvTyp)dtoProvtypForIndividProver.AdwProvTyp.Id);
                     break;
 
                 case IndividProvTyp.Svanstjocklek:
@@ -266,8 +305,17 @@ namespace KREG.ViewModels.Register
                 
                 // These measures are stored as decimals, not integers. Moving a type between the
                 // decimal and integer handlers changes how its value is read.
+                case IndividProvTyp.Ogondiameter:
+                case IndividProvTyp.Fangstmaska:
+                case IndividProvTyp.Fetthalt:
+                case IndividProvTyp.HogerOgaHorisontell:
+                case IndividProvTyp.HogerOgaVertikal:
+                case IndividProvTyp.VansterOgaHorisontell:
+                case IndividProvTyp.VansterOgaVertikal:
+                case IndividProvTyp.HogerBrostfena:
+                case IndividProvTyp.VansterBrostfena:
                 case IndividProvTyp.VänsterbaktassMedpapper:
-                    result = _registerIndividVm.UpdateGenericDecimalValue(dtoProvtypForIndividProver, dtoCurrentIndivid, IndividProvTyp.VänsterbaktassMedpapper);
+                    result = _registerIndividVm.UpdateGenericDecimalValue(dtoProvtypForIndividProver, dtoCurrentIndivid, (IndividProvTyp)dtoProvtypForIndividProver.AdwProvTyp.Id);
                     break;
 
                 case IndividProvTyp.VänsterbaktassUtanpapper:
@@ -299,8 +347,11 @@ namespace KREG.ViewModels.Register
                     break;
 
                 // These types are recognised but update nothing here. The method still reaches the
-                // save below and returns an empty string.
+                // save below and returns an empty string. The id and running-number buttons are
+                // display-only.
                 case IndividProvTyp.Sjukdom:
+                case IndividProvTyp.Id:
+                case IndividProvTyp.Lopnummer:
                 case IndividProvTyp.Foto:
                 case IndividProvTyp.Position:
                 case IndividProvTyp.Provnummer:
