@@ -397,10 +397,12 @@ namespace KREG.View.Register
 
         /// <summary>
         /// Only the length and comment buttons start enabled. The rest are unlocked by
-        /// ManageProvtypButtons as values are entered.
+        /// ManageProvtypButtons as values are entered. New-individ buttons stay disabled until the
+        /// individ is saved or discarded, as when editing.
         /// </summary>
         private void SetProvtypButtonsInitialState(KregIndivid individ, bool konsBeroende)
         {
+            NewIndividControl.IsEnabledAllButtons = false;
             SetNavigationButtonsStatus();
             ManageProvtypButtons.DisableAllExeptLengthProvtyperButtons();
             ManageProvtypButtons.EnableButtonKommentar();
