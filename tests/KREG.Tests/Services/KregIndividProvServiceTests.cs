@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using KREG.Common.Enums;
 using KREG.Models;
@@ -39,5 +40,21 @@ public class KregIndividProvServiceTests
         Assert.Equal(5, service.GetParameterSubTypId(new AdwIndProvtyp { Id = (int)IndividProvTyp.Ålder }, prov));
         Assert.Equal(9, service.GetParameterSubTypId(new AdwIndProvtyp { Id = (int)IndividProvTyp.Könsmognad }, prov));
         Assert.Null(service.GetParameterSubTypId(new AdwIndProvtyp { Id = (int)IndividProvTyp.Totalvikt }, prov));
+    }
+
+    [Fact]
+    public void IndividerOfASample_AllForTheTable_OnlyMalesForASexDistributedChart()
+    {
+        var repo = new FakeRepository<KregIndividProv>();
+        var service = new KregIndividProvService(repo);
+        var hona = new KregIndivid { Id = 1, Kon = Kon.Hona };
+        var hane = new KregIndivid { Id = 2, Kon = Kon.Hane };
+        var obestamd = new KregIndivid { Id = 3, Kon = Kon.Obestämd };
+        var prov = new KregIndividProv { Id = 7, KregIndivider = new List<KregIndivid> { hona, hane, obestamd } };
+        repo.Add(prov);
+        repo.Add(new KregIndividProv { Id = 8, KregIndivider = new List<KregIndivid> { new KregIndivid { Id = 4, Kon = Kon.Hane } } });
+
+        Assert.Equal(new[] { hona, hane, obestamd }, service.GetAllIndivderForUndersokningAndIndividProv(prov, false));
+        Assert.Equal(new[] { hane }, service.GetAllIndivderForUndersokningAndIndividProv(prov, true));
     }
 }

@@ -45,17 +45,19 @@ namespace KREG.ViewModels.ReportSammansattUndersokning
             AdwIndividProvTypService = adwIndividProvTypService;
             AdwArtService = adwArtService;
 
-            // For a sex-distributed method the service returns only the males.
+            // The table lists all the sample's individuals; the chart takes only the males of a
+            // sex-distributed method, as in the register.
             Individer = new ObservableCollection<DtoIndivid>(
                 KregIndividProvService
-                    .GetAllIndivderForUndersokningAndIndividProv(IndividProv, IndividProv.AdwMetodind?.Konsfordelad == true)
+                    .GetAllIndivderForUndersokningAndIndividProv(IndividProv, false)
                     .OrderBy(i => i.Id)
                     .Select(i => new DtoIndivid { Individ = i }));
         }
 
         /// <summary>
         /// Draws the species' curve within its limits, then one point per individual that has both
-        /// a length and a weight (length in cm, weight in kg).
+        /// a length and a weight (length in cm, weight in kg), only males for a sex-distributed
+        /// method.
         /// </summary>
         public void LoadIndividProv(WeightLengthChartControl weightLengthChart)
         {
@@ -64,7 +66,9 @@ namespace KREG.ViewModels.ReportSammansattUndersokning
             weightLengthChart.InitLimits((double?)art.ArtbestFaktora, (double?)art.ArtbestFaktorb, Tolerans,
                 (double?)art.ArtbestMinvikt, (double?)art.ArtbestMaxvikt, AdwArtService.GetMinLength(art), AdwArtService.GetMaxLength(art));
 
-            foreach (var dtoIndivid in Individer)
+            foreach (var dtoIndivid in KregIndividProvService
+                         .GetAllIndivderForUndersokningAndIndividProv(IndividProv, IndividProv.AdwMetodind?.Konsfordelad == true)
+                         .Select(i => new DtoIndivid { Individ = i }))
             {
                 var langd = dtoIndivid.Individ.KregIndividParametrar
                     .FirstOrDefault(p => p.ParameterTypId == (int)IndividProvTyp.Längd)?.ParameterTypVarde;
