@@ -13,7 +13,7 @@ namespace KREG.View.Overlays
 {
     /// <summary>
     /// Lists the choices of a ChoiceOverlayData, one button each. A click returns that choice;
-    /// Avbryt returns null.
+    /// Avbryt returns the current choice.
     /// </summary>
     public partial class ChoiceOverlay : IOverlayGenericResult<Tuple<string, string, object>>
     {
@@ -48,7 +48,7 @@ namespace KREG.View.Overlays
         }
 
         /// <summary>
-        /// Null until a choice is clicked, and after Avbryt.
+        /// Null until a choice is clicked; the current choice after Avbryt.
         /// </summary>
         public Tuple<string, string, object> GetResult()
         {
@@ -99,7 +99,7 @@ namespace KREG.View.Overlays
         private void BtnAbort_OnClick(object sender, RoutedEventArgs e)
         {
             HandleCursor.SetBusyState();
-            result = null;
+            result = ((ChoiceOverlayData)OverlayGrid.DataContext).CurrentChoice;
             lastAction = OverlayLastAction.Abort;
             Close();
         }

@@ -30,7 +30,8 @@ namespace KREG.ViewModels.AdwParameterButtons
 				ShowInTaskbar = false
 			};
 			chooseOverlay.ShowDialog();
-			return chooseOverlay.GetResult()?.Item3 as AdwKon;
+			var (_, _, item3) = chooseOverlay.GetResult();
+			return item3 as AdwKon;
 		}
 
 

@@ -52,7 +52,7 @@ namespace KREG.ViewModels.AdwParameterButtons
 			};
 			chooseOverlay.ShowDialog();
 			// Throws if GetResult returns null.
-			return chooseOverlay.GetResult()?.Item3 as AdwRedskap;
+			return chooseOverlay.GetResult().Item3 as AdwRedskap;
 		}
 	}
 }

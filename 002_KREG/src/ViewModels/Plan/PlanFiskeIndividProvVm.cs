@@ -58,6 +58,7 @@ namespace KREG.ViewModels.Plan
         public void ShowAllArts()
         {
             var selectedArt = AdwArtParameter.SelectArt(null, null);
+            if (selectedArt.ArtbestId == -1) return;
             ShowAndGetIndProvParameters(selectedArt);
         }
 
