@@ -1,5 +1,6 @@
 using System;
 using System.Collections.ObjectModel;
+using KREG.Common.Enums;
 using KREG.Models;
 using KREG.Models.DTO;
 using KREG.Repository.Interfaces;
@@ -72,6 +73,8 @@ namespace KREG.ViewModels.OversiktSammansattUndersokning
                 if (!import.Succeeded)
                     return new DtoImportResult { Succeeded = false, Ex = import.Ex };
 
+                // Only unsaved (planned) surveys are removed, so the import gets its own status.
+                import.KregSammansattUndersokning.Status = PlannedUndersokningStatus.Imported;
                 // Added first, so the sample points back at its survey when the targets are made.
                 SammansattaService.Add(import.KregSammansattUndersokning);
                 KregMalbildService.InitMalbilder(import.KregSammansattUndersokning);
