@@ -338,7 +338,7 @@ public enum Undersokningstyp
     [Display(Name = "Kryssmaths")] Kryssmaths = 5,
     [Display(Name = "Matfiske")] Matfiske = 6,
     [Display(Name = "Miljöövervakning")] Miljoovervakning = 7,
-    [Display(Name = "Provfiske")] Provfiske = 8,
+    [Display(Name = "Fiske")] Provfiske = Fiske,
     [Display(Name = "Standardutökning")] StandardUtokning = 9,
     [Display(Name = "Bifångst")] Bifangst = 10
 }

@@ -73,6 +73,24 @@ public class KulExporterTests
     }
 
     [Fact]
+    public void ExportFiskeAsMall_OfANewPlan_IsAFiskeTemplate()
+    {
+        var uow = PlaneringImportExportTests.ReferenceRows();
+        var fiske = PlaneringImportExportTests.Plan();
+        fiske.Undersokningstyp = Undersokningstyp.Provfiske;
+        uow.KregFiske.Add(fiske);
+        var kul = new RecordingKulService();
+        var stack = new ConcurrentStack<string>();
+
+        Exporter(uow, kul).ExportToKulAsMall(stack, 1, new AdwPerson { PersId = 2 }, fiske.Undersokningstyp);
+
+        var mallRow = kul.Statements.Single();
+        Assert.StartsWith("Insert into kreg_fiskemall", mallRow);
+        Assert.EndsWith(", 'Fiske', 1)", mallRow);
+        Assert.True(stack.TryPeek(out var message) && message == "Export till KUL är klar.");
+    }
+
+    [Fact]
     public void ExportSammansattAsMall_UsesTheTemplateColumns_AndARefusedInsertRestoresTheStatus()
     {
         var uow = new FakeUnitOfWork();
