@@ -62,7 +62,7 @@ public enum SessionRole
     [Display(Name = "Rollansvarig")] RoleManager = 25,
     [Display(Name = "Datakontroll")] Datakontroll = 26,
     [Display(Name = "Fångstman med kontaktperson")] FangstmanMedKontaktperson = 27,
-    [Display(Name = "Kan lägga upp mall")] KansLaggaUpMall = 28,
+    [Display(Name = "Mall-administratör")] KansLaggaUpMall = Malladministratör,
     [Display(Name = "Personal läsa rapport")] PersonalLäsaRapport = 29,
     [Display(Name = "Skapare")] Skaparelse = 30,
 }
