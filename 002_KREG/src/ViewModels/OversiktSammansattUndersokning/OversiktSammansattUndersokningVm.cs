@@ -79,6 +79,8 @@ namespace KREG.ViewModels.OversiktSammansattUndersokning
                 SammansattaService.Add(import.KregSammansattUndersokning);
                 KregMalbildService.InitMalbilder(import.KregSammansattUndersokning);
                 UnitOfWork.Complete();
+                // The insert trigger sets the priority in the database only.
+                UnitOfWork.Context.Entry(import.KregSammansattUndersokning).Reload();
             }
             catch (Exception ex)
             {
