@@ -126,7 +126,9 @@ namespace KREG.View.Plan
                 KregFiske = Fiske,
                 FiskeId = Fiske.Id,
                 AdwFangstomrade = Fangstomrade,
-                FangomradeId = Fangstomrade.FangomrId
+                FangomradeId = Fangstomrade.FangomrId,
+                // No station to take a name from (as CreateObservationFromStation does), so its number.
+                Namn = obsNr.ToString()
             };
             observation.Nr = obsNr;
             observation.LatitudGradMinut = $"{lat[0]} {lat[1]}.{lat[2]}";
