@@ -51,11 +51,13 @@ namespace KREG.View.Plan
             {
                 btnSelectAllStn.Style = TryFindResource(ButtonStyle.InfoButton.GetDisplayName()) as Style;
                 btnRemoveAllStn.Style = TryFindResource(ButtonStyle.InfoButton.GetDisplayName()) as Style;
+                BtnDefineObs.Style = TryFindResource(ButtonStyle.InfoButton.GetDisplayName()) as Style;
             }
             else
             {
                 btnSelectAllStn.Style = TryFindResource(ButtonStyle.InactiveButton.GetDisplayName()) as Style;
                 btnRemoveAllStn.Style = TryFindResource(ButtonStyle.InactiveButton.GetDisplayName()) as Style;
+                BtnDefineObs.Style = TryFindResource(ButtonStyle.InactiveButton.GetDisplayName()) as Style;
             }
         }
 

@@ -308,8 +308,9 @@ namespace KREG.ViewModels.Plan
 
             planObservationCanavas = view;
 
-            // Applies the button style that the constructor skipped, since no view existed then.
+            // Applies the button styles that the constructor skipped, since no view existed then.
             planObservationCanavas.SetAllStnButtonStyle(selectedFangstomrade != null);
+            planObservationCanavas.DisableInfoButton();
 
         }
 
