@@ -50,8 +50,8 @@ public enum SessionRole
     [Display(Name = "Mall-administratör")] Malladministratör = 16,
     [Display(Name = "Fältansvarig")] FÄLTANSVARIG = Faltansvarig,
     [Display(Name = "AdwAdmins")] AdwAdmins = 1,
-    [Display(Name = "Administrator")] Administrator = 17,
-    [Display(Name = "Administrator")] Administratör = Administrator,
+    [Display(Name = "KregAdmins")] Administrator = KregAdmins,
+    [Display(Name = "KregAdmins")] Administratör = Administrator,
     [Display(Name = "Administration")] Administration = 18,
     [Display(Name = "Projektadministration")] Projektadministration = 19,
     [Display(Name = "Systemadministration")] SystemAdministration = 20,
@@ -62,7 +62,7 @@ public enum SessionRole
     [Display(Name = "Rollansvarig")] RoleManager = 25,
     [Display(Name = "Datakontroll")] Datakontroll = 26,
     [Display(Name = "Fångstman med kontaktperson")] FangstmanMedKontaktperson = 27,
-    [Display(Name = "Kan lägga upp mall")] KansLaggaUpMall = 28,
+    [Display(Name = "Mall-administratör")] KansLaggaUpMall = Malladministratör,
     [Display(Name = "Personal läsa rapport")] PersonalLäsaRapport = 29,
     [Display(Name = "Skapare")] Skaparelse = 30,
 }
@@ -337,7 +337,7 @@ public enum Undersokningstyp
     [Display(Name = "Kryssmaths")] Kryssmaths = 5,
     [Display(Name = "Matfiske")] Matfiske = 6,
     [Display(Name = "Miljöövervakning")] Miljoovervakning = 7,
-    [Display(Name = "Provfiske")] Provfiske = 8,
+    [Display(Name = "Fiske")] Provfiske = Fiske,
     [Display(Name = "Standardutökning")] StandardUtokning = 9,
     [Display(Name = "Bifångst")] Bifangst = 10
 }
