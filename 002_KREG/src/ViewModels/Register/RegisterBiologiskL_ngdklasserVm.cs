@@ -93,9 +93,7 @@ namespace KREG.ViewModels.Register
         /// Millimetre standards give lengths in mm, while targets and species limits are in cm.
         /// </summary>
         private bool MmStandard => Langdstandard.LgrstdId == (int)LangdstandardUnit.Mm
-                                   || Langdstandard.LgrstdId == (int)AdwLangdstandards.Fl_Mm
-                                   || Langdstandard.LgrstdId == (int)AdwLangdstandards.Lt_Mm
-                                   || Langdstandard.LgrstdId == (int)AdwLangdstandards.Pism_Mm;
+                                   || Langdstandard.LgrstdId == (int)AdwLangdstandards.Fl_Mm;
 
         private AdwArtbestamning Art => SelectedBiologisktProv.AdwArtbestamning;
 

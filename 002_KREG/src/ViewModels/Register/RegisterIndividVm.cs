@@ -124,9 +124,7 @@ namespace KREG.ViewModels.Register
         /// Millimetre standards keep set-aside length classes in mm, while targets are in cm.
         /// </summary>
         private bool MmStandard => Langdstandard.LgrstdId == (int)LangdstandardUnit.Mm
-                                   || Langdstandard.LgrstdId == (int)AdwLangdstandards.Fl_Mm
-                                   || Langdstandard.LgrstdId == (int)AdwLangdstandards.Lt_Mm
-                                   || Langdstandard.LgrstdId == (int)AdwLangdstandards.Pism_Mm;
+                                   || Langdstandard.LgrstdId == (int)AdwLangdstandards.Fl_Mm;
 
         private KregIndividProv SelectedIndividProv => SelectedDtoIndividProv.KregIndividprov;
 
