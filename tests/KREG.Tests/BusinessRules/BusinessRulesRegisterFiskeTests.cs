@@ -68,6 +68,19 @@ public class BusinessRulesRegisterFiskeTests
     }
 
     [Fact]
+    public void ValidateBiologisktProv_TakesClassesAsCentimetresUnlessGivenCm()
+    {
+        // The same 2 fish of 30 cm as above, stored in cm: 0.54 kg.
+        var prov = new KregBiologisktProv
+        {
+            AdwArtbestamning = new AdwArtbestamning { ArtbestFaktora = 10, ArtbestFaktorb = 3 },
+            KregBiologiskLangdklass = new List<KregBiologiskLangdklass> { new KregBiologiskLangdklass { Langdklass = 30, Antal = 2 } },
+            Provvikt = 0.5m
+        };
+        Assert.True(BusinessRulesRegisterFiske.ValidateBiologisktProv(prov, LangdstandardUnit.Mm, false, false).Succeeded);
+    }
+
+    [Fact]
     public void CalculateTotalvikt_ScalesSomaticWeightByTheArtsCorrectionFactor()
     {
         Assert.Equal(1100m, BusinessRulesRegisterFiske.CalculateTotalvikt(new AdwArtvikt { Korrektionsfaktor = 0.9m }, 1000m));

@@ -95,6 +95,12 @@ namespace KREG.ViewModels.Register
         private bool MmStandard => Langdstandard.LgrstdId == (int)LangdstandardUnit.Mm
                                    || Langdstandard.LgrstdId == (int)AdwLangdstandards.Fl_Mm;
 
+        /// <summary>
+        /// The unit the B019 rule and the target service take: both convert the stored classes
+        /// from mm to cm exactly when given Cm.
+        /// </summary>
+        private LangdstandardUnit LangdklassUnit => MmStandard ? LangdstandardUnit.Cm : LangdstandardUnit.Mm;
+
         private AdwArtbestamning Art => SelectedBiologisktProv.AdwArtbestamning;
 
         public RegisterBiologiskLängdklasserVm(KregFiske fiske, KregResa resa, KregBiologisktProv kregBiologisktProv,
@@ -437,7 +443,7 @@ namespace KREG.ViewModels.Register
         public void ValideraBioProv()
         {
             var totalAntal = KregBiologisktLangdklassService.GetAllForBiologisktProv(SelectedBiologisktProv.Id).Sum(l => l.Antal);
-            var result = BusinessRulesRegisterFiske.ValidateBiologisktProv(SelectedBiologisktProv, (LangdstandardUnit)Langdstandard.LgrstdId,
+            var result = BusinessRulesRegisterFiske.ValidateBiologisktProv(SelectedBiologisktProv, LangdklassUnit,
                 KregFiskeService.GetFangstUtanVikt(Fiske.Id), Fiske.FangstviktIGram == true, totalAntal);
             if (result.Succeeded)
             {
@@ -476,7 +482,7 @@ namespace KREG.ViewModels.Register
         {
             if (reloadData) UnitOfWork.Reload();
             var malbilder = KregMalbildService.GetAllActiveForArtAndFiske(Art.ArtbestId, Fiske.Id);
-            var data = KregMalbildService.AddUndanlagdaToMalbilder(malbilder, Fiske.Id, (LangdstandardUnit)Langdstandard.LgrstdId, Resa.Id).ToList();
+            var data = KregMalbildService.AddUndanlagdaToMalbilder(malbilder, Fiske.Id, LangdklassUnit, Resa.Id).ToList();
             var totaler = KregTotalmalbildService.GetTotalmalbildDataForArtAndResa(Fiske, Art, Resa.Id, MmStandard);
 
             MalbildsLista.Clear();
