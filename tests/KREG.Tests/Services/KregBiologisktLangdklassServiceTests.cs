@@ -1,3 +1,4 @@
+using KREG.Common.Enums;
 using KREG.Models;
 using KREG.Services;
 using KREG.Tests.Fakes;
@@ -42,5 +43,17 @@ public class KregBiologisktLangdklassServiceTests
 
         service.UpdateSkada(1, 0, fangstyp);
         Assert.Empty(service.GetAllFromBioProv(1));
+    }
+
+    [Fact]
+    public void GetAllForFiskeValidatedWithAnomaly_ListsEverySampleButRegistreradAndNyskapad()
+    {
+        var obs = new KregReseObservation { KregObservation = new KregObservation { FiskeId = 1 } };
+        var repo = new FakeRepository<KregBiologisktProv>(null,
+            new KregBiologisktProv { Id = 1, Status = ProvStatus.Registrerad, KregReseObservation = obs },
+            new KregBiologisktProv { Id = 2, Status = ProvStatus.ValidatedWithAnomaly, KregReseObservation = obs });
+        var service = new KregBiologisktProvService(repo, null, null, null, null, null);
+
+        Assert.Equal(2, Assert.Single(service.GetAllForFiskeValidatedWithAnomaly(1)).Id);
     }
 }

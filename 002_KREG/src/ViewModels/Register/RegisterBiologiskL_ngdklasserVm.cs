@@ -447,7 +447,7 @@ namespace KREG.ViewModels.Register
                 KregFiskeService.GetFangstUtanVikt(Fiske.Id), Fiske.FangstviktIGram == true, totalAntal);
             if (result.Succeeded)
             {
-                SelectedBiologisktProv.Status = ProvStatus.Validated;
+                SelectedBiologisktProv.Status = ProvStatus.Registrerad;
             }
             else
             {
