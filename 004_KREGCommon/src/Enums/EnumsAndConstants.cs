@@ -272,13 +272,13 @@ public enum ProvStatus
     [Display(Name = "Pågående")] Ongoing,
     [Display(Name = "Klar")] Ready,
     [Display(Name = "Återkallad")] Retracted,
-    [Display(Name = "Giltig")] VALID,
     [Display(Name = "Tvingat giltig")] FORCE_VALID,
     [Display(Name = "Sparning avbruten")] SAVE_CANCELED,
     [Display(Name = "Kräver åsidosättning")] OverRideNeeded,
     [Display(Name = "Utanför intervall godkänd")] OutsideIntervalApproved,
     [Display(Name = "Validerad Ok")] Ok = Validated,
     [Display(Name = "Validerad Ok")] Validerat = Validated,
+    [Display(Name = "Validerad Ok")] VALID = Ok,
     [Display(Name = "Värde saknas")] Unspecified = NotSpecified,
     [Display(Name = "Godkänd")] GODKAND = Godkänd
 }

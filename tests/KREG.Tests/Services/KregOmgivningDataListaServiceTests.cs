@@ -28,4 +28,19 @@ public class KregOmgivningDataListaServiceTests
         Assert.False(service.ParameterExists(1, 10, CollectionOpportunity.Vittjning, ObservationType.Observation));
         Assert.True(service.ParameterExists(1, 30, CollectionOpportunity.Vittjning, ObservationType.Observation));
     }
+
+    [Fact]
+    public void ParametersWithAnomaly_AreThoseNotSavedAsValid()
+    {
+        var fiske = new KregFiske { Id = 1 };
+        var data = new KregOmgivningsData();
+        data.KregOmgivningsDataParametrar.Add(new KregOmgivningsDataParameter { Id = 1, Status = ProvStatus.VALID });
+        data.KregOmgivningsDataParametrar.Add(new KregOmgivningsDataParameter { Id = 2, Status = ProvStatus.FORCE_VALID });
+        var obs = new KregReseObservation { KregResa = new KregResa { KregFiske = fiske }, KregObservation = new KregObservation { Nr = 1 } };
+        obs.KregOmgivningsData.Add(data);
+        var service = new KregOmgivningsDataParameterService(new FakeRepository<KregOmgivningsDataParameter>(),
+            new KregReseObservationService(new FakeRepository<KregReseObservation>(null, obs)));
+
+        Assert.Equal(2, Assert.Single(service.GetAllForFiskeValidatedWithAnomaly(fiske)).Id);
+    }
 }
