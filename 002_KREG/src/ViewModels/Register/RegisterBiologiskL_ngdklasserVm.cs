@@ -269,7 +269,7 @@ namespace KREG.ViewModels.Register
             var antalSjuk = langdklass.AntalSjuk;
             var antalUndanlagda = langdklass.AntalUndanlagda;
             foreach (var sjuk in KregBiologisktSjukService.GetAllForLangdklassAndBioprov(SelectedBiologisktProv.Id, lk).ToList())
-                for (var i = 0; i < sjuk.Antal; i++)
+                for (int i = 0, antalSjukdom = sjuk.Antal; i < antalSjukdom; i++)
                     KregBiologisktSjukService.DecrementSjuk(SelectedBiologisktProv.Id, lk, sjuk.SjukId);
             for (var i = 0; i < antal; i++)
             {
