@@ -75,11 +75,6 @@ namespace KREG.ViewModels.Register
         public KregBiologisktProv SelectedBiologisktProv { get; set; }
 
         /// <summary>
-        /// Fish registered in the sample.
-        /// </summary>
-        public int AntalRegistrerade { get; set; }
-
-        /// <summary>
         /// Diseases given to the next fish registered; kept between fish while "Spara sjukdom" is
         /// on.
         /// </summary>
@@ -176,7 +171,6 @@ namespace KREG.ViewModels.Register
         public void RefreshInfoData(KregBiologisktProv selectedBiologisktProv)
         {
             SelectedBiologisktProv = selectedBiologisktProv;
-            AntalRegistrerade = KregBiologisktLangdklassService.GetAllForBiologisktProv(selectedBiologisktProv.Id).Sum(l => l.Antal);
         }
 
         #endregion Navigation and lookups
@@ -220,7 +214,6 @@ namespace KREG.ViewModels.Register
             LatestHasSjukdom = hasSjukdom;
             latestSjukdomar = SelectedSjukdomar.ToList();
             if (!sparaSjukdom) SelectedSjukdomar.Clear();
-            AntalRegistrerade++;
 
             if (StoreFish) InitMalbildsLista();
             if (lkKeyboardControl != null && EnableMalbilder())
@@ -246,7 +239,6 @@ namespace KREG.ViewModels.Register
             LatestHasSjukdom = false;
             StoreFish = false;
             latestSjukdomar.Clear();
-            AntalRegistrerade--;
             InitMalbildsLista();
             if (lkKeyboardControl != null) UpdateButtonColors(lkKeyboardControl);
         }
