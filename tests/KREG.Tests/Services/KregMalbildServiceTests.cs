@@ -40,4 +40,21 @@ public class KregMalbildServiceTests
         undanlagda.Items[0].Langdklass = 23;
         Assert.Equal(2, Assert.Single(service.AddUndanlagdaToMalbilder(malbilder, 1, LangdstandardUnit.Mm, 5)).Undanlagda);
     }
+
+    [Fact]
+    public void TotalmalbildInit_MakesATotalPerSingleClassAndPerIntervalRun()
+    {
+        var fiske = new KregFiske { Id = 1 };
+        var prov = new KregIndividProv { FiskeId = fiske.Id, ArtId = Art.ArtbestId, AdwArtbestamning = Art };
+        fiske.KregIndividProver.Add(prov);
+        var malbilder = new FakeRepository<KregMalbild>(null, Malbild(prov, 20, null, 4), Malbild(prov, 10, 12, 3));
+        var service = new KregTotalmalbildService(new FakeRepository<KregTotalmalbild>(),
+            new KregMalbildService(malbilder, null, null, null, null), null);
+
+        service.Init(fiske);
+
+        Assert.Equal(new (int, int?, int)[] { (20, null, 4), (10, 12, 3) },
+            fiske.KregTotalmalbilder.Select(t => (t.MinKlass, t.MaxKlass, t.Antal)));
+        Assert.All(fiske.KregTotalmalbilder, t => Assert.Same(Art, t.AdwArtbestamning));
+    }
 }

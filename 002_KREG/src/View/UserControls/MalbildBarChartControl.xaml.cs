@@ -32,7 +32,8 @@ namespace KREG.View.UserControls
             chart.Bars = (malbildData ?? new ObservableCollection<MalbildData>())
                 .Select(m =>
                 {
-                    var counted = visningslage == MalbildVisningsLage.Total ? m.Undanlagda : m.Provtagna;
+                    // Totals carry Provtagna = -1 (not counted per sample), which draws as no bar.
+                    var counted = Math.Max(0, visningslage == MalbildVisningsLage.Total ? m.Undanlagda : m.Provtagna);
                     return new KeyValuePair<string, double[]>(m.LkString, new double[] { counted, Math.Max(0, m.Mal - counted) });
                 })
                 .ToList();

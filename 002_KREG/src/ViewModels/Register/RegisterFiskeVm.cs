@@ -30,6 +30,7 @@ namespace KREG.ViewModels.Register
         private readonly IKregResaService KregResaService;
         private readonly IKregBatchService KregBatchService;
         private readonly IKregMalbildService KregMalbildService;
+        private readonly IKregTotalmalbildService KregTotalmalbildService;
         private readonly IKregObservationService KregObservationService;
         private readonly IAdwFangstomradeService AdwFangstomradeService;
         private readonly IImportExportFiskePlaneringService ImportExportFiskePlaneringService;
@@ -65,7 +66,7 @@ namespace KREG.ViewModels.Register
         public RegisterFiskeVm(IUnitOfWork unitOfWork, ISessionHandler sessionHandler, IKregFiskeService kregFiskeService,
             IKregResaService kregResaService, IKregBatchService kregBatchService, IKregMalbildService kregMalbildService,
             IKregObservationService kregObservationService, IAdwFangstomradeService adwFangstomradeService,
-            IImportExportFiskePlaneringService importExportFiskePlaneringService)
+            IImportExportFiskePlaneringService importExportFiskePlaneringService, IKregTotalmalbildService kregTotalmalbildService)
         {
             UnitOfWork = unitOfWork;
             UnitOfWorkComplete = unitOfWork.Complete;
@@ -74,6 +75,7 @@ namespace KREG.ViewModels.Register
             KregResaService = kregResaService;
             KregBatchService = kregBatchService;
             KregMalbildService = kregMalbildService;
+            KregTotalmalbildService = kregTotalmalbildService;
             KregObservationService = kregObservationService;
             AdwFangstomradeService = adwFangstomradeService;
             ImportExportFiskePlaneringService = importExportFiskePlaneringService;
@@ -107,6 +109,8 @@ namespace KREG.ViewModels.Register
                 KregFiskeService.Add(fiske);
                 UnitOfWorkComplete();
                 KregMalbildService.InitMalbilder(fiske);
+                UnitOfWorkComplete();
+                KregTotalmalbildService.Init(fiske);
                 UnitOfWorkComplete();
 
                 FiskenList.Add(fiske);
