@@ -2,8 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
+using KREG.Common.Enums;
 using KREG.Common.Extensions;
 using KREG.Models;
+using KREG.View.Register;
 using KREG.View.UserControls.Interfaces;
 using KREG.XAML.Enums;
 
@@ -11,14 +13,16 @@ namespace KREG.View.UserControls
 {
     /// <summary>
     /// On-screen keyboard with one key per length class, from the start class upwards. A key
-    /// registers one fish of its class.
+    /// registers one fish of its class; "Ange längd" registers a typed length and count.
     /// </summary>
     public partial class LkKeyboardControl : UserControl, ILkKeyboardControl
     {
         private const int NumberOfKeys = 100;
+        private const string AngeLangdOchAntal = "Ange längdklass och antal";
         private readonly Dictionary<int, Button> Keys = new Dictionary<int, Button>();
         private Action<int, int> LkSelectedFunc;
         private Action ExitFunc;
+        private AdwLangdstandard Langdstandard;
 
         public LkKeyboardControl()
         {
@@ -34,6 +38,7 @@ namespace KREG.View.UserControls
         {
             LkSelectedFunc = lkSelectedFunc;
             ExitFunc = exitFunc;
+            Langdstandard = langdstandard;
             BtnExit.Visibility = exitFunc == null ? Visibility.Collapsed : Visibility.Visible;
             TxtUnit.Text = langdstandard?.LgrstdEnhet;
 
@@ -67,6 +72,17 @@ namespace KREG.View.UserControls
         private void BtnKey_OnClick(object sender, RoutedEventArgs e)
         {
             LkSelectedFunc?.Invoke((int)((Button)sender).Tag, 1);
+        }
+
+        /// <summary>
+        /// Lengths outside the keys and counts above one; an aborted entry registers nothing.
+        /// </summary>
+        private void BtnAngeLangd_OnClick(object sender, RoutedEventArgs e)
+        {
+            var overlay = new NumericInputOverlayLangdklasser(AngeLangdOchAntal, null, Langdstandard, 0, 4, allowNegativeValues: false) { ShowInTaskbar = false };
+            overlay.ShowDialog();
+            if (overlay.GetLastAction() != OverlayLastAction.Ok || overlay.GetResult() == null) return;
+            LkSelectedFunc?.Invoke((int)overlay.GetResult(), overlay.GetResultNumberOf() ?? 1);
         }
 
         private void BtnExit_OnClick(object sender, RoutedEventArgs e)
