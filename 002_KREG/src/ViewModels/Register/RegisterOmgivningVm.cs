@@ -4,6 +4,7 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows;
 using GPSPrivobex;
+using GPSPrivobex.Enums;
 using KREG.BusinessRules.Common;
 using KREG.BusinessRules.Rules;
 using KREG.Common.Enums;
@@ -222,7 +223,7 @@ namespace KREG.ViewModels.Register
                 if (string.IsNullOrEmpty(response?.Latitude) || string.IsNullOrEmpty(response.Longitude))
                 {
                     if (!gpsAutoUpdateEnabled)
-                        ShowMessage(response?.ResponseStatus ?? IngenGpsPosition, MessageSeverity.Warning);
+                        ShowMessage(response?.ResponseStatus == GpsResponseStatus.NoGpsFound.GetDisplayName() ? response.ResponseStatus : IngenGpsPosition, MessageSeverity.Warning);
                     return;
                 }
                 gpsPosition = response;
