@@ -55,10 +55,14 @@ namespace KREG.View.Register
 
             MeasurementBoardsService = measurementBoardsService;
             // These subscriptions keep the page reachable from the service; CloseRoutine must
-            // detach all three.
-            MeasurementBoardsService.AquaMeasBoardLengthClickRouted += AquaMeasBoardLengthClick;
-            MeasurementBoardsService.BigFinMeasBoardLengthMmClickRouted += BigFinMeasBoardLengthMmClick;
-            MeasurementBoardsService.BigFinMeasBoardLengthHalfCmClickRouted += BigFinMeasBoardLengthHalfCmClick;
+            // detach all three. Until the service is there (App.IsMeasurementboardConnected) the
+            // page takes lengths from the keyboard only, as RegisterIndividVm does.
+            if (MeasurementBoardsService != null)
+            {
+                MeasurementBoardsService.AquaMeasBoardLengthClickRouted += AquaMeasBoardLengthClick;
+                MeasurementBoardsService.BigFinMeasBoardLengthMmClickRouted += BigFinMeasBoardLengthMmClick;
+                MeasurementBoardsService.BigFinMeasBoardLengthHalfCmClickRouted += BigFinMeasBoardLengthHalfCmClick;
+            }
             SetBtnSkadorStyle();
             SetKommentarStatus();
             SetViktStatus();
@@ -74,9 +78,12 @@ namespace KREG.View.Register
         /// </summary>
         public bool CloseRoutine()
         {
-            MeasurementBoardsService.AquaMeasBoardLengthClickRouted -= AquaMeasBoardLengthClick;
-            MeasurementBoardsService.BigFinMeasBoardLengthMmClickRouted -= BigFinMeasBoardLengthMmClick;
-            MeasurementBoardsService.BigFinMeasBoardLengthHalfCmClickRouted -= BigFinMeasBoardLengthHalfCmClick;
+            if (MeasurementBoardsService != null)
+            {
+                MeasurementBoardsService.AquaMeasBoardLengthClickRouted -= AquaMeasBoardLengthClick;
+                MeasurementBoardsService.BigFinMeasBoardLengthMmClickRouted -= BigFinMeasBoardLengthMmClick;
+                MeasurementBoardsService.BigFinMeasBoardLengthHalfCmClickRouted -= BigFinMeasBoardLengthHalfCmClick;
+            }
             ExtendedKeyboardOverlay?.Close();
             return true;
         }
