@@ -75,11 +75,6 @@ namespace KREG.ViewModels.Register
         public KregBiologisktProv SelectedBiologisktProv { get; set; }
 
         /// <summary>
-        /// Fish registered in the sample.
-        /// </summary>
-        public int AntalRegistrerade { get; set; }
-
-        /// <summary>
         /// Diseases given to the next fish registered; kept between fish while "Spara sjukdom" is
         /// on.
         /// </summary>
@@ -93,9 +88,13 @@ namespace KREG.ViewModels.Register
         /// Millimetre standards give lengths in mm, while targets and species limits are in cm.
         /// </summary>
         private bool MmStandard => Langdstandard.LgrstdId == (int)LangdstandardUnit.Mm
-                                   || Langdstandard.LgrstdId == (int)AdwLangdstandards.Fl_Mm
-                                   || Langdstandard.LgrstdId == (int)AdwLangdstandards.Lt_Mm
-                                   || Langdstandard.LgrstdId == (int)AdwLangdstandards.Pism_Mm;
+                                   || Langdstandard.LgrstdId == (int)AdwLangdstandards.Fl_Mm;
+
+        /// <summary>
+        /// The unit the B019 rule and the target service take: both convert the stored classes
+        /// from mm to cm exactly when given Cm.
+        /// </summary>
+        private LangdstandardUnit LangdklassUnit => MmStandard ? LangdstandardUnit.Cm : LangdstandardUnit.Mm;
 
         private AdwArtbestamning Art => SelectedBiologisktProv.AdwArtbestamning;
 
@@ -172,7 +171,6 @@ namespace KREG.ViewModels.Register
         public void RefreshInfoData(KregBiologisktProv selectedBiologisktProv)
         {
             SelectedBiologisktProv = selectedBiologisktProv;
-            AntalRegistrerade = KregBiologisktLangdklassService.GetAllForBiologisktProv(selectedBiologisktProv.Id).Sum(l => l.Antal);
         }
 
         #endregion Navigation and lookups
@@ -216,7 +214,6 @@ namespace KREG.ViewModels.Register
             LatestHasSjukdom = hasSjukdom;
             latestSjukdomar = SelectedSjukdomar.ToList();
             if (!sparaSjukdom) SelectedSjukdomar.Clear();
-            AntalRegistrerade++;
 
             if (StoreFish) InitMalbildsLista();
             if (lkKeyboardControl != null && EnableMalbilder())
@@ -242,7 +239,6 @@ namespace KREG.ViewModels.Register
             LatestHasSjukdom = false;
             StoreFish = false;
             latestSjukdomar.Clear();
-            AntalRegistrerade--;
             InitMalbildsLista();
             if (lkKeyboardControl != null) UpdateButtonColors(lkKeyboardControl);
         }
@@ -265,7 +261,7 @@ namespace KREG.ViewModels.Register
             var antalSjuk = langdklass.AntalSjuk;
             var antalUndanlagda = langdklass.AntalUndanlagda;
             foreach (var sjuk in KregBiologisktSjukService.GetAllForLangdklassAndBioprov(SelectedBiologisktProv.Id, lk).ToList())
-                for (var i = 0; i < sjuk.Antal; i++)
+                for (int i = 0, antalSjukdom = sjuk.Antal; i < antalSjukdom; i++)
                     KregBiologisktSjukService.DecrementSjuk(SelectedBiologisktProv.Id, lk, sjuk.SjukId);
             for (var i = 0; i < antal; i++)
             {
@@ -439,11 +435,11 @@ namespace KREG.ViewModels.Register
         public void ValideraBioProv()
         {
             var totalAntal = KregBiologisktLangdklassService.GetAllForBiologisktProv(SelectedBiologisktProv.Id).Sum(l => l.Antal);
-            var result = BusinessRulesRegisterFiske.ValidateBiologisktProv(SelectedBiologisktProv, (LangdstandardUnit)Langdstandard.LgrstdId,
+            var result = BusinessRulesRegisterFiske.ValidateBiologisktProv(SelectedBiologisktProv, LangdklassUnit,
                 KregFiskeService.GetFangstUtanVikt(Fiske.Id), Fiske.FangstviktIGram == true, totalAntal);
             if (result.Succeeded)
             {
-                SelectedBiologisktProv.Status = ProvStatus.Validated;
+                SelectedBiologisktProv.Status = ProvStatus.Registrerad;
             }
             else
             {
@@ -478,7 +474,7 @@ namespace KREG.ViewModels.Register
         {
             if (reloadData) UnitOfWork.Reload();
             var malbilder = KregMalbildService.GetAllActiveForArtAndFiske(Art.ArtbestId, Fiske.Id);
-            var data = KregMalbildService.AddUndanlagdaToMalbilder(malbilder, Fiske.Id, (LangdstandardUnit)Langdstandard.LgrstdId, Resa.Id).ToList();
+            var data = KregMalbildService.AddUndanlagdaToMalbilder(malbilder, Fiske.Id, LangdklassUnit, Resa.Id).ToList();
             var totaler = KregTotalmalbildService.GetTotalmalbildDataForArtAndResa(Fiske, Art, Resa.Id, MmStandard);
 
             MalbildsLista.Clear();
