@@ -936,7 +936,8 @@ namespace KREG.ViewModels.Register
             var malbilder = KregIndividProvService.GetAllIndividProvForUndersokning(SelectedDtoIndividProv)
                 .SelectMany(p => KregMalbildService.GetAllActiveForIndProv(p, MmStandard))
                 .ToList();
-            var data = KregMalbildService.AddUndanlagdaToMalbilder(malbilder, Fiske.Id, (LangdstandardUnit)Langdstandard.LgrstdId).ToList();
+            var data = KregMalbildService.AddUndanlagdaToMalbilder(malbilder, Fiske.Id,
+                MmStandard ? LangdstandardUnit.Cm : LangdstandardUnit.Mm).ToList();
             var totaler = KregTotalmalbildService.GetTotalmalbildDataForArtAndResa(Fiske, SelectedIndividProv.AdwArtbestamning, Resa.Id, MmStandard);
 
             MalbildsLista.Clear();
