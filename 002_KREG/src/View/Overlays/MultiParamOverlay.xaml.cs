@@ -110,6 +110,8 @@ namespace KREG.View.Overlays
             var innerOverlay = tag.InitInnerOverlay.Invoke(tag.Choice);
             innerOverlay.ShowInTaskbar = false;
             innerOverlay.ShowDialog();
+            // Avbryt leaves the choice, and the choices that follow from it, as they were.
+            if ((innerOverlay as IOverlayGenericResult<object>)?.GetLastAction() == OverlayLastAction.Abort) return;
 
             // The choice is replaced by the inner overlay's result, and an inner overlay that does
             // not implement IOverlayGenericResult<object> sets it to null. Setting Choice also

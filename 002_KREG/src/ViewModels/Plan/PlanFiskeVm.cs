@@ -315,6 +315,8 @@ namespace KREG.ViewModels.Plan
 
 
                     .SelectFiskeMall(Fiske.AdwFiskeMall, parameterList);
+            // Avbryt gives back the current template, which is not imported again.
+            if (fiskeMall == Fiske.AdwFiskeMall) return;
 
 
 
@@ -489,6 +491,8 @@ namespace KREG.ViewModels.Plan
                 AdwParameterButtons.AdwRedskapsGrundtypParameter
 
                     .SelectRedskapsGrundtyp(Fiske.AdwRedskapsgrundtyp);
+            // Avbryt gives back the current base type, which keeps its gear.
+            if (redskapGrundTyp == Fiske.AdwRedskapsgrundtyp) return;
 
             
 
@@ -513,6 +517,8 @@ namespace KREG.ViewModels.Plan
 
 
             var redskap = AdwParameterButtons.AdwRedskapParameter.SelectRedskap(Fiske.AdwRedskap, Fiske.AdwRedskapsgrundtyp);
+            // Avbryt gives back the current gear, which keeps its detail level.
+            if (redskap == Fiske.AdwRedskap) return;
 
             
 

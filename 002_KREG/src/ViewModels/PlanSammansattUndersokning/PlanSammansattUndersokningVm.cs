@@ -54,6 +54,8 @@ namespace KREG.ViewModels.PlanSammansattUndersokning
             // Only SammansattUndersokning templates are offered, and the current template is
             // passed in.
             var kregMall = AdwFiskeMallParameter.SelectFiskeMall(KregSammansattUndersokning.AdwFiskeMall, new List<Undersokningstyp>{Undersokningstyp.SammansattUndersokning});
+            // Avbryt gives back the current template, which is not imported again.
+            if (kregMall == KregSammansattUndersokning.AdwFiskeMall) return;
             KregSammansattUndersokning.AdwFiskeMall = kregMall;
 
             // The chosen template is assigned before this check, so a choice with Id -1 is still

@@ -162,7 +162,8 @@ namespace KREG.ViewModels.Register
         /// </summary>
         public void AddSelectedArtToBioProvList(AdwArtbestamning art)
         {
-            if (art == null) return;
+            // Avbryt with no species chosen gives back the placeholder -1.
+            if (art == null || art.ArtbestId == -1) return;
             if (!IsObsRedDetAndFangstTypSelected())
             {
                 ShowMessage(ValjObservationRedskapFangsttyp);
