@@ -65,18 +65,10 @@ public class BusinessRulesRegisterFiskeTests
         Assert.False(anomaly.Succeeded);
         Assert.Equal(ValidationSeverity.Error, anomaly.ValidationSeverity);
         Assert.Equal(BusinessRulesMessages.WeightAnomaly(1m, 0.54m, 30, "kg"), anomaly.Message);
-    }
 
-    [Fact]
-    public void ValidateBiologisktProv_TakesClassesAsCentimetresUnlessGivenCm()
-    {
-        // The same 2 fish of 30 cm as above, stored in cm: 0.54 kg.
-        var prov = new KregBiologisktProv
-        {
-            AdwArtbestamning = new AdwArtbestamning { ArtbestFaktora = 10, ArtbestFaktorb = 3 },
-            KregBiologiskLangdklass = new List<KregBiologiskLangdklass> { new KregBiologiskLangdklass { Langdklass = 30, Antal = 2 } },
-            Provvikt = 0.5m
-        };
+        // Classes already in cm are taken as they are unless the unit given is Cm.
+        prov.KregBiologiskLangdklass.Single().Langdklass = 30;
+        prov.Provvikt = 0.5m;
         Assert.True(BusinessRulesRegisterFiske.ValidateBiologisktProv(prov, LangdstandardUnit.Mm, false, false).Succeeded);
     }
 
