@@ -339,7 +339,7 @@ public enum Undersokningstyp
     [Display(Name = "Miljöövervakning")] Miljoovervakning = 7,
     [Display(Name = "Fiske")] Provfiske = Fiske,
     [Display(Name = "Standardutökning")] StandardUtokning = 9,
-    [Display(Name = "Bifångst")] Bifangst = 10
+    [Display(Name = "Fiske")] Bifangst = Fiske
 }
 
 public enum KommentarSubTyp

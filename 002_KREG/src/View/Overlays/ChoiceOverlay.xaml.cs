@@ -38,10 +38,12 @@ namespace KREG.View.Overlays
                 ScrollViewer.SetHorizontalScrollBarVisibility(ChoiceListView, ScrollBarVisibility.Disabled);
 
             ChoiceListView.ItemsSource = data.Choices;
-            // Callers build a new tuple for the current choice, so it is matched by its object.
+            // Callers build a new tuple for the current choice, so it is matched by its object, or
+            // by its text where the objects are null (the year list).
             ChoiceListView.SelectedItem = data.CurrentChoice == null
                 ? null
-                : data.Choices.FirstOrDefault(c => Equals(c.Item3, data.CurrentChoice.Item3));
+                : data.Choices.FirstOrDefault(c => Equals(c.Item3, data.CurrentChoice.Item3)
+                                                   && (c.Item3 != null || c.Item1 == data.CurrentChoice.Item1));
             // The list can only scroll once it is laid out.
             if (ChoiceListView.SelectedItem != null)
                 Loaded += (sender, e) => ChoiceListView.ScrollIntoView(ChoiceListView.SelectedItem);

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
+using KREG.BusinessRules.Rules;
 using KREG.Common.Enums;
 using KREG.Common.Extensions;
 using KREG.Models;
@@ -51,7 +52,12 @@ namespace KREG.ViewModels.ReportSammansattUndersokning
                 KregIndividProvService
                     .GetAllIndivderForUndersokningAndIndividProv(IndividProv, false)
                     .OrderBy(i => i.Id)
-                    .Select(i => new DtoIndivid { Individ = i }));
+                    .Select(i =>
+                    {
+                        i.KommentarExists = i.KregKommentarer.Any();
+                        i.HasIndivdAvvikelseVikt = i.KregIndividValideringsAvvikelser.Any(a => BusinessRulesRegisterFiske.CheckWehightProvtyper(a.AdwIndProvtyp));
+                        return new DtoIndivid { Individ = i };
+                    }));
         }
 
         /// <summary>
