@@ -83,6 +83,8 @@ namespace KREG.View.ReportSammansattUndersokning
             BtnKvalitetsblankett.DataContext = this;
             BtnLankadeFisken.DataContext = this;
             BtnKommentarer.DataContext = this;
+            // The XAML shows the Kvalitetsblankett panel first.
+            StateKvalitetsblankett = true;
         }
 
         /// <summary>
