@@ -265,22 +265,22 @@ namespace KREG.View.Overlays
         }
 
         /// <summary>
-        /// Unit holds the bracketed form built in SetInitialState, so the cases include the
-        /// brackets. Any other unit leaves the weight unconverted.
+        /// Unit holds the unit as given; the brackets are added only where it is shown. Any other
+        /// unit leaves the weight unconverted.
         /// </summary>
         private void AdjustUnit(ScaleData scaleData)
         {
             switch (Unit.ToUpper())
             {
-                case "[KG]":
-                case "[KILO]":
+                case "KG":
+                case "KILO":
                     if (scaleData.Unit == Units.Gram)
                     {
                         scaleData.Weight = scaleData.Weight.GramToKilo();
                     }
                     break;
-                case "[G]":
-                case "[GRAM]":
+                case "G":
+                case "GRAM":
                     if (scaleData.Unit == Units.Kilo)
                     {
                         scaleData.Weight = scaleData.Weight.KiloToGram();
@@ -391,11 +391,6 @@ namespace KREG.View.Overlays
             const int isNegative = -1;
 
             Unit = unit;
-
-            if (Unit != null)
-            {
-                Unit = "[" + Unit + "]";
-            }
 
             if (initialValue != null && initialValue < 0)
             {

@@ -17,12 +17,15 @@ namespace KREG.XAML.Converters
                 return null;
             }
 
-            // Validation reruns on every binding update and reads the length standard, catch
-            // weight and weightless catch for the sample's fiske.
+            // Validation reruns on every binding update and reads the length standard, weightless
+            // catch and weight unit for the sample's fiske.
             var kregFiskeService = App.Contanier.GetInstance<Services.KregFiskeService>();
             var fiskeId = kregBiologisktProv.KregReseObservation.KregResa.KregFiske.Id;
-            // A missing catch weight is passed as 0.
-            var resultat = BusinessRulesRegisterFiske.ValidateBiologisktProv(kregBiologisktProv, (LangdstandardUnit)kregFiskeService.GetLangdstandard(fiskeId).LgrstdId, kregFiskeService.Get(fiskeId).FangstviktIGram.GetValueOrDefault(), kregFiskeService.GetFangstUtanVikt(fiskeId));
+            // As RegisterBiologiskL_ngdklasserVm.ValideraBioProv: classes stored in mm (Mm, FL mm)
+            // are passed as Cm, which the rule converts to cm; a missing gram flag reads as kg.
+            var lgrstdId = kregFiskeService.GetLangdstandard(fiskeId).LgrstdId;
+            var unit = lgrstdId == (int)LangdstandardUnit.Mm || lgrstdId == (int)AdwLangdstandards.Fl_Mm ? LangdstandardUnit.Cm : LangdstandardUnit.Mm;
+            var resultat = BusinessRulesRegisterFiske.ValidateBiologisktProv(kregBiologisktProv, unit, kregFiskeService.GetFangstUtanVikt(fiskeId), kregFiskeService.Get(fiskeId).FangstviktIGram == true);
 
             // Only non-approved statuses carry the validation message, as "<status>: <message>";
             // GODKAND shows the status name alone.
