@@ -87,8 +87,7 @@ namespace KREG.ViewModels.Register
         /// <summary>
         /// Millimetre standards give lengths in mm, while targets and species limits are in cm.
         /// </summary>
-        private bool MmStandard => Langdstandard.LgrstdId == (int)LangdstandardUnit.Mm
-                                   || Langdstandard.LgrstdId == (int)AdwLangdstandards.Fl_Mm;
+        private bool MmStandard => Langdstandard.MmStandard;
 
         /// <summary>
         /// The unit the B019 rule and the target service take: both convert the stored classes

@@ -123,8 +123,7 @@ namespace KREG.ViewModels.Register
         /// <summary>
         /// Millimetre standards keep set-aside length classes in mm, while targets are in cm.
         /// </summary>
-        private bool MmStandard => Langdstandard.LgrstdId == (int)LangdstandardUnit.Mm
-                                   || Langdstandard.LgrstdId == (int)AdwLangdstandards.Fl_Mm;
+        private bool MmStandard => Langdstandard.MmStandard;
 
         private KregIndividProv SelectedIndividProv => SelectedDtoIndividProv.KregIndividprov;
 

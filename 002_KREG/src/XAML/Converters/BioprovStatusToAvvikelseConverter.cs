@@ -23,8 +23,7 @@ namespace KREG.XAML.Converters
             var fiskeId = kregBiologisktProv.KregReseObservation.KregResa.KregFiske.Id;
             // As RegisterBiologiskL_ngdklasserVm.ValideraBioProv: classes stored in mm (Mm, FL mm)
             // are passed as Cm, which the rule converts to cm; a missing gram flag reads as kg.
-            var lgrstdId = kregFiskeService.GetLangdstandard(fiskeId).LgrstdId;
-            var unit = lgrstdId == (int)LangdstandardUnit.Mm || lgrstdId == (int)AdwLangdstandards.Fl_Mm ? LangdstandardUnit.Cm : LangdstandardUnit.Mm;
+            var unit = kregFiskeService.GetLangdstandard(fiskeId).MmStandard ? LangdstandardUnit.Cm : LangdstandardUnit.Mm;
             var resultat = BusinessRulesRegisterFiske.ValidateBiologisktProv(kregBiologisktProv, unit, kregFiskeService.GetFangstUtanVikt(fiskeId), kregFiskeService.Get(fiskeId).FangstviktIGram == true);
 
             // Only non-approved statuses carry the validation message, as "<status>: <message>";

@@ -1,3 +1,4 @@
+using KREG.Common.Enums;
 using Newtonsoft.Json;
 using System.Collections.Generic;
 
@@ -13,6 +14,13 @@ namespace KREG.Models
         public string LgrstdEnhet { get; set; }
         public decimal? LgrstdIntervall { get; set; }
         public bool LgrstAktuell { get; set; }
+
+        /// <summary>
+        /// Millimetre standards (mm, FL mm) store length classes in mm, while targets and species
+        /// limits are in cm. Read-only, so neither the database nor JSON holds it.
+        /// </summary>
+        [JsonIgnore]
+        public bool MmStandard => LgrstdId == (int)LangdstandardUnit.Mm || LgrstdId == (int)AdwLangdstandards.Fl_Mm;
 
         //Navigation properties
         /// <summary>
