@@ -55,13 +55,12 @@ namespace GPSPrivobex
         {
             IEnumerable<string> serialPorts = GetNamesOfSerialPorts();
 
-            // Each port is tried at 9600 baud first; only when that throws are the other rates
-            // tried.
+            // Each port is tried at 9600 baud first, then at the other rates.
             foreach (string portName in serialPorts)
             {
                 try
                 {
-                    if (TryConnectToPort(portName, DefaultBaudRate))
+                    if (TryConnectToPort(portName, DefaultBaudRate) || TryConnectToPortWithOtherBaudRates(portName))
                         return true;
                 }
                 catch
@@ -138,6 +137,7 @@ namespace GPSPrivobex
                 // one second; it gives the receiver time to send before BytesToRead is checked.
                 string waitingTime = GetTimeToWaitForPort();
                 Thread.Sleep(TimeSpan.FromSeconds(Convert.ToDouble(waitingTime)));
+                port.ReadTimeout = (int)TimeSpan.FromSeconds(Convert.ToDouble(waitingTime)).TotalMilliseconds;
 
                 if (DataExistsOnPort(port))
                 {
