@@ -84,6 +84,7 @@ namespace KREG.View.Overlays
                             fs.Close();
 
                             stream2.Write(bytes, 0, bytes.Length);
+                            stream2.Position = 0;
                         }
 
                         CoreWebView2WebResourceResponse response = WebView.CoreWebView2.Environment.CreateWebResourceResponse(stream2, 200, "OK", "Content-Type: " + receivedContentType);
