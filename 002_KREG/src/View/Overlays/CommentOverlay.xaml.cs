@@ -69,8 +69,8 @@ namespace KREG.View.Overlays
         /// <summary>
         /// Once the trimmed text passes MaxLenght, one character before the caret is removed. If
         /// the caret's run has nothing to delete, the caret steps back by growing offsets (-1, then
-        /// -2, then -3, so 1, 3 and 6 positions in total) until a deletion succeeds or the caret
-        /// becomes null.
+        /// -2, then -3, so 1, 3 and 6 positions in total) until a deletion succeeds or no position
+        /// lies that far back.
         /// </summary>
         private void Rtb_TextChanged(object sender, TextChangedEventArgs e)
         {
@@ -80,7 +80,10 @@ namespace KREG.View.Overlays
             var ofsetCounter = 0;
             while (RtbComment.CaretPosition?.DeleteTextInRun(-1) == 0)
             {
-                RtbComment.CaretPosition = RtbComment.CaretPosition.GetPositionAtOffset(--ofsetCounter);
+                var nextPosition = RtbComment.CaretPosition.GetPositionAtOffset(--ofsetCounter);
+                if (nextPosition == null)
+                    break;
+                RtbComment.CaretPosition = nextPosition;
             }
         }
         
