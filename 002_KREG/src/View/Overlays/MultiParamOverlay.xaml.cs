@@ -113,10 +113,12 @@ namespace KREG.View.Overlays
             // Avbryt leaves the choice, and the choices that follow from it, as they were.
             if ((innerOverlay as IOverlayGenericResult<object>)?.GetLastAction() == OverlayLastAction.Abort) return;
 
-            // The choice is replaced by the inner overlay's result, and an inner overlay that does
-            // not implement IOverlayGenericResult<object> sets it to null. Setting Choice also
-            // refreshes the button text through ChoiceString.
-            tag.Choice = (innerOverlay as IOverlayGenericResult<object>)?.GetResult();
+            // The choice is replaced by the inner overlay's result. An inner overlay closed without
+            // one, or one that does not implement IOverlayGenericResult<object>, leaves the current
+            // choice as it was. Setting Choice also refreshes the button text through ChoiceString.
+            var innerResult = (innerOverlay as IOverlayGenericResult<object>)?.GetResult();
+            if (innerResult == null) return;
+            tag.Choice = innerResult;
             // Runs after the new choice is stored, so the callback sees the updated item.
             tag.PostSelectFunc?.Invoke(tag.Choice);
         }
