@@ -270,7 +270,7 @@ namespace KREG.View.Overlays
         /// </summary>
         private void AdjustUnit(ScaleData scaleData)
         {
-            switch (Unit.ToUpper())
+            switch (Unit?.ToUpper())
             {
                 case "KG":
                 case "KILO":
