@@ -183,18 +183,18 @@ namespace KREG.View.Overlays
                                 {ShowInTaskbar = false};
                         validationOverlay.ShowDialog();
 
-                        if (validationOverlay.DialogResult != null)
+                        if (validationOverlay.DialogResult != true)
                         {
-                            if (!validationOverlay.DialogResult.Value)
-                            {
-                                return;
-                            }
+                            return;
                         }
                     }
-                    var inputWindow = new MessageOverlay(validation.Message, MessageSeverity.Info)
-                        {ShowInTaskbar = false};
-                    inputWindow.ShowDialog();                    
-                    return;
+                    else
+                    {
+                        var inputWindow = new MessageOverlay(validation.Message, MessageSeverity.Info)
+                            {ShowInTaskbar = false};
+                        inputWindow.ShowDialog();                    
+                        return;
+                    }
                 } //Validation fail
             } //Validation
 
