@@ -330,7 +330,7 @@ namespace KREG.View.Register
                         }
                     case IndividProvTyp.FortfaringAvArmbagslederVanster:
                         {
-                            var fortfaringsvardeArmbagslederVanster = RegisterIndividVm.GetIndividParameterValue(dtoCurrentIndivid.Individ, IndividProvTyp.FortfaringAvArmbagslederHoger);
+                            var fortfaringsvardeArmbagslederVanster = RegisterIndividVm.GetIndividParameterValue(dtoCurrentIndivid.Individ, IndividProvTyp.FortfaringAvArmbagslederVanster);
                             if (fortfaringsvardeArmbagslederVanster.HasValue)
                             {
                                 var fortfaringsvardeArmbagslederVansterValue = GetYesNoValueForDecimal(fortfaringsvardeArmbagslederVanster);
@@ -340,7 +340,7 @@ namespace KREG.View.Register
                         }
                     case IndividProvTyp.KanKnappaHalaKRForande:
                         {
-                            var kanKnappaHalaKRForande = RegisterIndividVm.GetIndividParameterValue(dtoCurrentIndivid.Individ, IndividProvTyp.Gonadstatus);
+                            var kanKnappaHalaKRForande = RegisterIndividVm.GetIndividParameterValue(dtoCurrentIndivid.Individ, IndividProvTyp.KanKnappaHalaKRForande);
                             if (kanKnappaHalaKRForande.HasValue)
                             {
                                 var kanKnappaHalaKRForandeValue = GetYesNoValueForDecimal(kanKnappaHalaKRForande);
