@@ -575,8 +575,11 @@ namespace KREG.View.Register
             }
             else if (numberOfSelected)
             {
-                ValueNumberOf += nextInput;
-                ResultNumberOf = Convert.ToInt16(ValueNumberOf);
+                if (short.TryParse(ValueNumberOf + nextInput, out var number))
+                {
+                    ValueNumberOf += nextInput;
+                    ResultNumberOf = number;
+                }
             } 
         }
 
