@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
+using System.Globalization;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
@@ -120,7 +121,7 @@ namespace KREG.View.Register
                 return;
             }
             // Only an exact zero weight is rejected; an empty box is left untouched.
-            if (Convert.ToInt32(txtBox.Text) != 0)
+            if (!decimal.TryParse(txtBox.Text.Replace(CommaDelimiter, DotDelimiter), NumberStyles.Number, CultureInfo.InvariantCulture, out var vikt) || vikt != 0)
             {
                 return;
             }
