@@ -38,6 +38,8 @@ namespace KREG.View.Register
 
     private Timer Gpstimer;
 
+    private bool GpsStopped;
+
     private static System.ComponentModel.BackgroundWorker GpsBackGroundWorker;
 
     /// <summary>
@@ -75,6 +77,7 @@ namespace KREG.View.Register
       if (App.KregSettings.GpsAutoUpdateEnabled == GpsAutoUpdateNotEnabled)
         return true;
       RegisterOmgivningVm.CheckObsInfoRegistered();
+      GpsStopped = true;
       Gpstimer.Enabled = false;
       return true;
     }
@@ -500,7 +503,7 @@ namespace KREG.View.Register
 
     private void GpsWorkerCompleted(object o, RunWorkerCompletedEventArgs e)
     {
-      if (GpsBackGroundWorker.IsBusy)
+      if (GpsStopped || GpsBackGroundWorker.IsBusy)
         return;
       Gpstimer.Start();
     }
