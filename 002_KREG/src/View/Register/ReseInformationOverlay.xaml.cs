@@ -127,11 +127,14 @@ namespace KREG.View.Register
                     var yesnoOverlay = new YesNoOverlay("Är du säker på att du inte vill använda dagens datum?")
                     { ShowInTaskbar = false };
                     yesnoOverlay.ShowDialog();
-                    // Closes only on an explicit yes; no or dismiss returns to the form. Either
-                    // way lastAction is not set to Submit here.
+                    // Closes only on an explicit yes; no or dismiss returns to the form. A yes
+                    // sets lastAction to Submit.
                     if (yesnoOverlay.DialogResult.HasValue)
                         if (yesnoOverlay.DialogResult.Value)
+                        {
+                            lastAction = OverlayLastAction.Submit;
                             Close();
+                        }
                     return;
                 }
                 lastAction = OverlayLastAction.Submit;
