@@ -68,6 +68,7 @@ namespace KREG.View.UserControls
         public void LoadSource(List<Tuple<string, object, bool>> sourceList)
         {
             Source.Clear();
+            Selection.Clear();
             foreach (var item in sourceList)
             {
                 Source.Add(item);
