@@ -28,8 +28,8 @@ namespace KREG.ViewModels.AdwParameterButtons
 				ShowInTaskbar = false
 			};
 			chooseOverlay.ShowDialog();
-			// Throws if GetResult returns null.
-			return chooseOverlay.GetResult().Item3 as AdwRedskapsgrundtyp;
+			// Keeps the current value if GetResult returns null.
+			return chooseOverlay.GetResult()?.Item3 as AdwRedskapsgrundtyp ?? currentRedskapsgrundtyp;
 		}
 	}
 }
