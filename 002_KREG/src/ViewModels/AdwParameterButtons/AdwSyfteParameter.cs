@@ -29,8 +29,11 @@ namespace KREG.ViewModels.AdwParameterButtons
 				ShowInTaskbar = false
 			};
 			chooseOverlay.ShowDialog();
-			// Throws if GetResult returns null.
-			return chooseOverlay.GetResult().Item3 as AdwSyfte;
+			// Keeps the current purpose if GetResult returns null.
+			var result = chooseOverlay.GetResult();
+			if (result == null)
+				return currentAdwSyfte;
+			return result.Item3 as AdwSyfte;
 		}
 	}
 }
