@@ -41,10 +41,10 @@ namespace KREG.ViewModels.AdwParameterButtons
 			dialog.ShowDialog();
 
 			var result = dialog.GetResult();
-			// With no result an empty list is returned, so the caller loses the earlier selection.
+			// With no result a copy of the current selection is returned, so cancelling keeps it.
 			if (result == null)
 			{
-				return selectedSjukdomar;
+				return currentSjukdomar.ToList();
 			}
 			foreach (var kregOrganDataParameter in result)
 			{

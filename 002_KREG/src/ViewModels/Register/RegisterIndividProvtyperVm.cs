@@ -173,8 +173,9 @@ namespace KREG.ViewModels.Register
                     // Hämta individens lista på tidigare registrerade sjukdomar.
                     _registerIndividVm.GetSjukdomarForIndivid(dtoCurrentIndivid);
 
-                    // A cancelled or empty selection leaves the result empty. The earlier diseases
-                    // stay untouched, because the removal comes only after this check.
+                    // An empty selection leaves the result empty, and the earlier diseases stay
+                    // untouched, because the removal comes only after this check. A cancelled one
+                    // gives back the earlier diseases.
                     if (!_registerIndividVm.SelectSymptom())
                     {
                         break;

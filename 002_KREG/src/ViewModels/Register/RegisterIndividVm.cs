@@ -774,7 +774,7 @@ namespace KREG.ViewModels.Register
         }
 
         /// <summary>
-        /// False when the selection is cancelled or empty.
+        /// False when the selection is empty; a cancelled one keeps the earlier diseases.
         /// </summary>
         public bool SelectSymptom()
         {
