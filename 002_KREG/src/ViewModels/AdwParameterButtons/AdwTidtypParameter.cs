@@ -29,8 +29,9 @@ namespace KREG.ViewModels.AdwParameterButtons
 				ShowInTaskbar = false
 			};
 			chooseOverlay.ShowDialog();
-			// Throws if GetResult returns null.
-			return chooseOverlay.GetResult().Item3 as AdwTidtyp;
+			var result = chooseOverlay.GetResult();
+			// Keeps the current time type if no choice was made.
+			return result == null ? currentTidTyp : result.Item3 as AdwTidtyp;
 		}
 
 	}
