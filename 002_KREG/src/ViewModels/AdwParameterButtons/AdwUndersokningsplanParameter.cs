@@ -28,7 +28,7 @@ namespace KREG.ViewModels.AdwParameterButtons
 
             // Item3 carries the plan object from the tuple, so the cast gives back the chosen plan
             // itself.
-            return inst.GetResult().Item3 as AdwUndersokplan;
+            return inst.GetResult()?.Item3 as AdwUndersokplan ?? currentUndersokplan;
         }          
     }
 }
