@@ -28,8 +28,16 @@ namespace KREG.ViewModels.AdwParameterButtons
 
             inst.ShowDialog();
 
+            var result = inst.GetResult();
+            if (result == null)
+            {
+                // Cancelled: keep the year that was preselected.
+                int.TryParse(currentYear, out var unchanged);
+                return unchanged;
+            }
+
             // Item1 holds the year text built in the loop above.
-            return int.Parse(inst.GetResult().Item1);
+            return int.Parse(result.Item1);
         }
     }
 }
