@@ -16,6 +16,8 @@ namespace KREG.ViewModels.Common
     {
         private static readonly ConcurrentStack<LoadingWindow> LoadWindowStack = new ConcurrentStack<LoadingWindow>();
 
+        private static int _pendingWindows;
+
         public static void SetBusyState()
         {
             Mouse.OverrideCursor = Cursors.Wait;
@@ -38,12 +40,16 @@ namespace KREG.ViewModels.Common
         }
 
         /// <summary>
-        /// Stops the timer so it fires once; with several SetBusyState calls, the first idle tick
-        /// closes every strip on the stack.
+        /// Stops the timer once every strip spawned so far is on the stack; with several
+        /// SetBusyState calls, the first such idle tick closes every strip.
         /// </summary>
         private static void DispatcherTimer_Tick(object sender, EventArgs e)
         {
             if (!(sender is DispatcherTimer dispatcherTimer))
+            {
+                return;
+            }
+            if (Volatile.Read(ref _pendingWindows) > 0)
             {
                 return;
             }
@@ -62,6 +68,7 @@ namespace KREG.ViewModels.Common
                     (Tuple<double, double, double, double, Thread>)o;
                     var lw = new LoadingWindow(left, height, width, width1, thread);
                     LoadWindowStack.Push(lw);
+                    Interlocked.Decrement(ref _pendingWindows);
                     lw.Show();
                     Dispatcher.Run();
                 })
@@ -73,7 +80,9 @@ namespace KREG.ViewModels.Common
             t.SetApartmentState(ApartmentState.STA);
             // The size and position are read here on the calling thread, because App.MainWindow
             // belongs to that thread.
-            t.Start(GetLoadWinPosAndSize());
+            var args = GetLoadWinPosAndSize();
+            Interlocked.Increment(ref _pendingWindows);
+            t.Start(args);
         }
 
         private static Tuple<double, double, double, double, Thread> GetLoadWinPosAndSize()
