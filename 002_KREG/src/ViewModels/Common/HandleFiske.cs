@@ -68,6 +68,7 @@ namespace KREG.ViewModels.Common
                 // is checked once the dialog closes.
                 if (verifyDelete)
                 {
+                    deleteVerified = false;
                     new AuthOverlay(
                         UserAuthenticatorService, 
                         KregSettings, 
@@ -75,8 +76,7 @@ namespace KREG.ViewModels.Common
                         VerifieraBorttagAvFiske(kregFiske.Namn),
                         DeleteVerified)
                         { ShowInTaskbar = false }.ShowDialog();
-                    // Once set, deleteVerified is never reset, so later calls on the same instance
-                    // skip this check.
+                    // deleteVerified is reset before each dialog, so every call must sign in again.
                     if (!deleteVerified) { return false; }
                 }
             }
