@@ -64,9 +64,10 @@ namespace KREG.ViewModels.Common
                 {
                     // DeleteVerified is the callback the AuthOverlay runs on a successful check;
                     // it sets the flag read on the next line.
+                    deleteVerified = false;
                     new AuthOverlay(UserAuthenticatorService, KregSettings, SessionHandler.User, VerifieraBorttagAvFiske(kregSammansattUndersokning.Namn), DeleteVerified) { ShowInTaskbar = false }.ShowDialog();
-                    // The flag is never reset to false, so after one successful check on this
-                    // instance later deletes pass without a new password.
+                    // The flag is reset to false before each check, so every delete needs a new
+                    // password.
                     if (!deleteVerified)
                     {
                         return false;
