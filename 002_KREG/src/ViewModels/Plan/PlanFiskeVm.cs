@@ -102,6 +102,8 @@ namespace KREG.ViewModels.Plan
 
         private AdwFiske _adwFiske;
 
+        private static PlanFiskeVm _unhandledExceptionOwner;
+
 
 
         public event PropertyChangedEventHandler PropertyChanged;
@@ -205,6 +207,9 @@ namespace KREG.ViewModels.Plan
 
             // Subscribes to every unhandled exception in the app domain, not just ones from this
             // class. The handler deletes this Fiske and ends the process.
+            if (_unhandledExceptionOwner != null)
+                AppDomain.CurrentDomain.UnhandledException -= _unhandledExceptionOwner.CurrentDomainOnUnhandledException;
+            _unhandledExceptionOwner = this;
             AppDomain.CurrentDomain.UnhandledException += CurrentDomainOnUnhandledException;
 
 
