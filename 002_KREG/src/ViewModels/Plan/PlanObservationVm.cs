@@ -442,6 +442,16 @@ namespace KREG.ViewModels.Plan
 
         {
 
+            if (fangstomrade == null)
+
+            {
+
+                Stationer.Clear();
+
+                return;
+
+            }
+
             var stationList = AdwStationServcie.GetAllFromFangstomrade(fangstomrade.FangomrId)
 
                 .OrderBy(s => s.StnNr);
