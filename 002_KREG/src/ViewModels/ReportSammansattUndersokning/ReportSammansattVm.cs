@@ -409,10 +409,9 @@ namespace KREG.ViewModels.ReportSammansattUndersokning
         {
             int undersokningId = 0;
             // On a first load every question is shown as not confirmed and no stored item is read.
-            if (!firstLoad)
+            if (!firstLoad && selectedSammansatt != null)
             {
-                // Dereferences the selection, so when firstLoad is false the later null check
-                // never protects this line.
+                // Dereferences the selection, so it is read only when a survey is selected.
                 undersokningId = KregSammansattUndersokningService.Get(selectedSammansatt.Id).Id;
             }
 
