@@ -32,7 +32,7 @@ namespace KREG.XAML.Converters
             // name at all, IngenMetodikInnehallerAldersprov is returned.
             if (dtoIndividProv.KregIndividprovAdditiva != null && dtoIndividProv.KregIndividprovAdditiva.Any())
             {
-                strukturTexts.AddRange(dtoIndividProv.KregIndividprovAdditiva.Where(MetodikContainsAldersProv).Select(s => s.AdwAldersstruktur.AldersstrukturNamn));
+                strukturTexts.AddRange(dtoIndividProv.KregIndividprovAdditiva.Where(s => s.AdwAldersstruktur != null && MetodikContainsAldersProv(s)).Select(s => s.AdwAldersstruktur.AldersstrukturNamn));
                 return strukturTexts.Any() ? strukturTexts.Distinct().Aggregate((x, y) => x + "/" + y) : IngenMetodikInnehallerAldersprov;
             }
 
