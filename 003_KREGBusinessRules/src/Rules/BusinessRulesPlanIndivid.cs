@@ -89,8 +89,8 @@ namespace KREG.BusinessRules.Rules
             foreach (KregIndividProv individprov in individProver)
             {
                 // Matches on the display name of IndividProvTyp.Gonadstatus, so renaming that
-                // display name silently skips this check. AdwMetodind must not be null here.
-                if (individprov.AdwMetodind.AdwIndProvtyper.Any(ip => ip.Namn == IndividProvTyp.Gonadstatus.GetDisplayName()))
+                // display name silently skips this check. Samples without AdwMetodind are skipped here.
+                if (individprov.AdwMetodind != null && individprov.AdwMetodind.AdwIndProvtyper.Any(ip => ip.Namn == IndividProvTyp.Gonadstatus.GetDisplayName()))
                 {
                     validationList.Add(BusinessRulesPlanFiske.ValidateGonadstatustyp(individprov.AdwGonadstatusTyp, individprov.AdwMetodind));
                 }
@@ -106,7 +106,7 @@ namespace KREG.BusinessRules.Rules
             foreach (KregIndividProv individprov in individProver)
             {
                 // Same display-name match as the gonad check, for the age-structure sample type.
-                if (individprov.AdwMetodind.AdwIndProvtyper.Any(ip => ip.Namn == IndividProvTyp.Aldersstruktur.GetDisplayName()))
+                if (individprov.AdwMetodind != null && individprov.AdwMetodind.AdwIndProvtyper.Any(ip => ip.Namn == IndividProvTyp.Aldersstruktur.GetDisplayName()))
                 {
                     validationList.Add(BusinessRulesPlanFiske.ValidateAldersstrukturSkala(individprov.AdwAldersstruktur, individprov.AdwMetodind));
                 }

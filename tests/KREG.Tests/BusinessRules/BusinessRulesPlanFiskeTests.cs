@@ -26,6 +26,17 @@ public class BusinessRulesPlanFiskeTests
     }
 
     [Fact]
+    public void ValidateIndivid_SampleWithoutMethodFailsTheMethodRule()
+    {
+        var fiske = CompletePlan();
+        fiske.KregIndividProver.Add(new KregIndividProv { AdwArtbestamning = new AdwArtbestamning { ArtbestNamn = "Gädda" } });
+
+        var failed = Assert.Single(BusinessRulesFiskeValidation.ValidateIndivid(fiske), r => !r.Succeeded);
+
+        Assert.Equal(BusinessRulesMessages.NoMetodikChoosen, failed.Message);
+    }
+
+    [Fact]
     public void ValidateFiske_SyfteNotChosenFailsAsError()
     {
         var fiske = CompletePlan();
