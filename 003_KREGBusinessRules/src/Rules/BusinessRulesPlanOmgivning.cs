@@ -143,14 +143,13 @@ namespace KREG.BusinessRules.Rules
             var vegetationValidationResultList = new List<ValidationResult>();
 
             // A duplicate is the same species with the same coverage type. The null check guards
-            // the Namn lookup in the message, while AdwVegetationTackningTyp is dereferenced there
-            // without a check.
+            // the Namn lookup in the message, and AdwVegetationTackningTyp may be null there.
             if (kregOmgivningsVegetationList.Any(w => w.AdwVegetationArt == kregOmgivningsVegetation.AdwVegetationArt && w.AdwVegetationTackningTyp == kregOmgivningsVegetation.AdwVegetationTackningTyp) && kregOmgivningsVegetation.AdwVegetationArt != null)
             {
                 vegetationValidationResultList.Add(new ValidationResult
                 {
                     Title = BusinessRulesTitles.Vegetation,
-                    Message = BusinessRulesMessages.ArtWithTypeAlreadyExists(kregOmgivningsVegetation.AdwVegetationArt.Namn, kregOmgivningsVegetation.AdwVegetationTackningTyp.Namn),
+                    Message = BusinessRulesMessages.ArtWithTypeAlreadyExists(kregOmgivningsVegetation.AdwVegetationArt.Namn, kregOmgivningsVegetation.AdwVegetationTackningTyp?.Namn),
                     Succeeded = false,
                     ValidationSeverity = ValidationSeverity.Error,
                     Rule = rule
