@@ -1699,8 +1699,8 @@ namespace KREG.BusinessRules.Rules
             var somatiskaViktMax = somatiskaProvtyperForIndivid.Select(w => GetValueForProvtyp((IndividProvTyp)w.Id, individ)).Max();
 
             // The largest somatic weight (grams) is compared with the length-based weight
-            // converted from kg to grams. Equal values also warn.
-            if (somatiskaViktMax >= ((decimal)calculatedWeight).KiloToGram())
+            // converted from kg to grams, when there is one. Equal values also warn.
+            if (calculatedWeight > 0 && somatiskaViktMax >= ((decimal)calculatedWeight).KiloToGram())
             {
                 var somatiskaViktMaxKilo = somatiskaViktMax.GramToKg();
                 validationResultList.Add(new IndividValidationResult
