@@ -56,9 +56,9 @@ namespace KREG.Services
             if ((adwAldersstruktur != null) && (adwAldersstruktur.AdwAldersstrukturKombinationer.Count > 0))
             {
                 // If combinations exist but none is a default for this structure, FirstOrDefault
-                // yields null and reading its id throws.
-                return (AldersstrukturKombination)adwAldersstruktur.AdwAldersstrukturKombinationer
-                    .FirstOrDefault(w => (w.AldersstrukturId == adwAldersstruktur.AldersstrukturId) && w.DefaultValue).AldersstrukturKombinationId;
+                // yields null and null is returned.
+                return (AldersstrukturKombination?)adwAldersstruktur.AdwAldersstrukturKombinationer
+                    .FirstOrDefault(w => (w.AldersstrukturId == adwAldersstruktur.AldersstrukturId) && w.DefaultValue)?.AldersstrukturKombinationId;
             }
             return null;
         }
