@@ -17,14 +17,13 @@ namespace KREG.Services.ImportExport.AquaDW.LookupImports
         public static List<AdwArtvikt> ImportArtVikter(string connectionString)
         {
 
-            // This names the database in full, so the connection string's initial catalog does not
-            // choose the source.
+            // The database is taken from the connection string's initial catalog.
             string sql = "SELECT ARTVIKT_ID, " +
                                    "ARTVIKT_ARTBEST_ID, " +
                                    "ARTVIKT_INDPROV_ID, " +
                                    "ARTVIKT_KORREKTION, " +
                                    "ARTVIKT_INFO " +
-                                "FROM [AquaDW_prod].[mart].[KUL_LOV_ARTVIKT]";
+                                "FROM [mart].[KUL_LOV_ARTVIKT]";
 
             var adwArtvikter = new List<AdwArtvikt>();
 
