@@ -17,7 +17,7 @@ namespace KREG.Services.ImportExport.AquaDW.LookupImports
 
             using (var cnn = new SqlConnection(connectionString))
             using (var cmd = new SqlCommand(
-                @"SELECT TIDTYP_ID, TIDTYP_NAMN, TIDTYP_INFO, TIDTYP_SORTERING FROM[AquaDW_prod].[mart].[KUL_LOV_TIDTYP]", cnn))
+                @"SELECT TIDTYP_ID, TIDTYP_NAMN, TIDTYP_INFO, TIDTYP_SORTERING FROM [mart].[KUL_LOV_TIDTYP] WHERE TIDTYP_ID <> -1", cnn))
             {
                 try
                 {
