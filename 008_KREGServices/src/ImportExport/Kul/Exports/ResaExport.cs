@@ -26,7 +26,7 @@ namespace KREG.Services.ImportExport.Kul.Exports
                 KulExporterCommon.AddDateColumn(selectedFiskeResa.Datum, sb, true);
                 // INFO takes the first comment of the trip regardless of KulId, or null when there
                 // is none.
-                KulExporterCommon.AddStringColumn(selectedFiskeResa.KregKommentarer.FirstOrDefault()?.Kommentar, sb, true);
+                KulExporterCommon.AddStringColumn(selectedFiskeResa.KregKommentarer?.FirstOrDefault()?.Kommentar, sb, true);
                 KulExporterCommon.AddIntColumn(kulId, sb, false, false);
                 sb.Append(")");
                 sqlInsertList.Add(sb.ToString());
