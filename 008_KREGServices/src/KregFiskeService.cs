@@ -29,16 +29,18 @@ namespace KREG.Services
         }
 
         /// <summary>
-        /// Only the first comment is removed before the record itself; any further comments are not
-        /// handled here. The record is expected to exist, since a missing id fails on the null
-        /// record.
+        /// All comments are removed before the record itself. The record is expected to exist,
+        /// since a missing id fails on the null record.
         /// </summary>
         public void Remove(int id)
         {
             var fiske = Get(id);
             if (CommentExists(fiske))
             {
-                KregKommentarService.RemoveKommentar(fiske.KregKommentarer.First().Id);
+                foreach (var kommentar in fiske.KregKommentarer.ToList())
+                {
+                    KregKommentarService.RemoveKommentar(kommentar.Id);
+                }
             }
             repo.Remove(fiske);
         }

@@ -28,4 +28,24 @@ public class KregFiskeServiceTests
         Assert.Equal(new[] { saved, imported }, fiskeRepo.Items);
         Assert.Empty(kommentarRepo.Items);
     }
+
+    [Fact]
+    public void Remove_RemovesEveryCommentOfTheFiske()
+    {
+        var kommentarRepo = new FakeRepository<KregKommentar>();
+        var fiskeRepo = new FakeRepository<KregFiske>();
+        var service = new KregFiskeService(fiskeRepo, new KregKommentarService(kommentarRepo), null);
+        var fiske = new KregFiske { Id = 1 };
+        foreach (var kommentar in new[] { new KregKommentar { Id = 1 }, new KregKommentar { Id = 2 } })
+        {
+            fiske.KregKommentarer.Add(kommentar);
+            kommentarRepo.Add(kommentar);
+        }
+        fiskeRepo.Add(fiske);
+
+        service.Remove(fiske.Id);
+
+        Assert.Empty(fiskeRepo.Items);
+        Assert.Empty(kommentarRepo.Items);
+    }
 }
