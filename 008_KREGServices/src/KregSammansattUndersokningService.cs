@@ -178,14 +178,17 @@ namespace KREG.Services
         }
 
         /// <summary>
-        /// Only the first comment is removed here, whereas removing all unsaved plans clears every
-        /// comment. The comment and the sample go before the survey itself.
+        /// Every comment is removed here, as when removing all unsaved plans. The comments and the
+        /// sample go before the survey itself.
         /// </summary>
         public void Remove(KregSammansattUndersokning kregSammansattUndersokning)
         {
             if (CommentExists(kregSammansattUndersokning))
             {
-                KregKommentarService.RemoveKommentar(kregSammansattUndersokning.KregKommentarer.First().Id);
+                foreach (var kregKommentar in kregSammansattUndersokning.KregKommentarer.ToList())
+                {
+                    KregKommentarService.RemoveKommentar(kregKommentar.Id);
+                }
             }
             KregIndividProvService.DeleteIndividProv(kregSammansattUndersokning.KregIndividProv);
             repo.Remove(kregSammansattUndersokning);
