@@ -165,9 +165,9 @@ namespace KREG.Services
 
                 if (hasOpenIntervall)
                 {
-                    // A run closes when the value changes. It also closes at the last index, so a
-                    // run never stays open after the loop.
-                    if (antal != arraySum[curMaxLangdklass] || curMaxLangdklass == arraySum.Length - 1)
+                    // A run closes when the value changes. A run still open after the loop is
+                    // closed at the last index below.
+                    if (antal != arraySum[curMaxLangdklass])
                     {
                         fiske.KregTotalmalbilder.Add(new KregTotalmalbild
                         {
@@ -189,6 +189,17 @@ namespace KREG.Services
                 // This holds the value of the previous index, which the check above compares
                 // against on the next pass.
                 antal = arraySum[curMaxLangdklass];
+            }
+            if (hasOpenIntervall)
+            {
+                fiske.KregTotalmalbilder.Add(new KregTotalmalbild
+                {
+                    KregFiske = fiske,
+                    MaxKlass = arraySum.Length - 1,
+                    MinKlass = prevMaxLangdklass,
+                    AdwArtbestamning = art,
+                    Antal = antal
+                });
             }
         }
 

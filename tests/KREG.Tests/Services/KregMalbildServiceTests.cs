@@ -47,13 +47,13 @@ public class KregMalbildServiceTests
         var fiske = new KregFiske { Id = 1 };
         var prov = new KregIndividProv { FiskeId = fiske.Id, ArtId = Art.ArtbestId, AdwArtbestamning = Art };
         fiske.KregIndividProver.Add(prov);
-        var malbilder = new FakeRepository<KregMalbild>(null, Malbild(prov, 20, null, 4), Malbild(prov, 10, 12, 3));
+        var malbilder = new FakeRepository<KregMalbild>(null, Malbild(prov, 20, null, 4), Malbild(prov, 10, 12, 3), Malbild(prov, 28, 30, 2));
         var service = new KregTotalmalbildService(new FakeRepository<KregTotalmalbild>(),
             new KregMalbildService(malbilder, null, null, null, null), null);
 
         service.Init(fiske);
 
-        Assert.Equal(new (int, int?, int)[] { (20, null, 4), (10, 12, 3) },
+        Assert.Equal(new (int, int?, int)[] { (20, null, 4), (10, 12, 3), (28, 30, 2) },
             fiske.KregTotalmalbilder.Select(t => (t.MinKlass, t.MaxKlass, t.Antal)));
         Assert.All(fiske.KregTotalmalbilder, t => Assert.Same(Art, t.AdwArtbestamning));
     }
