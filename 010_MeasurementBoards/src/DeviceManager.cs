@@ -6,6 +6,7 @@ using System.Linq;
 using System.Management;
 using System.Management.Automation;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 using System.Windows;
 using Logger;
@@ -114,6 +115,10 @@ namespace MeasurementBoards
                     var currentMethod = MethodBase.GetCurrentMethod().Name;
                     LogError(exception, currentClass, currentMethod);
                 }
+                finally
+                {
+                    port.Dispose();
+                }
             }
 
             foreach (SerialPort port in BigFinMeasBoardSerialPorts)
@@ -130,6 +135,10 @@ namespace MeasurementBoards
                     var currentClass = MethodBase.GetCurrentMethod().DeclaringType?.Name;
                     var currentMethod = MethodBase.GetCurrentMethod().Name;
                     LogError(exception, currentClass, currentMethod);
+                }
+                finally
+                {
+                    port.Dispose();
                 }
             }
 
@@ -266,6 +275,7 @@ namespace MeasurementBoards
         /// Then the characters after the first comma that follows an "l" are collected, until a "#"
         /// ends the number.
         /// </summary>
+        [MethodImpl(MethodImplOptions.Synchronized)]
         private void BigFinMeasBoard_DataReceivedHandler(object sender, SerialDataReceivedEventArgs e)
         {
             var activePort = (SerialPort)sender;
@@ -322,9 +332,13 @@ namespace MeasurementBoards
             }
             else
             {
-                // A failed parse reports 0 mm on the calling serial thread, not through the
-                // dispatcher, and sends no half-centimetre event.
-                BigFinMeasBoardLengthMmClick?.Invoke(null, new BigFinMeasBoardEventArgs(0));
+                // A failed parse reports 0 mm through the dispatcher and sends no
+                // half-centimetre event.
+                if (Application.Current.Dispatcher != null)
+                    Application.Current.Dispatcher.Invoke(() =>
+                    {
+                        BigFinMeasBoardLengthMmClick?.Invoke(null, new BigFinMeasBoardEventArgs(0));
+                    });
                 TempStorageFromBTDevices = string.Empty;
             }
         }
