@@ -272,11 +272,18 @@ namespace Scales.DeviceManager
                 _savedIndataKernDe723 = null;
             }
 
-            // Data not ending in a line break is kept for the next event, yet it is still parsed
-            // below, so a partial line can yield a reading.
+            // Text after the last line break is kept for the next event; only complete lines are
+            // parsed below.
             if (!indata.Right(2).Contains(Environment.NewLine))
             {
-                _savedIndataKernDe723 = indata;
+                var lineEnd = indata.LastIndexOf(Environment.NewLine, StringComparison.Ordinal);
+                if (lineEnd == NotFound)
+                {
+                    _savedIndataKernDe723 = indata;
+                    return;
+                }
+                _savedIndataKernDe723 = indata.Substring(lineEnd + Environment.NewLine.Length);
+                indata = indata.Substring(0, lineEnd + Environment.NewLine.Length);
             }
             // Returns "-1" when no digit or unit is present; the text between the first digit and
             // the unit is then parsed as a decimal.
@@ -323,7 +330,14 @@ namespace Scales.DeviceManager
 
             if (!indata.Right(2).Contains(Environment.NewLine))
             {
-                _savedIndataKernKxsTnm = indata;
+                var lineEnd = indata.LastIndexOf(Environment.NewLine, StringComparison.Ordinal);
+                if (lineEnd == NotFound)
+                {
+                    _savedIndataKernKxsTnm = indata;
+                    return;
+                }
+                _savedIndataKernKxsTnm = indata.Substring(lineEnd + Environment.NewLine.Length);
+                indata = indata.Substring(0, lineEnd + Environment.NewLine.Length);
             }
             var weightData = GetReceivedWeightData(indata).AdjustDecimalPoint();
             
