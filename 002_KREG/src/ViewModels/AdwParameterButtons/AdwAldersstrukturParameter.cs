@@ -20,9 +20,8 @@ namespace KREG.ViewModels.AdwParameterButtons
                 new System.Tuple<string, string, object>(currentAdwAldersstruktur.AldersstrukturNamn, currentAdwAldersstruktur.AldersstrukturInfo, currentAdwAldersstruktur)), ColorCoding.None) { ShowInTaskbar = false };
 
             overlay.ShowDialog();
-            // GetResult is used without a null check, so the overlay is expected to always return
-            // an item.
-            return overlay.GetResult().Item3 as AdwAldersstruktur;
+            // Keeps the current value if GetResult returns null.
+            return overlay.GetResult()?.Item3 as AdwAldersstruktur ?? currentAdwAldersstruktur;
         }
     }
 }

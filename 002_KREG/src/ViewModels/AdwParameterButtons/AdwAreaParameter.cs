@@ -20,7 +20,7 @@ namespace KREG.ViewModels.AdwParameterButtons
                 new System.Tuple<string, string, object>(currentArea.AreaNamn, currentArea.AreaKod, currentArea)), ColorCoding.None) { ShowInTaskbar = false};
 
             overlay.ShowDialog();
-            return overlay.GetResult().Item3 as AdwArea;
+            return overlay.GetResult()?.Item3 as AdwArea ?? currentArea;
         }
     }
 }

@@ -26,7 +26,7 @@ namespace KREG.ViewModels.AdwParameterButtons
                 ColorCoding.None) { ShowInTaskbar = false };
 
             overlay.ShowDialog();
-            return overlay.GetResult().Item3 as AdwArsUndersokning;
+            return overlay.GetResult()?.Item3 as AdwArsUndersokning ?? currentAdwArsUndersokning;
         }
 
         private static string FormatItem1(AdwArsUndersokning adwArsUndersokning)

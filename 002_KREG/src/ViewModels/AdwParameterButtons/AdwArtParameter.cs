@@ -29,7 +29,7 @@ namespace KREG.ViewModels.AdwParameterButtons
             new System.Tuple<string, string, object>(currentAdwArt.ArtbestNamn, currentAdwArt.ArtLatin, currentAdwArt)), ColorCoding.None) { ShowInTaskbar = false };
 
             overlay.ShowDialog();
-            return overlay.GetResult().Item3 as AdwArtbestamning;
+            return overlay.GetResult()?.Item3 as AdwArtbestamning ?? currentAdwArt;
         }
     }
 }

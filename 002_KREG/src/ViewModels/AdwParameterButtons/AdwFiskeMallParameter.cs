@@ -25,7 +25,7 @@ namespace KREG.ViewModels.AdwParameterButtons
 
             overlay.ShowDialog();
             // A direct cast is used, so a result of another type throws instead of returning null.
-            return (AdwFiskeMall)overlay.GetResult().Item3;
+            return (AdwFiskeMall)overlay.GetResult()?.Item3 ?? currentFiskeMall;
         }
     }
 }

@@ -23,7 +23,7 @@ namespace KREG.ViewModels.AdwParameterButtons
 
             overlay.ShowDialog();
 
-            return overlay.GetResult().Item3 as AdwFiske;
+            return overlay.GetResult()?.Item3 as AdwFiske ?? currentFiske;
         }
     }
 }

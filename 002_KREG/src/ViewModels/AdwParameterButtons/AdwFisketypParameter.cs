@@ -20,7 +20,7 @@ namespace KREG.ViewModels.AdwParameterButtons
                 new System.Tuple<string, string, object>(currentFisketyp.FisketypNamn, currentFisketyp.FisketypInfo, currentFisketyp)), ColorCoding.None) { ShowInTaskbar = false };
 
             overlay.ShowDialog();
-            return overlay.GetResult().Item3 as AdwFisketyp;
+            return overlay.GetResult()?.Item3 as AdwFisketyp ?? currentFisketyp;
         }
     }
 }

@@ -51,8 +51,8 @@ namespace KREG.ViewModels.AdwParameterButtons
 				ShowInTaskbar = false
 			};
 			chooseOverlay.ShowDialog();
-			// Throws if GetResult returns null.
-			return chooseOverlay.GetResult().Item3 as AdwRedskap;
+			// Keeps the current value if GetResult returns null.
+			return chooseOverlay.GetResult()?.Item3 as AdwRedskap ?? currentRedskap;
 		}
 	}
 }
