@@ -18,7 +18,7 @@ namespace KREG.Services.ImportExport.AquaDW.LookupImports
 
             using (var cnn = new SqlConnection(connectionString))
             using (var cmd = new SqlCommand(
-                @"SELECT ALDSTRUKT_ID, ALDSTRUKT_KOD, ALDSTRUKT_NAMN, ALDSTRUKT_INFO, ALDSTRUKT_SORTERING FROM [AquaDW_prod].[mart].[KUL_LOV_ALDERSTRUKTUR] WHere ALDSTRUKT_ID <> -1", cnn))
+                @"SELECT ALDSTRUKT_ID, ALDSTRUKT_KOD, ALDSTRUKT_NAMN, ALDSTRUKT_INFO, ALDSTRUKT_SORTERING FROM [mart].[KUL_LOV_ALDERSTRUKTUR] WHere ALDSTRUKT_ID <> -1", cnn))
             {
                 try
                 {

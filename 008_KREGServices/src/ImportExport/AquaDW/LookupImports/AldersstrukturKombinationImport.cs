@@ -20,7 +20,7 @@ namespace KREG.Services.ImportExport.AquaDW.LookupImports
 
             using (var cnn = new SqlConnection(connectionString))
             using (var cmd = new SqlCommand(@"SELECT ALDSTRUKTKOMB_ID, ALDSTRUKTKOMB_KOMBINATION, ALDSTRUKTKOMB_INFO, ALDSTRUKTKOMB_ALDSTRUKT_ID, ALDSTRUKTKOMB_STANDARDVAL 
-                    FROM [AquaDW_prod].[mart].[KUL_LOV_ALDSTRUKTKOMBINATION] WHere ALDSTRUKTKOMB_ID <> -1", cnn))
+                    FROM [mart].[KUL_LOV_ALDSTRUKTKOMBINATION] WHere ALDSTRUKTKOMB_ID <> -1", cnn))
             {
                 try
                 {

@@ -31,7 +31,7 @@ namespace KREG.Services.ImportExport.AquaDW.LookupImports
                     "USOK_NAMN, " +
                     "STATUS_ID, " +
                     "STATUS_NAMN " +
-                "FROM [mart].[KUL_LOV_ARUSOKPLAN]";
+                "FROM [mart].[KUL_LOV_ARUSOKPLAN] WHERE ARUSOK_ID <> -1";
 
 		    List<AdwArsUndersokning> adwDb3Arsundersokning = new List<AdwArsUndersokning>();
 			using (SqlConnection con = new SqlConnection(connectionString))

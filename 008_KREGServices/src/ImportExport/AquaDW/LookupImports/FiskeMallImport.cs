@@ -36,7 +36,7 @@ namespace KREG.Services.ImportExport.AquaDW.LookupImports
                             FISKEMALL_MALLTYP,
                             FISKEMALL_MALLTYPNR
 
-                    FROM [AquaDW_prod].[mart].[KUL_LOV_FISKEMALL]", cnn))
+                    FROM [mart].[KUL_LOV_FISKEMALL]", cnn))
             {
                 try
                 {

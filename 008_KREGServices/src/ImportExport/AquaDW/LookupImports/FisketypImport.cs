@@ -17,7 +17,7 @@ namespace KREG.Services.ImportExport.AquaDW.LookupImports
 
             using (var cnn = new SqlConnection(connectionString))
             using (var cmd = new SqlCommand(
-                @"SELECT FISKETYP_ID, FISKETYP_NAMN, FISKETYP_INFO FROM[AquaDW_prod].[mart].[KUL_LOV_FISKETYP]", cnn))
+                @"SELECT FISKETYP_ID, FISKETYP_NAMN, FISKETYP_INFO FROM[mart].[KUL_LOV_FISKETYP] WHERE FISKETYP_ID <> -1", cnn))
             {
                 try
                 {

@@ -41,7 +41,7 @@ namespace KREG.Services.ImportExport.AquaDW.LookupImports
                     URKRIT_ID,
                     URKRIT_NAMN,
                     URKRIT_INFO
-                FROM[AquaDW_prod].[mart].[KUL_LOV_INDMALBILD]", cnn))
+                FROM[mart].[KUL_LOV_INDMALBILD]", cnn))
             {
                 try
                 {

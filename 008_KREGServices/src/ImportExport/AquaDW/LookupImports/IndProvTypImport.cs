@@ -18,7 +18,7 @@ namespace KREG.Services.ImportExport.AquaDW.LookupImports
 
             using (var cnn = new SqlConnection(connectionString))
             {
-                using (var cmd = new SqlCommand(@"SELECT PROVTYP_ID, PROVTYP, ENHET, ANALYS, SPEC, PROCESS_ID, INFO, SORTERING FROM[AquaDW_prod].[mart].[KUL_INDIVIDPROVTYP_DIM]", cnn))
+                using (var cmd = new SqlCommand(@"SELECT PROVTYP_ID, PROVTYP, ENHET, ANALYS, SPEC, PROCESS_ID, INFO, SORTERING FROM[mart].[KUL_INDIVIDPROVTYP_DIM]", cnn))
                 {
                     try
                     {

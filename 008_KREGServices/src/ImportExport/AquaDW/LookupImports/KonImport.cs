@@ -18,7 +18,7 @@ namespace KREG.Services.ImportExport.AquaDW.LookupImports
 
             using (var cnn = new SqlConnection(connectionString))
             using (var cmd = new SqlCommand(
-                @"SELECT KON_ID, KON_KOD, KON_NAMN, KON_SORTERING FROM[AquaDW_prod].[mart].[KUL_LOV_KON]", cnn))
+                @"SELECT KON_ID, KON_KOD, KON_NAMN, KON_SORTERING FROM[mart].[KUL_LOV_KON]", cnn))
             {
                 try
                 {

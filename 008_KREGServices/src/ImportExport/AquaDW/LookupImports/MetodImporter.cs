@@ -30,7 +30,7 @@ namespace KREG.Services.ImportExport.AquaDW.LookupImports
                                                        "METODIND_AKTUELL, " +
                                                        "METODIND_KONFORDELAD, " +
                                                        "METODINT_KREG " +
-                                                       "FROM [AquaDW_prod].[mart].[KUL_LOV_METODIND]", con))
+                                                       "FROM [mart].[KUL_LOV_METODIND] WHERE METODIND_ID <> -1", con))
                 {
                     try
                     {
@@ -82,8 +82,8 @@ namespace KREG.Services.ImportExport.AquaDW.LookupImports
         {
             using (SqlConnection con = new SqlConnection(connectionString))
             {
-                using (SqlCommand cmd = new SqlCommand("SELECT METODIPROVTYP_ID, METODIPROVTYP_METODIND_ID, METODIPROVTYP_IPROVTYP_ID FROM [AquaDW_prod].[isa].[KUL_LOV_METODINDPROVTYP_ISA]" +
-                    " join [AquaDW_prod].[isa].[KUL_LOV_METODIND_ISA] on METODIND_ID = METODIPROVTYP_METODIND_ID", con))
+                using (SqlCommand cmd = new SqlCommand("SELECT METODIPROVTYP_ID, METODIPROVTYP_METODIND_ID, METODIPROVTYP_IPROVTYP_ID FROM [isa].[KUL_LOV_METODINDPROVTYP_ISA]" +
+                    " join [isa].[KUL_LOV_METODIND_ISA] on METODIND_ID = METODIPROVTYP_METODIND_ID", con))
                 {
                     try
                     {
@@ -117,8 +117,8 @@ namespace KREG.Services.ImportExport.AquaDW.LookupImports
         {
             using (SqlConnection con = new SqlConnection(connectionString))
             {
-                using (SqlCommand cmd = new SqlCommand("SELECT METODINDMBILD_ID, METODINDMBILD_METODIND_ID, METODINDMBILD_INDMBILD_ID FROM [AquaDW_prod].[isa].[KUL_LOV_METODINDMALBILD_ISA]" +
-                    " join [AquaDW_prod].[isa].[KUL_LOV_METODIND_ISA] on METODIND_ID = METODINDMBILD_METODIND_ID", con))
+                using (SqlCommand cmd = new SqlCommand("SELECT METODINDMBILD_ID, METODINDMBILD_METODIND_ID, METODINDMBILD_INDMBILD_ID FROM [isa].[KUL_LOV_METODINDMALBILD_ISA]" +
+                    " join [isa].[KUL_LOV_METODIND_ISA] on METODIND_ID = METODINDMBILD_METODIND_ID", con))
                 {
                     try
                     {

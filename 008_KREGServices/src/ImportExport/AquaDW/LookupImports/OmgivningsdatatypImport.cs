@@ -29,7 +29,7 @@ namespace KREG.Services.ImportExport.AquaDW.LookupImports
                 // afterwards, so the list holds that id once.
                 using (SqlCommand command = new SqlCommand("SELECT OMGDTYP_ID, OMGDTYP_NAMN, OMGDTYP_INFO, OMGDTYP_ENHET, OMGDTYP_MINVARDE" +
                                                            " ,OMGDTYP_MAXVARDE, OMGDTYP_SORTERING, omgKategori.OMGDTYPINDEL_NAMN, omgKategori.OMGDTYPINDEL_ID " +
-                                                            "FROM [AquaDW_prod].[mart].[KUL_LOV_OMGIVNINGSDATATYP] omgDataTyp inner join [mart].[KUL_LOV_OMGIVNINGSDATATYPINDELNING] omgKategori " +
+                                                            "FROM [mart].[KUL_LOV_OMGIVNINGSDATATYP] omgDataTyp inner join [mart].[KUL_LOV_OMGIVNINGSDATATYPINDELNING] omgKategori " +
                                                                 "on omgDataTyp.OMGDTYP_OMGDTYPINDEL_ID = omgKategori.OMGDTYPINDEL_ID " +
                                                             "WHERE OMGDTYP_ID <> -1", connection))
                 {

@@ -16,7 +16,7 @@ namespace KREG.Services.ImportExport.AquaDW.LookupImports
                                " PAVAXALGTYP_KOD," +
                                " PAVAXALGTYP_NAMN," +
                                " PAVAXALGTYP_INFO " +
-                         "FROM [AquaDW_prod].[mart].[KUL_LOV_PAVAXTALGTYP] " +
+                         "FROM [mart].[KUL_LOV_PAVAXTALGTYP] " +
                          "WHere PAVAXALGTYP_ID <> -1";
 
             List<AdwPavextAlgtyp> adwPavextAlgtyp = new List<AdwPavextAlgtyp>();

@@ -12,8 +12,8 @@ namespace KREG.Services.ImportExport.AquaDW.LookupImports
     public static class PersonImport
     {
         /// <summary>
-        /// Returns the people with a non-null id, plus a placeholder with id -1 and first name "-".
-        /// The query does not exclude -1, so a warehouse row with that id would appear twice.
+        /// Returns the people with a non-null id other than -1, plus a placeholder with id -1 and
+        /// first name "-".
         /// </summary>
         public static List<AdwPerson> ImportPerson(string connectionString)
         {
@@ -27,7 +27,7 @@ namespace KREG.Services.ImportExport.AquaDW.LookupImports
                 //import will fail.
                 using (SqlCommand command = new SqlCommand("SELECT PERS_ID, PERS_FNAMN, PERS_ENAMN, PERS_ANVID, PERS_TILLGANGLIG " +
                                                             "FROM [mart].[KUL_PERSON_DIM]"+
-                                                            "WHERE PERS_ID IS NOT NULL", connection))
+                                                            "WHERE PERS_ID IS NOT NULL AND PERS_ID <> -1", connection))
                 {
                     try
                     {

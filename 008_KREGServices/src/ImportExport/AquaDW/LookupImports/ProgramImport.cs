@@ -19,7 +19,7 @@ namespace KREG.Services.ImportExport.AquaDW.LookupImports
 
             using (var cnn = new SqlConnection(connectionString))
             using (var cmd = new SqlCommand(
-                @"SELECT PROG_ID, PROG_NAMN FROM[AquaDW_prod].[mart].[KUL_LOV_PROGRAM]", cnn))
+                @"SELECT PROG_ID, PROG_NAMN FROM[mart].[KUL_LOV_PROGRAM] WHERE PROG_ID <> -1", cnn))
             {
                 try
                 {

@@ -11,9 +11,8 @@ namespace KREG.Services.ImportExport.AquaDW.LookupImports
 	{
         public static List<AdwMetodProvtypSortering> ImportSortering(string connectionString)
         {
-            // This names the database in full. All rows are read, with no filter and no
-            // placeholder.
-            string sql = "SELECT METODIPROVTYP_METODIND_ID, METODIPROVTYP_IPROVTYP_ID, METODIPROVTYP_SORTERING FROM [AquaDW_prod].[mart].[KUL_LOV_METODINDPROVTYP]";
+            // All rows are read, with no filter and no placeholder.
+            string sql = "SELECT METODIPROVTYP_METODIND_ID, METODIPROVTYP_IPROVTYP_ID, METODIPROVTYP_SORTERING FROM [mart].[KUL_LOV_METODINDPROVTYP]";
 
             List<AdwMetodProvtypSortering> adwMetodProvtypSorterings = new List<AdwMetodProvtypSortering>();
             using (SqlConnection con = new SqlConnection(connectionString))

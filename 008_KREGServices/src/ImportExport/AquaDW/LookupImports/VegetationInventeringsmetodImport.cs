@@ -11,14 +11,12 @@ namespace KREG.Services.ImportExport.AquaDW.LookupImports
     {
         public static List<AdwVegetationInventeringsmetod> ImportVegetationInventeringsmetod(string connectionString)
         {
-            // This names the database in full, so it reads that database whatever the connection
-            // string's initial catalog is. The -1 row is filtered out so that the placeholder
-            // below is the only one.
+            // The -1 row is filtered out so that the placeholder below is the only one.
             string sql = "SELECT VEGINVMET_ID," +
                                 " VEGINVMET_NAMN," +
                                 " VEGINVMET_INFO" +
                          " FROM" +
-                            "[AquaDW_prod].[mart].[KUL_LOV_VEGETATIONINVENTERINGSMETOD] " +
+                            "[mart].[KUL_LOV_VEGETATIONINVENTERINGSMETOD] " +
                          "WHERE VEGINVMET_ID <> -1";
 
             List<AdwVegetationInventeringsmetod> adwVegetationInventeringsmetod = new List<AdwVegetationInventeringsmetod>();

@@ -11,13 +11,12 @@ namespace KREG.Services.ImportExport.AquaDW.LookupImports
     {
         public static List<AdwVegetationKarteringsmetod> ImportVegetationKarteringsmetod(string connectionString)
         {
-            // This names the database in full. The -1 row is filtered out so that the placeholder
-            // added below is the only one.
+            // The -1 row is filtered out so that the placeholder added below is the only one.
             string sql = "SELECT VEGKARTMET_ID," +
                                " VEGKARTMET_NAMN," +
                                " VEGKARTMET_INFO" +
                          " FROM" +
-                            "[AquaDW_prod].[mart].[KUL_LOV_VEGETATIONKARTERINGSMETOD] " +
+                            "[mart].[KUL_LOV_VEGETATIONKARTERINGSMETOD] " +
                          "WHERE VEGKARTMET_ID <> -1";
 
             List<AdwVegetationKarteringsmetod> adwVegetationKarteringsmetod = new List<AdwVegetationKarteringsmetod>();
