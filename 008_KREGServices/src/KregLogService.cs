@@ -40,10 +40,9 @@ namespace KREG.Services
         }
 
         /// <summary>
-        /// Despite the name, this matches entries from the same calendar day, not a rolling 24
-        /// hours. An entry made at 23:50 yesterday does not count at 00:10 today.
+        /// Matches entries from the same calendar day, not a rolling 24 hours. An entry made at 23:50 yesterday does not count at 00:10 today.
         /// </summary>
-        public bool SameLogExistsWithin24Hours(KregLog newLog)
+        public bool SameLogExistsToday(KregLog newLog)
         {
             return Repo.GetAll().Any(l => l.Fiske.Id == newLog.Fiske.Id
                                           && l.PersonId == newLog.AdwPerson.PersId

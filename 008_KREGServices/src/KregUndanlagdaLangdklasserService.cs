@@ -123,8 +123,8 @@ namespace KREG.Services
         /// </summary>
         public int? GetMaxLangdklassForResaAndArt(int resaId, int artId)
         {
-            var wwww = this.repo.GetAll().Where(w => w.ResaId == resaId && w.ArtId == artId).Select(s => s.Langdklass).ToList();
-            return wwww.Any() ? (int?)wwww.Max() : 0;
+            var langdklasser = this.repo.GetAll().Where(w => w.ResaId == resaId && w.ArtId == artId).Select(s => s.Langdklass).ToList();
+            return langdklasser.Any() ? langdklasser.Max() : 0;
         }
 
         private KregUndanlagdaLangdklasser GetLangdklassByResaArtAndObs(int resaId, int artId, int langdklass, int obsId)

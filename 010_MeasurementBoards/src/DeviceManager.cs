@@ -40,7 +40,7 @@ namespace MeasurementBoards
         private const string Identifiert1 = "t:1";
         private const string NumberSign = "#";
         private const string CommaDelimiter = ",";
-        private const string DigitOne = "l";
+        private const string LengthFieldMarker = "l";
         private const int ReciveTwoBytes = 2;
         /// <summary>
         /// Holds partial Big Fin data between DataReceived calls until a complete reading with
@@ -161,12 +161,12 @@ namespace MeasurementBoards
         {
             foreach (var port in MeasurementBoardsComPorts)
             {
-                if (IsAquaMbNotAttachedToPortOutgoing(port))
+                if (IsAquaMbOutgoingPort(port))
                 {
                     OpenAquaMeasBoardComPort(port.ComPortPort);
                 }
 
-                if (IsBigFinNotAttachedToPortOutgoing(port))
+                if (IsNotBigFinOutgoingPort(port))
                 {
                     continue;
                 }
@@ -179,14 +179,14 @@ namespace MeasurementBoards
         /// Compares the first seven characters, which is the full length of both board name
         /// constants.
         /// </summary>
-        private static bool IsAquaMbNotAttachedToPortOutgoing(ComPort comPort)
+        private static bool IsAquaMbOutgoingPort(ComPort comPort)
         {
             return comPort.ComPortName != null && comPort.ComPortName.Length >= 7 &&
                    comPort.ComPortName.Substring(0, 7) == AquaMeasureBoardName &&
                    comPort.ComPortDirection == Direction.Outgoing;
         }
 
-        private static bool IsBigFinNotAttachedToPortOutgoing(ComPort comPort)
+        private static bool IsNotBigFinOutgoingPort(ComPort comPort)
         {
             return comPort.ComPortName == null || comPort.ComPortName.Length < 7 ||
                    comPort.ComPortName.Substring(0, 7) != BigFinMeasureBoardName ||
@@ -311,9 +311,8 @@ namespace MeasurementBoards
                 if (letter.ToString() == CommaDelimiter && findingNumber)
                     commaPassed = true;
 
-                // The constant is the letter "l", not the digit one. It marks where the number
-                // field begins.
-                if (letter.ToString() == DigitOne && !isDigitFound)
+                // The letter "l" marks where the number field begins.
+                if (letter.ToString() == LengthFieldMarker && !isDigitFound)
                     findingNumber = true;
             }
 

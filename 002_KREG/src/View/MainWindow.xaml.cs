@@ -40,8 +40,7 @@ namespace KREG.View
         }
         private void ScaleDataRecived(object sender, ScaleEventArgs e)
         {
-            ScaleData asd = e.ScaleData;
-            Subjects.ScaleData = asd;
+            Subjects.ScaleData = e.ScaleData;
         }
 
         private void InitApp(object sender, RoutedEventArgs routedEventArgs)

@@ -14,6 +14,6 @@ namespace KREG.Services.Interfaces
         /// <summary>
         /// Lets callers avoid logging the same event twice within 24 hours.
         /// </summary>
-        bool SameLogExistsWithin24Hours(KregLog newLog);
+        bool SameLogExistsToday(KregLog newLog);
     }
 }

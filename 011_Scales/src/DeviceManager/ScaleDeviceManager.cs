@@ -172,11 +172,11 @@ namespace Scales.DeviceManager
             foreach (var comPort in ScalesComPorts)
             {
                 // Matches "KERNDE723" on the first nine characters of the name, ignoring case.
-                if (IsKernDe723NotAttachedToPortOutgoing(comPort))
+                if (IsKernDe723OutgoingPort(comPort))
                 {
                     OpenKernDe723ComPort(comPort.ComPortPort);
                 }
-                else if (IsKernKxsTmnNotAttachedToPortOutgoing(comPort))
+                else if (IsNotKernKxsTmOutgoingPort(comPort))
                 {
                     // Skips any entry that is not an outgoing port named "EXCELL-C1"; this match
                     // is case sensitive.
@@ -189,14 +189,14 @@ namespace Scales.DeviceManager
             }
         }
 
-        private static bool IsKernDe723NotAttachedToPortOutgoing(ComPort comPort)
+        private static bool IsKernDe723OutgoingPort(ComPort comPort)
         {
             return comPort.ComPortName != null && comPort.ComPortName.Length >= 9
                                                && comPort.ComPortName.Substring(0, 9).ToUpper() == ScaleKernDe723Name
                                                && comPort.ComPortDirection == Direction.Outgoing;
         }
 
-        private static bool IsKernKxsTmnNotAttachedToPortOutgoing(ComPort comPort)
+        private static bool IsNotKernKxsTmOutgoingPort(ComPort comPort)
         {
             return comPort.ComPortName == null || comPort.ComPortName.Length < 9
                                                || comPort.ComPortName.Substring(0, 9) != ScaleKernKxsTMnName

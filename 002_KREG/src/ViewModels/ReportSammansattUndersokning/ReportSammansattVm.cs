@@ -415,15 +415,14 @@ namespace KREG.ViewModels.ReportSammansattUndersokning
                 undersokningId = KregSammansattUndersokningService.Get(selectedSammansatt.Id).Id;
             }
 
-            IEnumerable<AdwKvalitetsFragor> test = AdwKvalitetService.GetAllKvalitetItemsOrdered();
+            IEnumerable<AdwKvalitetsFragor> kvalitetsFragor = AdwKvalitetService.GetAllKvalitetItemsOrdered();
             // The same collection is handed to the control through the DTO below, so it is
             // refilled rather than replaced.
             KvalitetItems.Clear();
-            foreach (var adwKvalitetsFragor in test)
+            foreach (var adwKvalitetsFragor in kvalitetsFragor)
             {
-                // Despite its name, this is true only when the stored item is Ja. A missing item
-                // counts as false.
-                var nonConfirmed = false;
+                // True only when the stored item is Ja. A missing item counts as false.
+                var confirmed = false;
                 if (!firstLoad)
                 {
                     var kregKvalitetItemet =
@@ -431,11 +430,11 @@ namespace KREG.ViewModels.ReportSammansattUndersokning
 
                     if (kregKvalitetItemet != null && kregKvalitetItemet.KvalitetKonfirmerad == KvalitetKonfirmerad.Ja)
                     {
-                        nonConfirmed = true;
+                        confirmed = true;
                     }
                 }
 
-                KvalitetItems.Add(new Tuple<AdwKvalitetsFragor, bool>(adwKvalitetsFragor, nonConfirmed));
+                KvalitetItems.Add(new Tuple<AdwKvalitetsFragor, bool>(adwKvalitetsFragor, confirmed));
             }
 
             // The question list is already filled before this check, so it is updated even with no
