@@ -2,7 +2,6 @@ using System.Windows;
 using System.Windows.Controls;
 using KREG.Common;
 using KREG.Common.Settings;
-using KREG.Repository.Interfaces;
 using KREG.Services.Interfaces;
 using KREG.View.Interface;
 using KREG.ViewModels.Admin;
@@ -30,7 +29,7 @@ namespace KREG.View.Admin
             AdminVm = App.Contanier
                 .With(KregSettings)
                 .With(SessionHandler)
-                .With(App.UnitOfWork as IUnitOfWork)
+                .With(App.UnitOfWork)
                 .GetInstance<AdminVm>();
         }
 

@@ -34,7 +34,7 @@ namespace KREG.View.Overlays
 
             // The owner must be set before the Loaded and Closed hooks, because CenterOwner and
             // the shading both use the main window.
-            Owner = (Window)App.MainWindow; // Set Owner & Add Events To Shade MainWindow
+            Owner = App.MainWindow; // Set Owner & Add Events To Shade MainWindow
             Loaded += App.MainWindow.ShadeOn;       
             Closed += App.MainWindow.ShadeOff; 
 

@@ -222,7 +222,7 @@ namespace KREG.View.Register
       HandleCursor.SetBusyState();
       // The delete button lives inside a row, so that row is selected first; DeleteObservation
       // then acts on it. Changing SelectedIndex also raises SelectionChanged.
-      int index = SelectedObsListView.Items.IndexOf((object) btn.DataContext);
+      int index = SelectedObsListView.Items.IndexOf(btn.DataContext);
       SelectedObsListView.SelectedIndex = index;
       HideAllTabs();
       RegisterOmgivningVm.DeleteObservation();

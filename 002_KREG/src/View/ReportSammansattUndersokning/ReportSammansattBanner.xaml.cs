@@ -74,7 +74,7 @@ namespace KREG.View.ReportSammansattUndersokning
             var reportSammansattVm = App.Contanier
                 .With(App.UnitOfWork)
                 .With(App.SessionHandler)
-                .With((IBanner) banner).GetInstance<ReportSammansattVm>();
+                .With(banner).GetInstance<ReportSammansattVm>();
             CurrentCanvas = new ReportSammansattCanvas(this, reportSammansattVm);
             return CurrentCanvas;
         }

@@ -30,7 +30,7 @@ namespace KREG.XAML.Converters
             // empty string, not null.
             if (dtoIndivid.Individ.AldersstrukturKombination != null)
             {
-                alderOchKonTxt = "*" + ((Common.Enums.AldersstrukturKombination)Convert<Common.Enums.AldersstrukturKombination>(dtoIndivid.Individ.AldersstrukturKombination)).GetDisplayName() + " enligt " +
+                alderOchKonTxt = "*" + Convert<Common.Enums.AldersstrukturKombination>(dtoIndivid.Individ.AldersstrukturKombination).GetDisplayName() + " enligt " +
                                  dtoIndivid.Individ.KregIndividProv.AdwAldersstruktur.AldersstrukturNamn + " ";
             }
 
@@ -41,7 +41,7 @@ namespace KREG.XAML.Converters
                 {
                     if (additivtIndivid.AldersstrukturKombination != null)
                     {
-                        alderOchKonTxt += "*" + ((Common.Enums.AldersstrukturKombination) Convert<Common.Enums.AldersstrukturKombination>(additivtIndivid.AldersstrukturKombination)).GetDisplayName() + " enligt " +
+                        alderOchKonTxt += "*" + Convert<Common.Enums.AldersstrukturKombination>(additivtIndivid.AldersstrukturKombination).GetDisplayName() + " enligt " +
                                           additivtIndivid.KregIndividProv.AdwAldersstruktur.AldersstrukturNamn + " ";
                     }
                 }

@@ -87,7 +87,7 @@ namespace KREG.XAML.Converters
                 {
                     if (App.Contanier.GetInstance<KregIndividParameterService>().CheckIfProvtypValueExistsForIndivid(individ, (IndividProvTyp)provtyp.Id))
                     {
-                        if ((bool)individ.DefaultAldersstrukturKombinationAccepted.GetValueOrDefault())
+                        if (individ.DefaultAldersstrukturKombinationAccepted.GetValueOrDefault())
                         {
                             return kregIndividProver.Contains(individ.KregIndividProv);
                         }
