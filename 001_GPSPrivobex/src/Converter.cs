@@ -12,12 +12,11 @@ namespace GPSPrivobex
             if (string.IsNullOrEmpty(latitude) | string.IsNullOrEmpty(longitude))
                 return new Coordinates();
 
-            Coordinates c = new Coordinates
+            return new Coordinates
             {
                 Latitude = ConvertToDecimal(latitude).ToString(CultureInfo.InvariantCulture),
                 Longitude = ConvertToDecimal(longitude).ToString(CultureInfo.InvariantCulture)
             };
-            return c;
         }
 
         public static Coordinates ConvertDecimalCoordinatesToDms(decimal latitude, decimal longitude)
@@ -27,12 +26,11 @@ namespace GPSPrivobex
             if (latitude == 0 | longitude == 0)
                 return new Coordinates();
 
-            Coordinates c = new Coordinates
+            return new Coordinates
             {
                 Latitude = DecimalToDegMinSec(latitude).DmsString,
                 Longitude = DecimalToDegMinSec(longitude).DmsString
             };
-            return c;
         }
 
         private static decimal ConvertToDecimal(string coordinate)
@@ -48,9 +46,7 @@ namespace GPSPrivobex
             decimal secondPart = Math.Abs(decimalCoordinate) - firstPart * 100;
             // Minutes are divided by 60 and the sign is put back, so 4807.038 becomes 48.1173; a
             // value that fails to parse gives 0.
-            decimal outputCoordinate = Math.Sign(decimalCoordinate) * (firstPart + (secondPart / 60));
-
-            return outputCoordinate;
+            return Math.Sign(decimalCoordinate) * (firstPart + (secondPart / 60));
         }
 
         private static CoordinateDms DecimalToDegMinSec(decimal decimalCoordinate)

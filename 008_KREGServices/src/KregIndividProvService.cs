@@ -38,8 +38,7 @@ namespace KREG.Services
             repo.GetAll().Where(i => i.FiskeId == fiskeId)
                 .Select(s => s.KregFiske.KregFiskeSamannasattUndersokning)
                 .ToList();
-            var individprover = repo.GetAll().Where(i => i.FiskeId == fiskeId);
-            return individprover;
+            return repo.GetAll().Where(i => i.FiskeId == fiskeId);
         }
 
         /// <summary>
@@ -49,7 +48,7 @@ namespace KREG.Services
         public KregIndividProv CreateIndividProv(KregFiske fiske, AdwArtbestamning art,
             AdwMetodind metodik, AdwAldersstruktur aldersstruktur, AdwGonadstatusTyp gonadstatustyp, AdwFangstyp fangstyp)
         {
-            var individProv = new KregIndividProv
+            return new KregIndividProv
             {
                 AdwMetodind = metodik,
                 KregFiske = fiske,
@@ -59,8 +58,6 @@ namespace KREG.Services
                 IndividInsamling = false,
                 AdwFangstyp = fangstyp
             };
-
-            return individProv;
         }
 
         public void DeleteIndividProv(KregIndividProv individProv)

@@ -138,7 +138,7 @@ namespace KREG.Services
         /// </summary>
         public KregKommentar CreateKregKommentar(string kommentar, AdwPerson adwperson, int kulId, string parentTable, int parentId, KommentarSubTyp kommentarSubTyp = KommentarSubTyp.Övrigt)
         {
-            var kreKommentar = new KregKommentar
+            return new KregKommentar
             {
                 KulId = kulId,
                 ParentTable = parentTable,
@@ -148,7 +148,6 @@ namespace KREG.Services
                 Datum = System.DateTime.Now,
                 KonKommentarSubTyp = kommentarSubTyp
             };
-            return kreKommentar;
         }
     }
 }

@@ -96,8 +96,7 @@ namespace KREG.Services
         /// </summary>
         public int? GetAntalForLangdklassAndResa(int langdklass, int resaId, int artId, bool covertMmtoCm)
         {
-            var antal = this.repo.GetAll().Where(b => ConvertMMtoCMlk(b.Langdklass, covertMmtoCm) == langdklass && b.ResaId == resaId && b.ArtId == artId).Sum(a => a.Antal);
-            return antal;
+            return this.repo.GetAll().Where(b => ConvertMMtoCMlk(b.Langdklass, covertMmtoCm) == langdklass && b.ResaId == resaId && b.ArtId == artId).Sum(a => a.Antal);
         }
 
         public int? GetAntalForLangdklassFiskeAndObersvation(int langdklass, int fiskeId, int observationId, int artId, bool covertMMtoCm = false) 

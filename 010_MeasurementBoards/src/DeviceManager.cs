@@ -221,7 +221,7 @@ namespace MeasurementBoards
         /// </summary>
         private static SerialPort CreateNewSerialPort(string comPortNumber)
         {
-            var port = new SerialPort
+            return new SerialPort
             {
                 PortName = comPortNumber,
                 BaudRate = 9600,
@@ -230,7 +230,6 @@ namespace MeasurementBoards
                 DataBits = 8,
                 Handshake = Handshake.None,
             };
-            return port;
         }
 
         private void OpenBigFinMeasBoardComPort(string comPortNumber)

@@ -27,15 +27,13 @@ namespace KREG.BusinessRules.Rules
             // The failure result sets no ValidationSeverity, so it keeps the type's default.
             var rule = GetRule(MethodBase.GetCurrentMethod());
 
-            var validationResultTwo = new ValidationResult
+            return new ValidationResult
             {
                 Title = BusinessRulesTitles.RepresentativPunkt,
                 Succeeded = false,
                 Message = BusinessRulesMessages.ThisIsNotARepresentivePoint,
                 Rule = rule
             };
-            
-            return validationResultTwo;
         }
 
         [BusinessRules("B002")]

@@ -229,7 +229,7 @@ namespace Scales.DeviceManager
         /// </summary>
         private static SerialPort CreateNewSerialPort(string comPortNumber)
         {
-            var comPort = new SerialPort(comPortNumber)
+            return new SerialPort(comPortNumber)
             {
                 BaudRate = 9600,
                 Parity = Parity.None,
@@ -237,7 +237,6 @@ namespace Scales.DeviceManager
                 DataBits = 8,
                 Handshake = Handshake.None,
             };
-            return comPort;
         }
 
         private void OpenKernKxsTmComPort(string comPortNumber)
@@ -307,14 +306,13 @@ namespace Scales.DeviceManager
 
         private static ScaleData PopoulateScaleData(decimal receivedWeight, Units unit, ScaleNames scalenName, string rawData)
         {
-            var scaleData = new ScaleData()
+            return new ScaleData()
             {
                 ScaleName = scalenName ,
                 Unit = unit,
                 Weight = receivedWeight,
                 RawData = rawData,
             };
-            return scaleData;
         }
 
         private void KernKxsTm_DataReceivedHandler(object sender, SerialDataReceivedEventArgs e)
@@ -380,8 +378,7 @@ namespace Scales.DeviceManager
             }
             // A sign ahead of the first digit is dropped, so a negative weight is read as
             // positive.
-            var stringData = indata.Substring(firstDigit, indexForUnitKilo - firstDigit);
-            return stringData;
+            return indata.Substring(firstDigit, indexForUnitKilo - firstDigit);
         }
 
         private static int FindFirstDigit(string stringToSearch)

@@ -439,8 +439,7 @@ namespace KREG.View.Overlays
             
             // Parsed in the current culture, so "," reads as the decimal separator only where that
             // culture uses it.
-            var returnvalue = decimal.Parse(this.SignedValue);
-            return returnvalue;
+            return decimal.Parse(this.SignedValue);
         }
 
         /// <summary>

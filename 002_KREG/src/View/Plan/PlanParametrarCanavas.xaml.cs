@@ -31,8 +31,7 @@ namespace KREG.View.Plan
 
         public bool CloseRoutine()
         {
-            var result = PlanParametrarVm.ValidateDefaultFangTyp();
-            return result;
+            return PlanParametrarVm.ValidateDefaultFangTyp();
         }
 
         private void SelectedFangstyperChanged(object sender, KREG.Common.EventArgs.FangsttypEventsArgs e)

@@ -34,8 +34,7 @@ namespace KREG.ViewModels.AdwParameterButtons
 			};
 			chooseOverlay.ShowDialog();
 			// Null-conditional access returns null when the dialog gives no result.
-			var result = chooseOverlay.GetResult()?.Item3 as AdwRedskapsdetalj;
-			return result;
+			return chooseOverlay.GetResult()?.Item3 as AdwRedskapsdetalj;
 		}
 	}
 }
