@@ -82,7 +82,7 @@ namespace KREG.Services
         public int GetStartLength(AdwArtbestamning art, AdwLangdstandard lgstrd)
         {
             // Length standard 4 uses the millimetre minimum, defaulting to 20 when missing.
-            if (lgstrd.LgrstdId == 4)
+            if (lgstrd.LgrstdId == (int)LangdstandardUnit.Mm)
             {
                 return art.ArtbestMinlangdMm ?? 20;
             }

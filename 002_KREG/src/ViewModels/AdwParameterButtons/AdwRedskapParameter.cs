@@ -34,7 +34,7 @@ namespace KREG.ViewModels.AdwParameterButtons
 			{
 				// The -1 entry is put first so the user can still clear the gear when a base type
 				// restricts the list.
-				redskapsLista = new List<AdwRedskap>{redskapsService.Get(-1)};
+				redskapsLista = new List<AdwRedskap>{redskapsService.Get(Default)};
 				redskapsLista.AddRange(redskapsService.GetRedskapFromGrundtyp(currentRedskapsgrundtyp.RedgrtypId).OrderBy(r => r.Redskap));
 			}
 

@@ -374,7 +374,7 @@ namespace KREG.ViewModels.Plan
 
             if (Fiske.AdwArsUndersokning.ArsUndersokningAr != Fiske.Ar)
 
-                Fiske.AdwArsUndersokning = AdwArsUndersokningService.Get(-1);
+                Fiske.AdwArsUndersokning = AdwArsUndersokningService.Get(Default);
 
 
 

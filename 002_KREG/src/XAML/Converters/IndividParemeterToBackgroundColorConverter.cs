@@ -60,7 +60,7 @@ namespace KREG.XAML.Converters
 
             // For provtyp 72 the warning colour means some individual has an accepted default
             // combination within this provtyp's samples.
-            if (individProvTyp != null && individProvTyp.Id == 72)
+            if (individProvTyp != null && individProvTyp.Id == (int)IndividProvTyp.Alder)
             {
                 return parameterColorCollection.Any(p => p) ? warningBrush : successBrush;
             }

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Windows.Data;
+using KREG.Common.Enums;
 using KREG.Models;
 using KREG.Models.DTO;
 
@@ -51,7 +52,7 @@ namespace KREG.XAML.Converters
         /// </summary>
         private static bool MetodikContainsAldersProv(KregIndividProv kregIndividProv)
         {
-            return kregIndividProv.AdwMetodind.AdwIndProvtyper.Count(i => i.Id == 72) == 1;
+            return kregIndividProv.AdwMetodind.AdwIndProvtyper.Count(i => i.Id == (int)IndividProvTyp.Alder) == 1;
         }
     }
 }
