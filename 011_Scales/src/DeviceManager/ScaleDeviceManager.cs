@@ -275,14 +275,9 @@ namespace Scales.DeviceManager
             // parsed below.
             if (!indata.Right(2).Contains(Environment.NewLine))
             {
-                var lineEnd = indata.LastIndexOf(Environment.NewLine, StringComparison.Ordinal);
-                if (lineEnd == NotFound)
-                {
-                    _savedIndataKernDe723 = indata;
+                indata = SplitOffPartialLine(indata, ref _savedIndataKernDe723);
+                if (indata == null)
                     return;
-                }
-                _savedIndataKernDe723 = indata.Substring(lineEnd + Environment.NewLine.Length);
-                indata = indata.Substring(0, lineEnd + Environment.NewLine.Length);
             }
             // Returns "-1" when no digit or unit is present; the text between the first digit and
             // the unit is then parsed as a decimal.
@@ -302,6 +297,22 @@ namespace Scales.DeviceManager
             // Invoke blocks the serial thread until UI subscribers return; the sender is null, and
             // nothing is raised when the dispatcher is null.
             Application.Current.Dispatcher?.Invoke(() => { ScaleWeightReceived?.Invoke(null , new ScaleEventArgs(scaleData));});
+        }
+
+        /// <summary>
+        /// Keeps the text after the last line break in saved for the next event and returns the
+        /// complete lines, or null while no line is complete.
+        /// </summary>
+        private static string SplitOffPartialLine(string indata, ref string saved)
+        {
+            var lineEnd = indata.LastIndexOf(Environment.NewLine, StringComparison.Ordinal);
+            if (lineEnd == NotFound)
+            {
+                saved = indata;
+                return null;
+            }
+            saved = indata.Substring(lineEnd + Environment.NewLine.Length);
+            return indata.Substring(0, lineEnd + Environment.NewLine.Length);
         }
 
         private static ScaleData PopoulateScaleData(decimal receivedWeight, Units unit, ScaleNames scalenName, string rawData)
@@ -328,14 +339,9 @@ namespace Scales.DeviceManager
 
             if (!indata.Right(2).Contains(Environment.NewLine))
             {
-                var lineEnd = indata.LastIndexOf(Environment.NewLine, StringComparison.Ordinal);
-                if (lineEnd == NotFound)
-                {
-                    _savedIndataKernKxsTnm = indata;
+                indata = SplitOffPartialLine(indata, ref _savedIndataKernKxsTnm);
+                if (indata == null)
                     return;
-                }
-                _savedIndataKernKxsTnm = indata.Substring(lineEnd + Environment.NewLine.Length);
-                indata = indata.Substring(0, lineEnd + Environment.NewLine.Length);
             }
             var weightData = GetReceivedWeightData(indata).AdjustDecimalPoint();
             
