@@ -247,9 +247,10 @@ namespace GPSPrivobex
             string[] ggaRow = row.Split(',');
 
             // A GGA row with no position still gives a response carrying time and fix quality.
+            // South and west are given as negative values.
             if (CoordinateDataExists(ggaRow))
             {
-                Coordinates nmeaCoordinates = Converter.ConvertNmeaCoordinatesToDecimal(ggaRow[2], ggaRow[4]);
+                Coordinates nmeaCoordinates = Converter.ConvertNmeaCoordinatesToDecimal((ggaRow[3] == "S" ? "-" : "") + ggaRow[2], (ggaRow[5] == "W" ? "-" : "") + ggaRow[4]);
                 Coordinates coordinates = Converter.ConvertDecimalCoordinatesToDms(Convert.ToDecimal(nmeaCoordinates.Latitude, CultureInfo.InvariantCulture), Convert.ToDecimal(nmeaCoordinates.Longitude, CultureInfo.InvariantCulture));
                 gpsResponse.Latitude = coordinates.Latitude;
                 gpsResponse.Longitude = coordinates.Longitude;

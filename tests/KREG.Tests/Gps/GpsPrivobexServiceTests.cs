@@ -8,16 +8,18 @@ namespace KREG.Tests.Gps;
 
 public class GpsPrivobexServiceTests
 {
-    [Fact]
-    public void GetCurrentPosition_ReturnsPositionTimeAndFixQualityTheGpsSends()
+    [Theory]
+    [InlineData(57.66872, 11.97427, "57 40.123", "11 58.456")]
+    [InlineData(-57.66872, -11.97427, "-57 -40.123", "-11 -58.456")]
+    public void GetCurrentPosition_ReturnsPositionTimeAndFixQualityTheGpsSends(decimal latitude, decimal longitude, string expectedLatitude, string expectedLongitude)
     {
-        using (new GpsStandIn(57.66872m, 11.97427m, new TimeSpan(12, 35, 19), 2))
+        using (new GpsStandIn(latitude, longitude, new TimeSpan(12, 35, 19), 2))
         {
             var response = new GpsPrivobexService().GetCurrentPosition();
 
             Assert.Equal("OK", response.ResponseStatus);
-            Assert.Equal("57 40.123", response.Latitude);
-            Assert.Equal("11 58.456", response.Longitude);
+            Assert.Equal(expectedLatitude, response.Latitude);
+            Assert.Equal(expectedLongitude, response.Longitude);
             Assert.Equal(new TimeSpan(12, 35, 19), response.Time.TimeOfDay);
             Assert.Equal(GpsFixQuality.DGPSfix, response.FixQuality);
         }
