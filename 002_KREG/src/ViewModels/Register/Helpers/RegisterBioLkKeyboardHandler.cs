@@ -32,7 +32,7 @@ namespace KREG.ViewModels.Register.Helpers
                     lkKeyboardControl.SetButtonStyle(i, ButtonStyle.DangerButton.GetDisplayName());
 
                 else if (hasBildData && goodAverage)
-                    lkKeyboardControl.SetButtonStyle(i, ButtonStyle.DangerButton.GetDisplayName());
+                    lkKeyboardControl.SetButtonStyle(i, ButtonStyle.SuccessButton.GetDisplayName());
 
                 else if (hasBildData && !goodAverage && !totalAverageIsTooFar)
                     lkKeyboardControl.SetButtonStyle(i, ButtonStyle.DangerButton.GetDisplayName());
