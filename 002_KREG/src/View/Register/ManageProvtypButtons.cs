@@ -455,13 +455,14 @@ namespace KREG.View.Register
                             var gonadStatusIdForButton = dtoProvtypForIndividProver.IndividproverForProvtyp.First().AdwGonadstatusTypId;
                             // Each gonad-status button is tied to one gonad-status type through
                             // its first individual-sample. The value shown comes from whichever of
-                            // the current or additional individuals has a sample with that type.
+                            // the current or additional individuals has a sample with that type;
+                            // with none, the button is left as it is.
                             var individProvWithGonadstatus = CreateListAllIndividerForButton(dtoCurrentIndivid).FirstOrDefault(i => i.KregIndividProv.AdwGonadstatusTypId == gonadStatusIdForButton);
-                            if (individProvWithGonadstatus.AdwGonadstatus != null)
+                            if (individProvWithGonadstatus?.AdwGonadstatus != null)
                             {
                                 SetParamterValueOnButton(button, individProvWithGonadstatus.AdwGonadstatus.GonstNamn);
                             }
-                            else if (individProvWithGonadstatus.Kon.GetValueOrDefault() == Kon.Hona)
+                            else if (individProvWithGonadstatus?.Kon.GetValueOrDefault() == Kon.Hona)
                             {
                                 SetParamterValueOnButton(button, GonadStatusEjKontrollerad);
                             }
@@ -475,10 +476,9 @@ namespace KREG.View.Register
                             var individProvForButton = dtoProvtypForIndividProver.IndividproverForProvtyp.First();
                             // The serial number is taken from whichever individual, the current
                             // one or one of the additional ones, holds the same individual-sample
-                            // object as this button. First throws InvalidOperationException if
-                            // none of them matches.
-                            var individ = CreateListAllIndividerForButton(dtoCurrentIndivid).First(i => i.KregIndividProv == individProvForButton);
-                            SetParamterValueOnButton(button, individ.LopNummer.ToString());
+                            // object as this button; if none of them does, the value is cleared.
+                            var individ = CreateListAllIndividerForButton(dtoCurrentIndivid).FirstOrDefault(i => i.KregIndividProv == individProvForButton);
+                            SetParamterValueOnButton(button, individ?.LopNummer.ToString());
                             break;
                         }
                     case IndividProvTyp.Sjukdom:
