@@ -382,9 +382,8 @@ namespace Scales.DeviceManager
             {
                 return NoWeightFound;
             }
-            // A sign ahead of the first digit is dropped, so a negative weight is read as
-            // positive.
-            return indata.Substring(firstDigit, indexForUnitKilo - firstDigit);
+            // A minus sign ahead of the first digit is kept, so a weight below zero stays negative.
+            return (indata.LastIndexOf('-', firstDigit) != NotFound ? "-" : string.Empty) + indata.Substring(firstDigit, indexForUnitKilo - firstDigit);
         }
 
         private static int FindFirstDigit(string stringToSearch)
